@@ -578,6 +578,14 @@ namespace ArbConnect
         {
             return m_nFail;
         }
+		// Single edit-memory call forms of the older file transfer dialog: channel 1, one EMEM.
+		public uint ReadFileData1(string p_strFileName, string p_strListVFilePath) { return ReadFileData1(p_strFileName, p_strListVFilePath, 1, false); }
+		public uint ReadFileAFG_EMEM_To_PC(string p_strFileName, string p_sLocalListVFilePath) { return ReadFileAFG_EMEM_To_PC(p_strFileName, p_sLocalListVFilePath, 1, false); }
+		public uint WriteFile2(string p_strRFolderName, string p_sFileName) { return WriteFile2(p_strRFolderName, p_sFileName, 1, false); }
+		public uint WriteFile2K_Marker(string srcPath, string p_strRFolderName, string p_sFileName) { return WriteFile2K_Marker(srcPath, p_strRFolderName, p_sFileName, 1, false); }
+		public bool GetAFG_EMEMSize(ref string p_sEmemSize) { return GetAFG_EMEMSize(ref p_sEmemSize, 1, false); }
+		public bool SetAFG_EMEMSize(string p_sEmemSize) { return SetAFG_EMEMSize(p_sEmemSize, 1, false); }
+		public uint WriteToAFG_USER(string p_sUserMem) { return WriteToAFG_USER(p_sUserMem, 1, false); }
 		#endregion
     }
 }

@@ -715,6 +715,8 @@ namespace ArbConnect
                         {
                             _tmpBuf = "TRACE:DATA ARBB" + l_nCh + ",#";
                         }
+                        else
+                            _tmpBuf = "TRACE:DATA EMEM,#";
                     }
                     else
                     {
@@ -1026,6 +1028,8 @@ namespace ArbConnect
                     {
                         sCmd = "Trace:Data? ARBB" + l_nCh;
                     }
+                    else
+                        sCmd = "Trace:Data? EMEM";
                 }
                 else
                 {

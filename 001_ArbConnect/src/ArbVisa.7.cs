@@ -11,7 +11,7 @@ namespace ArbConnect
 	/// the instrument family, then builds that family's command text. Failures are reported as a
 	/// false return, never as a thrown exception.
 	/// </summary>
-	public class ArbVisa:ArbBase
+	public partial class ArbVisa:ArbBase
 	{		
 		/// <summary>
 		/// Family codes returned by CheckAWGSeries_NEW. Each method's switch picks the command
@@ -44,17 +44,6 @@ namespace ArbConnect
 		/// </summary>
 		private const uint IO_TIMEOUT_MS = 20000;
 
-		/// <summary>
-		/// Each VISA call returns a status; this class treats only 0 as success.
-		/// </summary>
-		[DllImport("Visa32.dll", EntryPoint = "viOpen")] 
-		protected static extern uint viOpen(uint VipSession, byte[] l_name, uint mode, uint timeout,ref uint vi);
-		[DllImport("Visa32.dll", EntryPoint = "viWrite")] 
-		protected static extern uint viWrite( uint visesn, byte[] p_buf, uint length, ref uint RetCnt);
-		[DllImport("Visa32.dll", EntryPoint = "viRead")] 
-		protected static extern uint viRead( uint visesn, byte[] p_buf, uint length, ref uint RetCnt);
-        [DllImport("Visa32.dll", EntryPoint = "viClose")]
-        protected static extern uint viClose(uint visesn);
 
 		public override bool 
 		GetChannelState(
