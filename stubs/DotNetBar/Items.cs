@@ -90,8 +90,8 @@ namespace DevComponents.DotNetBar
 			if (l_objDropDown != null)
 			{
 				FillDropDown(l_objDropDown, p_objBar);
-				l_objDropDown.DropDownOpened += new EventHandler(OnShownExpandedChange);
-				l_objDropDown.DropDownClosed += new EventHandler(OnShownExpandedChange);
+				l_objDropDown.DropDownOpened += delegate { OnShownExpandedChange(p_objBar, true); };
+				l_objDropDown.DropDownClosed += delegate { OnShownExpandedChange(p_objBar, false); };
 			}
 			if (l_objShown is ToolStripSplitButton)
 				((ToolStripSplitButton)l_objShown).ButtonClick += new EventHandler(OnShownClick);
@@ -165,12 +165,11 @@ namespace DevComponents.DotNetBar
 				l_objBar.Manager.OnItemClick(this);
 		}
 
-		private void OnShownExpandedChange(object sender, EventArgs e)
+		private void OnShownExpandedChange(Bar p_objBar, bool p_bExpanded)
 		{
-			Bar l_objBar;
-			m_bExpanded = ((ToolStripDropDownItem)sender).DropDown.Visible;
-			if (m_dicShown.TryGetValue((ToolStripItem)sender, out l_objBar) && l_objBar.Manager != null)
-				l_objBar.Manager.OnExpandedChange(this);
+			m_bExpanded = p_bExpanded;
+			if (p_objBar.Manager != null)
+				p_objBar.Manager.OnExpandedChange(this);
 		}
 	}
 
