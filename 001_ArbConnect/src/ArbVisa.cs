@@ -244,9 +244,10 @@ namespace ArbConnect
 			try
 			{
 				String s =System.Environment.SystemDirectory;
-				// Only the system directory is checked. A missing DLL does not reset
-				// m_bVisaPresent, so a true value from an earlier call stays true.
-				if((System.IO.Directory.Exists(s))==true && (File.Exists(s+@"\"+"Visa32.dll"))==true)
+				// The DLL is present when it is in the system directory or loads from wherever the
+				// runtime finds it; one that cannot load throws, and the catch reports it missing.
+				UInt32 l_nRM = 0;
+				if(((System.IO.Directory.Exists(s))==true && (File.Exists(s+@"\"+"Visa32.dll"))==true) || (viOpenDefaultRM(ref l_nRM) == m_nSuccess && viClose(l_nRM) == m_nSuccess))
 				{
 					m_bVisaPresent =true;
 				}

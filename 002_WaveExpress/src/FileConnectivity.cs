@@ -215,7 +215,8 @@ namespace WaveExpress
         #region Functions prototypes
 
         /// <summary>
-        /// Looks only in the Windows system directory; any exception is reported as not found.
+        /// Looks in the Windows system directory, else asks ArbVisa whether the library loads; any
+        /// exception is reported as not found.
         /// </summary>
         public bool CheckVisa32dll()
         {
@@ -232,6 +233,8 @@ namespace WaveExpress
                         bFound = true;
                     }
                 }
+                // elsewhere, present where it loads
+                bFound = bFound || new ArbVisa().CheckVisa32dll();
 
             }
             catch

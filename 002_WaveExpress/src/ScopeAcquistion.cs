@@ -2460,6 +2460,8 @@ namespace WaveExpress
                         result = true;
                     }
                 }
+                // elsewhere, present where it loads
+                result = result || new ArbVisa().CheckVisa32dll();
             }
             catch
             {
