@@ -369,7 +369,7 @@ namespace SimInstrument
 				// DATA:COPY <destination>,<source> copies a waveform memory
 				Setting source = Find(new string[] { "TRAC", "DATA" }, args.Count > 1 ? Unquote(args[1]).ToUpperInvariant() : "");
 				if (source != null && source.Block != null)
-					Store(new string[] { "TRAC", "DATA" }, strSelector, null, source.Block);
+					StoreWaveform(strSelector, source.Block);
 				return null;
 			}
 			if (bQuery && SameHeader(nodes, "DATA:CAT"))
@@ -387,10 +387,10 @@ namespace SimInstrument
 
 			if (p_block != null)
 			{
-				Store(nodes, strSelector, null, p_block);
-				// a waveform memory takes the length of the data sent to it
 				if (SameHeader(nodes, "TRAC:DATA"))
-					Store(new string[] { "DATA", "POIN" }, strSelector, (p_block.Length / 2).ToString(), null);
+					StoreWaveform(strSelector, p_block);
+				else
+					Store(nodes, strSelector, null, p_block);
 				return null;
 			}
 			string strValue = nSpace < 0 ? "" : strUnit.Substring(nSpace + 1).Trim();
@@ -442,6 +442,13 @@ namespace SimInstrument
 			setting.Block = p_block;
 			m_settings.Remove(Find(p_nodes, p_strSelector));
 			m_settings.Add(setting);
+		}
+
+		/// <summary>A waveform memory takes the data sent to it and its length in 2-byte points.</summary>
+		private void StoreWaveform(string p_strMemory, byte[] p_block)
+		{
+			Store(new string[] { "TRAC", "DATA" }, p_strMemory, null, p_block);
+			Store(new string[] { "DATA", "POIN" }, p_strMemory, (p_block.Length / 2).ToString(), null);
 		}
 
 		private string Value(string p_strHeader)

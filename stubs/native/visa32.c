@@ -404,17 +404,25 @@ ViStatus viGetAttribute(ViSession vi, uint32_t attr, void *out)
 
 /* VISA.cs locks around each query and takes the event handler off when it closes; one program
    holds each session here, so there is nothing to lock or take off. */
+static ViStatus check_session(ViSession vi)
+{
+	pthread_mutex_lock(&g_lock);
+	ViStatus st = find_session(vi) ? VI_SUCCESS : VI_ERROR_INV_OBJECT;
+	pthread_mutex_unlock(&g_lock);
+	return st;
+}
+
 ViStatus viLock(ViSession vi, uint32_t mode, uint32_t tmo, const char *key, char *accessKey)
 {
 	(void)mode; (void)tmo; (void)key;
 	if (accessKey)
 		*accessKey = 0;
-	return find_session(vi) ? VI_SUCCESS : VI_ERROR_INV_OBJECT;
+	return check_session(vi);
 }
 
 ViStatus viUnlock(ViSession vi)
 {
-	return find_session(vi) ? VI_SUCCESS : VI_ERROR_INV_OBJECT;
+	return check_session(vi);
 }
 
 ViStatus viDisableEvent(ViSession vi, uint32_t type, uint16_t mechanism)
