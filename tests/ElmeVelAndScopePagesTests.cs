@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ElmeVel;
+using ScopeAcqPages;
 using Xunit;
 
 namespace WaveExpress.Tests
@@ -114,6 +116,69 @@ namespace WaveExpress.Tests
                 button.DrawToBitmap(bmp, new Rectangle(0, 0, 40, 20));
                 Assert.False(button.Region.IsVisible(38, 1));
                 Assert.True(button.Region.IsVisible(20, 10));
+            }
+        }
+
+        static T Find<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
+        }
+
+        // The acquisition sheet lists the scope's modes and record lengths on the page, then hears
+        // of the user's choices through the page's three events.
+        [Fact]
+        public void SetupAcquisition_RaisesModeSourceAndLengthFromItsControls()
+        {
+            using (Form host = new Form())
+            {
+                SetupAcquisition page = new SetupAcquisition();
+                host.Controls.Add(page);
+                host.Show();
+                page.UpdateAcquisitionMode(new ArrayList { "SAMPLE", "AVERAGE" });
+                page.UpdateRecordLength(new ArrayList { "500", "10000" });
+                page.SetMathNumber(1);
+                string mode = null, source = null;
+                long length = 0;
+                page.AcqModeEvent += (s, e) => mode = e.AcqModeEvent;
+                page.DataSourceEvent += (s, e) => source = e.DataSourceEvent;
+                page.RecLengthEvent += (s, e) => length = e.RecLengthEvent;
+
+                ComboBox modes = Find<ComboBox>(page, "m_AcqMode");
+                modes.SelectedIndex = 1;
+                Find<ComboBox>(page, "m_RecLength").SelectedIndex = 1;
+                Assert.Equal("AVERAGE", mode);
+                Assert.Equal(10000, length);
+                Assert.Equal(10000, page.GetRecordlength());
+
+                Find<RadioButton>(page, "m_Math1").Checked = true;
+                Assert.Equal("MATH1", source);
+                Assert.False(modes.Enabled);
+                Find<RadioButton>(page, "m_Ch2").Checked = true;
+                Assert.Equal("CH2", page.GetDataSource());
+                Assert.Equal("CH2", source);
+                Assert.True(modes.Enabled);
+            }
+        }
+
+        // The import page previews the acquired record and rotates it by the chosen count before
+        // the sheet takes it, leaving the caller's array alone.
+        [Theory]
+        [InlineData(0, new double[] { 4, 5, 1, 2, 3 })]
+        [InlineData(1, new double[] { 3, 4, 5, 1, 2 })]
+        public void ReadytoImportWaveform_RotatesThePreviewedRecord(int state, double[] expected)
+        {
+            using (Form host = new Form())
+            {
+                ReadytoImportWaveform page = new ReadytoImportWaveform();
+                host.Controls.Add(page);
+                host.Show();
+                double[] record = { 1, 2, 3, 4, 5 };
+                page.SetPreviewData(record);
+                page.SetRotatePoint(2);
+                page.SetRotateState(state);
+                Find<Button>(page, "Rotate").PerformClick();
+                Assert.Equal(expected, page.GetWaveformData());
+                Assert.Equal(new double[] { 1, 2, 3, 4, 5 }, record);
             }
         }
     }
