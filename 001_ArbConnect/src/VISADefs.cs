@@ -24,7 +24,9 @@ namespace ArbConnect
 			TERMCHAR = 0x3FFF0018,
 			TMO_VALUE = 0x3FFF001A,
 			TERMCHAR_EN = 0x3FFF0038,
-			INTF_INST_NAME = 0xBFFF00E9
+			INTF_INST_NAME = 0xBFFF00E9,
+			GPIB_PRIMARY_ADDR = 0x3FFF0172,
+			TCPIP_ADDR = 0xBFFF0195
 		}
 
 		public enum AccessModes : uint
