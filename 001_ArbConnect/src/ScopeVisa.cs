@@ -233,7 +233,7 @@ namespace ArbConnect
 			string l_strIntfName;
 			if (p_strBusType == "GPIB")
 			{
-				uint l_nAddr;
+				ushort l_nAddr;
 				GetAttribute(VISADefs.Attributes.INTF_INST_NAME, m_nBUS_TYPE_LEN, out l_strIntfName);
 				if (GetAttribute(VISADefs.Attributes.GPIB_PRIMARY_ADDR, out l_nAddr))
 					return l_strIntfName + "::" + l_nAddr + "::INSTR";
