@@ -377,7 +377,7 @@ namespace ArbConnect
 				default: return;
 			}
 			visa.Timeout = 3000;
-			visa.Write(enc);
+			visa.Write(":DATA:ENCDG " + enc + "\n");
 		}
 
 		/// <summary>
