@@ -31,7 +31,7 @@ namespace DisplayComponent
 			// stores 10 samples of data and of each marker.
 			objWfmEdited.m_nStart = lStartPoint;
 			objWfmEdited.m_nEnd = lEndPoint;
-			objWfmEdited.m_nOperationType = ( int ) EditWaveform.EditOperation.ePatGen;
+			objWfmEdited.m_nOperationType = ( int ) EditOperation.ePatGen;
 			objWfmEdited.m_aWfmData = GetEditedData(lStartPoint, lEndPoint ,m_nCurrentWfmIndex);
 			
 			objWfmEdited.m_aMkr1Data = GetEditedMkr1Data(lStartPoint, lEndPoint ,m_nCurrentWfmIndex);
@@ -95,7 +95,7 @@ namespace DisplayComponent
 
 				objWfmEdited.m_nStart = 0 ;
 				objWfmEdited.m_nEnd = m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1;
-				objWfmEdited.m_nOperationType = (int) EditWaveform.EditOperation.ePatGen;
+				objWfmEdited.m_nOperationType = (int) EditOperation.ePatGen;
 				objWfmEdited.m_aWfmData = GetEditedData(0, objWfmEdited.m_nEnd ,m_nCurrentWfmIndex);
 				objWfmEdited.m_aMkr1Data = GetEditedMkr1Data(0, objWfmEdited.m_nEnd , m_nCurrentWfmIndex);
 				objWfmEdited.m_aMkr2Data = GetEditedMkr2Data(0, objWfmEdited.m_nEnd , m_nCurrentWfmIndex);
@@ -687,7 +687,7 @@ namespace DisplayComponent
 					// The range of every entry is taken from the length of the current waveform,
 					// even for entry n, so the waveforms are expected to have equal length.
 					objWfmEdited.m_nEnd = m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1;
-					objWfmEdited.m_nOperationType = (int) EditWaveform.EditOperation.ePatGen;
+					objWfmEdited.m_nOperationType = (int) EditOperation.ePatGen;
 					objWfmEdited.m_aWfmData = GetEditedData(0, m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1, n) ;
 					objWfmEdited.m_aMkr1Data = GetEditedMkr1Data(0, m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1, n );
 					objWfmEdited.m_aMkr2Data = GetEditedMkr2Data(0, m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1, n );

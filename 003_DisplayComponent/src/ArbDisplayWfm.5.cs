@@ -210,7 +210,7 @@ namespace DisplayComponent
                     case (int)PastePosition.PASTE_SAMPLE:
                         // Sample mode uses the active cursor; start and end use the current view
                         // edges of the current waveform, for every waveform.
-                        GetActiveCursorPoint(ref nStartPoint, ref nEndPoint, out bSelectedCursor);
+                        GetActiveCursorPoint(ref nStartPoint, ref nEndPoint, ref bSelectedCursor);
                         break;
 
                     case (int)PastePosition.PASTE_START:
@@ -336,7 +336,7 @@ namespace DisplayComponent
             EditWaveform objWfmEdit = new EditWaveform();
 
             try {
-                GetCursorPoint(out nCursor1, out nCursor2, out bSelectedCursor);
+                GetCursorPoint(ref nCursor1, ref nCursor2, ref bSelectedCursor);
                 objWfmEdit.m_nStart = nCursor1;
                 objWfmEdit.m_nEnd = nCursor2;
                 objWfmEdit.m_nOperationType = EditOperation.COPIED;

@@ -13,54 +13,29 @@ namespace DisplayComponent
 	public partial class ArbDisplayWfm : Panel
 	{
         # region Eventhandler declartion
-        public delegate void ArbWfmUndoEventHandler();
-        public delegate void ArbWfmRedoEventHandler();
-        public delegate void ArbWfmMouseMoveEventHandler(float p_fAmplitude, long p_nSampleIndex);
-        public delegate void ArbWfmCursorEventHandler(long p_nSampleIndex, double p_dbAmplitude);
-        public delegate void ArbWfmZoomInEventHandler();
-        public delegate void ArbWfmZoomOutEventHandler();
-        public delegate void ArbWfmFitWndEventHandler();
-        public delegate void ArbWfmFhandEventHandler();
-        public delegate void ArbWfmCursorShowHideEventHandler();
-        public delegate void ArbDispContextMenuEventHandler(ArbDisplayWfm p_objWfm, System.Windows.Forms.MouseEventArgs p_nMouse, System.Drawing.Point p_nPoint);
-        public delegate void ArbCursorSetupEventHandler();
-        public delegate void ArbWfmEnableGraticuleEventHandler(bool p_bGraticule);
-        /// <summary>
-        /// bdragMode tells whether the point-draw change came from a drag rather than from a single
-        /// click.
-        /// </summary>
-        public delegate void ArbWfmPDModeHandler(ArbPointDraw p_objPDMode,bool bdragMode);
-        public delegate void ArbWfmXAxisUnitEventHandler();
-        public delegate void ArbMkrEventHandler(bool p_bVisible);
-        /// <summary>
-        /// This event passes the marker sources, an edit map, the first sample, the sample count
-        /// and the selected marker, so the host can apply a marker edit.
-        /// </summary>
-        public delegate void ArbMkrEditEventHandler(string[] sSrc, int[,] p_nEditMap, long p_nSampleIndex, long p_nSampleCount, int p_nSelected);
-        public delegate void ArbActiveWfmEventHandler(int p_nSelectedWfm);
 
-        public event ArbWfmUndoEventHandler UndoEvent;
-        public event ArbWfmRedoEventHandler RedoEvent;
-        public event ArbWfmMouseMoveEventHandler MouseMoveEvent;
-        public event ArbWfmCursorEventHandler CursorDragEvent;
-        public event ArbWfmZoomInEventHandler ZoomInEvent;
-        public event ArbWfmZoomOutEventHandler ZoomOutEvent;
-        public event ArbWfmFitWndEventHandler FitWndEvent;
-        public event ArbWfmFhandEventHandler FhandEvent;
-        public event ArbWfmCursorShowHideEventHandler CursorShowHide;
-        public event ArbDispContextMenuEventHandler DisplayContextMenuEvent;
+        public event ArbWfmUndoEventHandler ArbUndoEvent;
+        public event ArbWfmRedoEventHandler ArbRedoEvent;
+        public event ArbWfmMouseMoveEventHandler ArbMouseMoveEvt;
+        public event ArbWfmCursorEventHandler cursorDragBegin;
+        public event ArbWfmZoomInEventHandler ArbZoomInEvent;
+        public event ArbWfmZoomOutEventHandler ArbZoomOutEvent;
+        public event ArbWfmFitWndEventHandler ArbFitWndEvent;
+        public event ArbWfmFhandEventHandler ArbFhandEvent;
+        public event ArbWfmCursorShowHideEventHandler ArbCursorShowHideTrackStateChanged;
+        public event ArbDispContextMenuEventHandler ArbDispContextMenuEvt;
         public event ArbCursorSetupEventHandler CursorSetupEvent;
-        public event ArbWfmEnableGraticuleEventHandler GraticuleShowHide;
+        public event ArbWfmEnableGraticuleEventHandler ArbGraticuleTrackStateChanged;
         /// <summary>
-        /// EnableEdit reuses the graticule delegate type. Its bool carries the edit-enable state,
+        /// ArbEditTrackStateChanged reuses the graticule delegate type. Its bool carries the edit-enable state,
         /// not graticule visibility.
         /// </summary>
-        public event ArbWfmEnableGraticuleEventHandler EnableEdit;
-        public event ArbWfmPDModeHandler PDMode;
-        public event ArbWfmXAxisUnitEventHandler XAxisUnitChange;
-        public event ArbMkrEventHandler MarkerEvent;
-        public event ArbMkrEditEventHandler MarkerEditEvent;
-        public event ArbActiveWfmEventHandler ActiveWfmEvent;
+        public event ArbWfmEnableGraticuleEventHandler ArbEditTrackStateChanged;
+        public event ArbWfmPDModeHandler ArbPDModeEvent;
+        public event ArbWfmXAxisUnitEventHandler ArbXAxisUnitChangeEvent;
+        public event ArbMkrEventHandler ArbMkrEvent;
+        public event ArbMkrEditEventHandler ArbEditMkrEvent;
+        public event ArbActiveWfmEventHandler ArbActiveWfmEvent;
         
 
         # endregion Eventhandler declartion
