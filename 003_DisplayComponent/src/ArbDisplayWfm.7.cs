@@ -921,11 +921,6 @@ namespace DisplayComponent
                 objFirstPoint.m_nSamplingIndex = 0;
                 objFirstPoint.m_nVoltValue = 0;
 
-                // The "before" hit box uses the position of sample 0 and volt 0, not the point
-                // found by the loop below, because nPelX and nPelY are not recomputed after it.
-                nPelX = GetLocfromPoint(objFirstPoint.m_nSamplingIndex);
-                nPelY = GetPixfromVolt(objFirstPoint.m_nVoltValue);
-
                 //Find the nearest item below the current value.
                 nCount = m_objWfmData[m_nCurrentWfmIndex].m_PointDrawData.GetItemCount() - 1;
 
@@ -938,6 +933,8 @@ namespace DisplayComponent
                         break;
                     }
                 }
+                nPelX = GetLocfromPoint(objFirstPoint.m_nSamplingIndex);
+                nPelY = GetPixfromVolt(objFirstPoint.m_nVoltValue);
 
                 Rectangle objRect = new Rectangle((int)nPelX - 8 / 2, (int)nPelY - nMarkDim / 2, 8, 8);
 

@@ -704,7 +704,7 @@ namespace DisplayComponent
 		if((m_nSampleIndex >= 0) && (m_nSampleIndex < m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)))
 		{
 		    bResult = m_objWfmData[m_nCurrentWfmIndex].m_PointDrawData.IsSampleIndexUnique(m_nSampleIndex, ref nIndex);
-		    if(bResult)
+		    if(bResult || nIndex == m_objWfmData[m_nCurrentWfmIndex].m_nActivePDPoint)
 		    {
 			m_objWfmData[m_nCurrentWfmIndex].m_PointDrawData.SetPointDrawItem(m_objWfmData[m_nCurrentWfmIndex].m_nActivePDPoint,
 										  m_nSampleIndex, nVoltfrmPix);
