@@ -16,7 +16,6 @@ namespace WaveExpress.Tests
         readonly Form m_objForm = new Form { ClientSize = new Size(700, 500) };
         readonly ArbDisplayWfm m_objDisp = new ArbDisplayWfm { Size = new Size(700, 500) };
         readonly double[] m_aRamp = new double[N];
-        readonly List<string> m_lstEvents = new List<string>();
         ArbDisplayWfm.Coordinate m_objLastMove;
 
         public ArbDisplayWfmTests()
@@ -218,7 +217,6 @@ namespace WaveExpress.Tests
             SampleUnderMiddle();
             Mouse(Plot, "OnMouseUp", MouseButtons.Right, 50, 50);
             m_objDisp.SetEditMode(3, true);
-            m_objDisp.button_Up_Click();
             m_objDisp.SetDataValue(1, (double[])m_aRamp.Clone());
             m_objDisp.SetMarkerValue(1, new int[N], new int[N]);
             m_objDisp.SetCurrentWaveformIndex(1);
