@@ -10,6 +10,7 @@ using Xunit;
 namespace WaveExpress.Tests
 {
     // The shared controls of ElmeVel and the scope acquisition pages, driven as their hosts drive them.
+    [Collection("WinForms")]
     public class ElmeVelAndScopePagesTests
     {
         static long[] Samples(PointDrawData data)
