@@ -14,6 +14,15 @@ namespace WaveExpress
 		/// </summary>
 		private RegistryKey m_AppRootKey; // This key contains information ralated to the ArbExpress.
 
+		/// <summary>
+		/// Folder types of the main window's settings: both are application settings ("App").
+		/// </summary>
+		public enum Registry
+		{
+			APPLICATION = ARB_REG_LIST.ARB_APP_FOLDER,
+			PREFERENCE = ARB_REG_LIST.ARB_APP_FOLDER
+		}
+
 		public ArbRegistry()
 		{
 			try
@@ -33,7 +42,7 @@ namespace WaveExpress
 			try
 			{
 				// Create the ArbExpress root in the HKEY_CURRENT_USER tree or open it if already exists
-				m_AppRootKey = Registry.CurrentUser.CreateSubKey("Software\\Zalrotor\\ArbXpress");
+				m_AppRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Zalrotor\\ArbXpress");
 
 				if(m_AppRootKey == null)
 					bReturn = false;

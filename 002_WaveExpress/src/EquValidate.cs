@@ -37,6 +37,7 @@ namespace WaveExpress
 		}
 	}//End of IndyShannonInstSpec
 
+#if false // older copies of EquValidateUtil and the per-model validators: EquValidateUtil.cs and the *EquValidate.cs files are built
 	#region Base Class EquValidateUtil
 	public class EquValidateUtil
 	{
@@ -1355,4 +1356,5 @@ namespace WaveExpress
 		}
 	}//End of TourbillonClass
 	#endregion
+#endif
 }//End of Namespace

@@ -496,7 +496,7 @@ namespace WaveExpress
                             else
                             {
                                 short nCh = GetChannelSelected();
-                                m_ObjInstr.GetAFGOffsetMinMax(nCh, ref sMin, ref sMax);
+                                m_ObjInstr.GetAFGOffsetMinMax(nCh, out sMin, out sMax);
                                 dbMaxOffSet = Convert.ToDouble(sMax);
                                 dbMinOffSet = Convert.ToDouble(sMin);
                                 this.AFGVOffsetdomainUpDown.SetMaxMinStep(dbMaxOffSet, dbMinOffSet, .001);
@@ -533,7 +533,7 @@ namespace WaveExpress
                             else
                             {
                                short nCh = GetChannelSelected();
-                               m_ObjInstr.GetAFGAmplitudeMinMax(nCh, ref sMin, ref sMax);
+                               m_ObjInstr.GetAFGAmplitudeMinMax(nCh, out sMin, out sMax);
                                dbMaxOffSet = Convert.ToDouble(sMax);
                                dbMinAmp = Convert.ToDouble(sMin);
                                this.AFGVoltagedomainUpDown.SetMaxMinStep(dbMaxOffSet, dbMinAmp, 0.01);

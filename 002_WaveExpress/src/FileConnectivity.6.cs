@@ -25,7 +25,7 @@ namespace WaveExpress
 			string strPCLastPath = "";
 			// The stored path is expected to start with a three-character drive root such as
 			// "c:\"; a shorter or missing value throws in Substring and is caught below.
-			int nResult = objArbRegistry.ReadRegistry(0, "AWG/AFG File Transfer and Control", "PCPath", ref strPCLastPath);
+			bool nResult = objArbRegistry.ReadRegistry(0, "AWG/AFG File Transfer and Control", "PCPath", ref strPCLastPath);
 
 			// The path is split in two passes: the first counts the components after the root, the
 			// second fills an array sized from that count.

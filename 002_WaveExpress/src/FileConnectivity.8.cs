@@ -434,7 +434,7 @@ namespace WaveExpress
             string strOffsetLowerLimit = "";
             string strOffsetUpperLimit = "";
             short nChannel = GetChannelSelected();
-            m_ObjInstr.GetAFGOffsetMinMax(nChannel, ref strOffsetLowerLimit, ref strOffsetUpperLimit);
+            m_ObjInstr.GetAFGOffsetMinMax(nChannel, out strOffsetLowerLimit, out strOffsetUpperLimit);
             // These conversions throw if the instrument returns empty or non-numeric strings. The
             // catch below then leaves the offset range unchanged.
             dbMax = Convert.ToDouble(strOffsetUpperLimit);
@@ -517,7 +517,7 @@ namespace WaveExpress
             string strAmpLowerLimit = "";
             string strAmpUpperLimit = "";
             short nChannel = GetChannelSelected();
-            m_ObjInstr.GetAFGAmplitudeMinMax(nChannel, ref strAmpLowerLimit, ref strAmpUpperLimit);
+            m_ObjInstr.GetAFGAmplitudeMinMax(nChannel, out strAmpLowerLimit, out strAmpUpperLimit);
             dbMax = Convert.ToDouble(strAmpUpperLimit);
             dbMin = Convert.ToDouble(strAmpLowerLimit);
             AFGVoltagedomainUpDown.SetMaxMinStep(dbMax, dbMin, 0.01);
@@ -924,7 +924,7 @@ namespace WaveExpress
       else if (nSeries == (int)AWG_SERIES.AFG)
       {
         short nChannel = GetChannelSelected();
-        m_ObjInstr.GetAFGFreqMinMax(nChannel, ref strMin, ref strMax);
+        m_ObjInstr.GetAFGFreqMinMax(nChannel, out strMin, out strMax);
         dbMax = Convert.ToDouble(strMax);
         dbMin = Convert.ToDouble(strMin);
         

@@ -225,9 +225,13 @@ namespace WaveExpress
             }
             // Application.Exit is skipped when AppClose is already true, so an exit already under
             // way is not started twice.
-            if (AppClose != true)
+            if (AppClose != true && !m_bExitUnderWay)
             {
+                // Mono's Application.Exit raises this window's Closing again, whose handler calls
+                // Exit: the flag keeps that from starting the exit a second time.
+                m_bExitUnderWay = true;
                 Application.Exit();
+                m_bExitUnderWay = false;
             }
         }
 

@@ -69,17 +69,17 @@ namespace WaveExpress
             // Close socket connection
             try {
                 //Abort and wait only if Scopeacq window has been opned atleast onece.
-                if (l_objScopeAcq != null && ScopeAcquistion.t != null && ScopeAcquistion.t.IsAlive) {
+                if (l_objScopeAcq != null && ScopeAcquistion.m_InstrScannerThread != null && ScopeAcquistion.m_InstrScannerThread.IsAlive) {
                     // The scope worker thread is only touched if the acquisition window was
                     // created at least once. Abort is followed by Join so the thread has stopped
                     // before the sockets below are disconnected.
-                    ScopeAcquistion.t.Abort();
+                    ScopeAcquistion.m_InstrScannerThread.Abort();
 
-                    ScopeAcquistion.t.Join();
+                    ScopeAcquistion.m_InstrScannerThread.Join();
 
                     // This spin loop only runs if Join returns while IsAlive is still true.
                     // Thread.Sleep(0) gives up the time slice instead of burning the CPU.
-                    while (ScopeAcquistion.t.IsAlive)
+                    while (ScopeAcquistion.m_InstrScannerThread.IsAlive)
                         Thread.Sleep(0);
                 }
 

@@ -43,7 +43,7 @@ namespace WaveExpress
 
                 if (m_ConnectedInstrList.Count > 0)
                 {
-                    dnObjArb = ((ConnectedInstrDetails)m_connectedInstrDetails).m_objArbRef;
+                    dnObjArb = ((CONNECTEDINSTR_DETAILS)m_connectedInstrDetails).m_objArbRef;
                 }
                 if (dnObjArb != null)
                 {
@@ -245,7 +245,7 @@ namespace WaveExpress
             ArbBase p_objArb = null;	// Arbitrary Waveform Generator
             if (m_ConnectedInstrList.Count > 0)
             {
-                p_objArb = ((ConnectedInstrDetails)m_connectedInstrDetails).m_objArbRef;
+                p_objArb = ((CONNECTEDINSTR_DETAILS)m_connectedInstrDetails).m_objArbRef;
             }
             if (p_objArb != null && p_objArb.option6Available)
             {
@@ -292,7 +292,7 @@ namespace WaveExpress
             ArbBase dnObjArb = null;
             if (m_ConnectedInstrList.Count > 0)
             {
-                dnObjArb = ((ConnectedInstrDetails)m_connectedInstrDetails).m_objArbRef;
+                dnObjArb = ((CONNECTEDINSTR_DETAILS)m_connectedInstrDetails).m_objArbRef;
             }
             if (dnObjArb != null)
             {

@@ -36,7 +36,7 @@ namespace WaveExpress
 		protected   char        m_cPrev;
 		protected	string		m_sSelFunction;
 		protected    long       m_nPaddFactor;
-		protected    InstrumentSpec m_objInstSpec;
+		protected    InstrumentSpec m_objInstSpec = new InstrumentSpec();
 		protected    string[]   m_aInstDetails;
 		public		ArbInstSpec m_objArbInstSpec;
         public TourbillonInstSpec m_objTourbillonInstSpec;
