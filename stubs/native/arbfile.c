@@ -16,7 +16,7 @@
  * CSV formats (arbLoadCSVData*): 1 volts, 2 time,volt, 3 index,volt, 5 list of volts; items are split on
  * ',', ';', tabs and blanks; lines whose items are not numbers are passed over.
  * Saves return 0, or 47710 (the value ArbVisa tests for) when the file cannot be written.
- * Paths may hold backslashes: they are read as '/'.
+ * Paths may hold backslashes: they are read as '/'. arbLoadScopeWfmData, declared but never called, is not here.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -247,12 +247,6 @@ int arbLoadWfmData(int p_nType, const char *p_sName, INFO_WFM2 *p_pInfo, double 
 	p_pInfo->dblClock = sHead.dbClock;
 	p_pInfo->lDataBit = sHead.nDataBit;
 	return nRet;
-}
-
-/* Declared by CFileInterface.cs (never called there): loads a scope file the same way. */
-int arbLoadScopeWfmData(int p_nType, const char *p_sName, INFO_WFM2 *p_pInfo, double *p_pData, int *p_pM1, int *p_pM2)
-{
-	return arbLoadWfmData(p_nType, p_sName, p_pInfo, p_pData, p_pM1, p_pM2, 0);
 }
 
 /* Reads a text file in CSV format p_nFormat; counts every sample, stores at most p_nMax of them (arrays may be NULL).

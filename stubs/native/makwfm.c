@@ -13,8 +13,9 @@
  * Sinc: lZeroCrossings zero crossings each side of the peak. Exp rise/decay: damp factor k over a cycle.
  * Lorentz: peak at dblTimeDelay / 2 (the middle of a cycle when points = delay * rate * cycles),
  * dblHalfWidth the half width at half height, in seconds at the sample rate passed by ref.
- * Sweep: linear from dblStartFreq to dblStopFreq over dblDuration, repeated. Multi tone: equal sines
- * from dblStartFreq to dblEndFreq every dblToneSpacing, scaled to +-1. A rate of 0 is derived from the
+ * Sweep: linear from dblStartFreq to dblStopFreq over dblDuration, repeated (arbMakeWfmSweep_T, declared
+ * but never called, is not here). Multi tone: equal sines from dblStartFreq to dblEndFreq every
+ * dblToneSpacing, scaled to +-1. A rate of 0 is derived from the
  * points and duration (sweep) and handed back.
  * arbCalcScalar / arbCalcWfm: samples p_nStart..p_nStop, in place, op 0 add, 1 subtract, 2 multiply,
  * 3 divide (a zero divisor leaves the sample as it is); arbCalcWfm takes the other operand from the
@@ -222,11 +223,6 @@ void arbMakeWfmSweep(INFO_WFM *p_pWfm, double *p_pSR, INFO_SWEEP *p_pSweep, doub
 		double t = fmod(i / *p_pSR, dbDur);
 		Put(p_pWfm, p_pData, nFirst + i, sin(2 * M_PI * (f0 * t + (f1 - f0) * t * t / (2 * dbDur))));
 	}
-}
-
-void arbMakeWfmSweep_T(INFO_WFM *p_pWfm, double *p_pSR, INFO_SWEEP *p_pSweep, double *p_pData)
-{
-	arbMakeWfmSweep(p_pWfm, p_pSR, p_pSweep, p_pData);
 }
 
 void arbMakeWfmMultiTone(INFO_WFM *p_pWfm, double *p_pSR, INFO_MULTITONE *p_pTone, double *p_pData)
