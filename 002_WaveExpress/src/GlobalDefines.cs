@@ -88,16 +88,17 @@ namespace WaveExpress
 
 	/// <summary>
 	/// Control page of the file transfer dialog. AWDG and AFG are ArbBase.GetInstrType's 0 (AWG)
-	/// and 1 (AFG); AWG5K is CheckAWGSeries_NEW's 4 (AWG5000/AWG7000).
+	/// and 1 (AFG); AWG5K is CheckAWGSeries_NEW's 4 (AWG5000 and AWG7000). No ArbBase call reports
+	/// an AFG1000, AWG70000A or separate AWG7000 series, so AFG1K, AWG70KA and AWG7K match none.
 	/// </summary>
 	public enum UI_TYPE
 	{
 		AWDG = 0,
 		AFG = 1,
-		AFG1K = 2,
 		AWG5K = 4,
-		AWG7K = 5,
-		AWG70KA = 6
+		AFG1K = 9,
+		AWG7K = 10,
+		AWG70KA = 11
 	}
 
 	public enum AWG_MODEL_NO
