@@ -158,6 +158,7 @@ namespace WaveExpress
 			m_TdsScope = new ScopeVisa();
 			m_bVisa = true;
 			m_objArbVisa.VisaConnectEvent += new ArbVisa.ArbVisaStatusHandler(InstrumentConnect);
+			m_objArbEther.EtherConnectEvent += new CArbEther.ArbEtherStatusHandler(InstrumentConnect);
 
 			ReadfromRegistry();
 			// No Wave Book is open yet.
