@@ -235,6 +235,7 @@ namespace WaveExpress
 
                     #region AFG series
                     case  (int)WaveExpress.UI_TYPE.AFG:
+                    case (int)WaveExpress.AWG_SERIES.AFG:
                     case (int)WaveExpress.UI_TYPE.AFG1K:
                         string strAFGOutputState = "";
                         bFlag = m_ObjInstr.GetChannelState(p_nCh, ref strAFGOutputState);

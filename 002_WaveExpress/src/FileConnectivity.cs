@@ -434,10 +434,11 @@ namespace WaveExpress
 			{
 				string [] lstLogicalDrives = Environment.GetLogicalDrives();
 				// Only these three drive type codes get a root node; other drives are skipped.
-				// Each root is filled with one level of folders up front.
+				// Each root is filled with one level of folders up front. Outside Windows there is
+				// no kernel32: the one root, "/", is a fixed drive.
 				for(int nIndex = 0; nIndex < lstLogicalDrives.Length; nIndex++)
 				{
-					nDrivetype = PlatformInvokeKernel32.GetDriveType(lstLogicalDrives[nIndex]);  //To get the drive type
+					nDrivetype = (Path.DirectorySeparatorChar == '/') ? PlatformInvokeKernel32.DRIVE_FIXED : PlatformInvokeKernel32.GetDriveType(lstLogicalDrives[nIndex]);  //To get the drive type
 					if (nDrivetype == 3  ||nDrivetype == 2 ||nDrivetype == 5 )   //Check for the drive type.
 					{
 						DirectoryNode objRootNodeDir = new DirectoryNode(lstLogicalDrives[nIndex]);
@@ -447,7 +448,7 @@ namespace WaveExpress
 				}
 				if (m_objLocalDirTreeView.Nodes.Count != 0)
 				{
-					m_objLocalDirTreeView.SelectedNode = m_objLocalDirTreeView.Nodes[1];
+					m_objLocalDirTreeView.SelectedNode = m_objLocalDirTreeView.Nodes[Math.Min(1, m_objLocalDirTreeView.Nodes.Count - 1)];
 					m_objLocalDirTreeView.SelectedNode.Expand();
 				}
 			}
@@ -557,9 +558,10 @@ namespace WaveExpress
 						}
 
 						// These two are disposed before their fields are cleared, since after
-						// nulling they could no longer be reached.
+						// nulling they could no longer be reached. There is no transfer window
+						// when nothing was transferred.
 						m_objdomainUpDown.Dispose();
-						m_objFileTransferDlg.Dispose();
+						m_objFileTransferDlg?.Dispose();
 
 						ArbList = null;
 						m_ObjInstr = null;

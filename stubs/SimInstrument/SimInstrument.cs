@@ -410,6 +410,12 @@ namespace SimInstrument
 						memories.Add("\"" + setting.Selector + "\"");
 				return Text(string.Join(",", memories.ToArray()));
 			}
+			if (!bQuery && SameHeader(nodes, "SOUR:FUNC:USER") && args.Count > 0)
+			{
+				// a generator that plays a file names it by its path on the drive, and the drive
+				Store(nodes, "", "\"" + Resolve(Unquote(args[0])) + "\",\"" + (args.Count > 1 ? Unquote(args[1]) : "MAIN") + "\"", null);
+				return null;
+			}
 			if (SameHeader(nodes, "CURV"))
 				return Curve(bQuery, p_block);
 			if (bQuery)

@@ -1,0 +1,210 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using ArbConnect;
+using DevComponents.DotNetBar;
+using Xunit;
+
+namespace WaveExpress.Tests
+{
+	// The file transfer dialog as the main window opens it (MainForm.ArbFileTransfer), shown and
+	// driven through its toolbar, trees, lists and buttons, against the simulated instrument found
+	// through the VISA stand-in.
+	[Collection("VISA instrument")]
+	public class FileConnectivityTests : IDisposable
+	{
+		SimInstrument.SimInstrument m_instr;
+		MainForm m_objMainForm;
+		FileConnectivity m_objDlg;
+
+		static object Field(object obj, string name)
+		{
+			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+		}
+
+		static void Call(object obj, string name, params object[] args)
+		{
+			obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+		}
+
+		static void Pump(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done() && watch.ElapsedMilliseconds < 10000)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+		}
+
+		// The dialog opens as the main window opens it.
+		void OpenDialog()
+		{
+			m_objMainForm = new MainForm(null, null);
+			m_objMainForm.Show();
+			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+			CArbEther ether = (CArbEther)Field(m_objMainForm, "m_objArbEther");
+			ArrayList connected = (ArrayList)Field(m_objMainForm, "m_ConnectedInstrList");
+			ArrayList found = ArrayList.Synchronized((ArrayList)Field(m_objMainForm, "m_ArbList1"));
+			m_objDlg = new FileConnectivity(m_objMainForm, ref visa, ref ether, ref connected, ref found, false);
+			m_objDlg.Show();
+			// the scan of the instruments runs on its own thread and reports to the window
+			Pump(() => !FileConnectivity.t.IsAlive);
+		}
+
+		// The instrument is found through VISA, the dialog opens and scans, and the instrument's
+		// interface node is selected.
+		void Open(string model)
+		{
+			m_instr = SimInstrument.SimInstrument.Start(0, model);
+			Environment.SetEnvironmentVariable("VISA_STUB_ADDR", "127.0.0.1:" + m_instr.Port);
+			OpenDialog();
+			TreeView instruments = (TreeView)Field(m_objDlg, "m_objInstTreeView");
+			Pump(() => instruments.Nodes.Count == 2 && instruments.Nodes[1].Nodes.Count == 1);
+			Assert.StartsWith("AWG Ethernet", instruments.Nodes[0].Text);
+			Assert.Equal(model, instruments.Nodes[1].Text);
+			instruments.SelectedNode = instruments.Nodes[1].Nodes[0];
+			Assert.Equal("GPIB0::1::INSTR", instruments.SelectedNode.Text);
+		}
+
+		void Click(string item)
+		{
+			ToolStrip toolbar = null;
+			foreach (Control site in m_objDlg.Controls)
+				if (site.Controls.ContainsKey("Toolbar"))
+					toolbar = (ToolStrip)site.Controls["Toolbar"];
+			toolbar.Items[item].PerformClick();
+		}
+
+		public void Dispose()
+		{
+			if (m_objDlg != null)
+				m_objDlg.Dispose();
+			if (m_objMainForm != null)
+				m_objMainForm.Dispose();
+			Environment.SetEnvironmentVariable("VISA_STUB_ADDR", null);
+			if (m_instr != null)
+				m_instr.Dispose();
+		}
+
+		// The PC folder's node in the dialog's folder tree, opened level by level from "/".
+		TreeNode SelectFolder(string path)
+		{
+			TreeView folders = (TreeView)Field(m_objDlg, "m_objLocalDirTreeView");
+			TreeNode node = folders.Nodes[0];
+			foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				node.Expand();
+				node = node.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+			}
+			folders.SelectedNode = node;
+			return node;
+		}
+
+		// An AWG520 file goes from the PC to the instrument's main drive (dropped on the
+		// instrument's file list) and back into another PC folder (Copy and Paste menus).
+		[Fact]
+		public void CopiesAFileToTheInstrumentAndBack()
+		{
+			string from = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			string to = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(from);
+			Directory.CreateDirectory(to);
+			byte[] points = new byte[1000];
+			new Random(5).NextBytes(points);
+			Encoding latin1 = Encoding.GetEncoding(28591);
+			byte[] file = latin1.GetBytes("MAGIC 1000\r\n#41000" + latin1.GetString(points) + "CLOCK 1.0000000000e+09\r\n");
+			// listed in the folder, and read where ArbVisa joins folder and name
+			File.WriteAllBytes(Path.Combine(from, "RAMP.WFM"), file);
+			File.WriteAllBytes(from + "\\\\RAMP.WFM", file);
+			try
+			{
+				Open("AWG520");
+				Click("tb_Connect");
+				TreeView remoteFolders = (TreeView)Field(m_objDlg, "m_objRemoteTreeView");
+				Assert.Equal("MAIN", remoteFolders.SelectedNode.Text);
+
+				SelectFolder(from);
+				ListView pcFiles = (ListView)Field(m_objDlg, "m_objLocalDirListView");
+				pcFiles.Items.Cast<ListViewItem>().First(i => i.Text == "RAMP.WFM").Selected = true;
+				string drag = (string)m_objDlg.GetType().GetMethod("GetItemText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_objDlg, new object[] { pcFiles });
+				ListView instrFiles = (ListView)Field(m_objDlg, "m_objRemoteListView");
+				Call(m_objDlg, "m_objRemoteListView_DragDrop", instrFiles,
+					new DragEventArgs(new DataObject(DataFormats.Text, drag), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				ListViewItem copied = instrFiles.Items.Cast<ListViewItem>().First(i => i.Text == "RAMP.WFM");
+
+				SelectFolder(to);
+				copied.Selected = true;
+				((MenuItem)Field(m_objDlg, "m_RemoteListVCopyctxmenu")).PerformClick();
+				((MenuItem)Field(m_objDlg, "m_LocalListVPastectxmenu")).PerformClick();
+				Assert.Equal(file, File.ReadAllBytes(to + "\\\\RAMP.WFM").Take(file.Length));
+				Assert.Contains(pcFiles.Items.Cast<ListViewItem>(), i => i.Text == "RAMP.WFM");
+			}
+			finally
+			{
+				File.Delete(from + "\\\\RAMP.WFM");
+				File.Delete(to + "\\\\RAMP.WFM");
+				Directory.Delete(from, true);
+				Directory.Delete(to, true);
+			}
+		}
+
+		// The address set on the Ethernet node reaches the instrument's socket; the main window
+		// learns of the connection, and Disconnect ends it.
+		[Fact]
+		public void ConnectsAndDisconnectsOverTheLAN()
+		{
+			m_instr = SimInstrument.SimInstrument.Start(0, "AWG5014");
+			OpenDialog();
+			TreeView instruments = (TreeView)Field(m_objDlg, "m_objInstTreeView");
+			instruments.SelectedNode = instruments.Nodes[0];
+			IPAddress setAddress = new IPAddress();
+			setAddress.SetParent(m_objDlg);
+			setAddress.Show();
+			((TextBox)Field(setAddress, "m_txtIPAddress")).Text = "127.0.0.1:" + m_instr.Port;
+			((Button)Field(setAddress, "m_btnOK")).PerformClick();
+			setAddress.Dispose();
+			Assert.Equal("AWG Ethernet -( 127.0.0.1:" + m_instr.Port + " )", instruments.Nodes[0].Text);
+			Assert.StartsWith("Instrument Connected:     AWG5014", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			CONNECTEDINSTR_DETAILS connected = (CONNECTEDINSTR_DETAILS)((ArrayList)Field(m_objMainForm, "m_ConnectedInstrList"))[0];
+			Assert.Equal("ETHERNET", connected.m_strConnectionType);
+			Assert.Equal("LAN::127.0.0.1:" + m_instr.Port + "::INSTR", connected.m_strInterfaceString);
+
+			Click("tb_Disconnect");
+			Assert.False(connected.m_objArbRef.GetConnectionStatus());
+			Assert.Equal("Instrument Disconnected", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+		}
+
+		[Fact]
+		public void NoLANConnectionWhereNothingListens()
+		{
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			CArbEther ether = new CArbEther();
+			Assert.False(ether.ConnectToServer("127.0.0.1:" + port));
+			string model = "";
+			Assert.NotEqual(0u, ether.GetIDN(ref model));
+		}
+
+		[Fact]
+		public void ConnectsOverVisaAndSetsTheAFGAmplitudeThroughApply()
+		{
+			Open("AFG3102");
+			Click("tb_Connect");
+			Assert.StartsWith("Instrument Connected:", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			((domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown")).Text = "1.5";
+			((Button)Field(m_objDlg, "AFGApplybutton")).PerformClick();
+			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+			string volts = "";
+			Assert.True(visa.GetVoltage(1, ref volts));
+			Assert.Equal("1.5", volts);
+		}
+	}
+}
