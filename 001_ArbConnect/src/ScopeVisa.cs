@@ -176,7 +176,7 @@ namespace ArbConnect
 		}
 
 		/// <summary>
-		/// Reads *IDN? and keeps its model field ("TEKTRONIX,TDS 2024B,..." gives "TDS2024B") in
+		/// Reads *IDN? and keeps its model field ("MAKER,TDS 2024B,..." gives "TDS2024B") in
 		/// Model and its digits in nModelNum. Returns the model, or "" when the scope does not
 		/// answer.
 		/// </summary>

@@ -31,7 +31,7 @@ namespace WaveExpress
 			this.lbl_Name.Location = new System.Drawing.Point(16, 16);
 			this.lbl_Name.Name = "lbl_Name";
 			this.lbl_Name.Size = new System.Drawing.Size(300, 28);
-			this.lbl_Name.Text = "ArbExpress";
+			this.lbl_Name.Text = "WaveExpress";
 			// 
 			// lbl_Description
 			// 
@@ -62,7 +62,7 @@ namespace WaveExpress
 			this.Name = "About";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "About ArbExpress";
+			this.Text = "About WaveExpress";
 			this.ResumeLayout(false);
 		}
 	}

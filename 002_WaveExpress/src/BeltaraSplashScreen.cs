@@ -36,7 +36,7 @@ namespace WaveExpress
 			this.lblTitle.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 20F, System.Drawing.FontStyle.Bold);
 			this.lblTitle.ForeColor = System.Drawing.Color.White;
-			this.lblTitle.Text = "ArbExpress";
+			this.lblTitle.Text = "WaveExpress";
 			this.lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// lblStatus
 			this.lblStatus.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -53,7 +53,7 @@ namespace WaveExpress
 			this.Name = "BeltaraSplashScreen";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			this.Text = "ArbExpress";
+			this.Text = "WaveExpress";
 			this.TopMost = true;
 			this.ResumeLayout(false);
 		}

@@ -368,7 +368,7 @@ namespace WaveExpress
 				new DevComponents.DotNetBar.ButtonItem("mnu_HelpTopic", "&Help Topics"),
 				new DevComponents.DotNetBar.ButtonItem("mnu_HelpWnd", "Help on this &Window"),
 				new DevComponents.DotNetBar.ButtonItem("mnu_TechSupport", "&Copyright and Support"),
-				new DevComponents.DotNetBar.ButtonItem("mnu_About", "&About ArbExpress...")});
+				new DevComponents.DotNetBar.ButtonItem("mnu_About", "&About WaveExpress...")});
 			barMainMenu.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
 				mnu_File, mnu_View, mnuCh_Edit, mnuCh_Display, mnu_Waveform, mnu_Comm, mnu_Window, mnu_Help});
 			// 
@@ -649,7 +649,7 @@ namespace WaveExpress
 			this.IsMdiContainer = true;
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			this.Text = "ArbExpress";
+			this.Text = "WaveExpress";
 			this.dotNetBarManager1.ParentForm = this;
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.ClosingMainAppHandler);
 			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.MainForm_Layout);

@@ -1,4 +1,4 @@
-// Stand-in for the user32 window calls the program makes at exit (ArbExpress.cs Kill2,
+// Stand-in for the user32 window calls the program makes at exit (Kill2 in MainForm,
 // KillTheUnWantedThreads) to close stray helper windows of its own process. Outside Windows there
 // are no such windows: the searches find none, enumerations visit none, and messages go nowhere.
 // Compiled into WaveExpress.exe.
