@@ -108,7 +108,7 @@ namespace WaveExpress
 		private uint m_nArbFail = ArbBase.m_nFail;
 		private DateTime m_dt;
 
-		private bool AppClose;
+		public bool AppClose;
 		/// <summary>
 		/// Set while Exit runs Application.Exit.
 		/// </summary>
