@@ -190,16 +190,16 @@ namespace WaveExpress
 		}
 
 		/// <summary>
-		/// Shows the page inside p_objHost (WfmProperties), whose buttons then close the dialog.
+		/// Moves the fields (not the buttons) into p_objHost, a page of WfmProperties, whose
+		/// buttons then close the dialog; this form itself is not shown.
 		/// </summary>
 		internal void ShowAsPage(Control p_objHost)
 		{
-			this.TopLevel = false;
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-			btn_Ok.Visible = false;
-			btn_Cancel.Visible = false;
-			p_objHost.Controls.Add(this);
-			this.Show();
+			this.Controls.Remove(btn_Ok);
+			this.Controls.Remove(btn_Cancel);
+			Control[] aFields = new Control[this.Controls.Count];
+			this.Controls.CopyTo(aFields, 0);
+			p_objHost.Controls.AddRange(aFields);
 		}
 
 		/// <summary>

@@ -23,6 +23,7 @@ namespace WaveExpress
 		private System.Windows.Forms.RadioButton rb_NewWnd;
 		private System.Windows.Forms.RadioButton rb_ExistingWnd;
 		private System.Windows.Forms.ComboBox cmb_WaveBook;
+		private System.Windows.Forms.Panel pnl_Clock;
 		private System.Windows.Forms.RadioButton rb_KeepClock;
 		private System.Windows.Forms.RadioButton rb_NewClock;
 		private System.Windows.Forms.Button btn_Ok;
@@ -79,6 +80,7 @@ namespace WaveExpress
 			this.rb_NewWnd = new System.Windows.Forms.RadioButton();
 			this.rb_ExistingWnd = new System.Windows.Forms.RadioButton();
 			this.cmb_WaveBook = new System.Windows.Forms.ComboBox();
+			this.pnl_Clock = new System.Windows.Forms.Panel();
 			this.rb_KeepClock = new System.Windows.Forms.RadioButton();
 			this.rb_NewClock = new System.Windows.Forms.RadioButton();
 			this.btn_Ok = new System.Windows.Forms.Button();
@@ -105,8 +107,7 @@ namespace WaveExpress
 			this.tab_MultiWfm.Controls.Add(this.rb_NewWnd);
 			this.tab_MultiWfm.Controls.Add(this.rb_ExistingWnd);
 			this.tab_MultiWfm.Controls.Add(this.cmb_WaveBook);
-			this.tab_MultiWfm.Controls.Add(this.rb_KeepClock);
-			this.tab_MultiWfm.Controls.Add(this.rb_NewClock);
+			this.tab_MultiWfm.Controls.Add(this.pnl_Clock);
 			this.tab_MultiWfm.Name = "tab_MultiWfm";
 			this.tab_MultiWfm.Text = "Multi Waveform";
 			// 
@@ -134,9 +135,17 @@ namespace WaveExpress
 			this.cmb_WaveBook.Size = new System.Drawing.Size(180, 21);
 			this.cmb_WaveBook.SelectedIndexChanged += new System.EventHandler(this.MultiWfm_Changed);
 			// 
+			// pnl_Clock: the clock choice, a radio group of its own
+			// 
+			this.pnl_Clock.Controls.Add(this.rb_KeepClock);
+			this.pnl_Clock.Controls.Add(this.rb_NewClock);
+			this.pnl_Clock.Location = new System.Drawing.Point(36, 92);
+			this.pnl_Clock.Name = "pnl_Clock";
+			this.pnl_Clock.Size = new System.Drawing.Size(270, 52);
+			// 
 			// rb_KeepClock
 			// 
-			this.rb_KeepClock.Location = new System.Drawing.Point(36, 96);
+			this.rb_KeepClock.Location = new System.Drawing.Point(0, 4);
 			this.rb_KeepClock.Name = "rb_KeepClock";
 			this.rb_KeepClock.Size = new System.Drawing.Size(260, 20);
 			this.rb_KeepClock.Text = "&Keep the Wave Book clock";
@@ -144,7 +153,7 @@ namespace WaveExpress
 			// 
 			// rb_NewClock
 			// 
-			this.rb_NewClock.Location = new System.Drawing.Point(36, 120);
+			this.rb_NewClock.Location = new System.Drawing.Point(0, 28);
 			this.rb_NewClock.Name = "rb_NewClock";
 			this.rb_NewClock.Size = new System.Drawing.Size(260, 20);
 			this.rb_NewClock.Text = "&Use the new waveform clock";
