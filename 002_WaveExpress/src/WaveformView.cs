@@ -158,9 +158,10 @@ namespace WaveExpress
 		}
 
 		/// <summary>
-		/// Shows series p_nWfm and makes it the active waveform. The display loads a slot once
-		/// (loading sets up its scroll bars and mouse handlers and counts the waveform); a slot
-		/// already loaded is only shown again with its new data over its whole length.
+		/// Shows series p_nWfm and makes it the active waveform, showing the window too (a book
+		/// made for a standard waveform or an equation is created hidden). The display loads a
+		/// slot once (loading sets up its scroll bars and mouse handlers and counts the waveform);
+		/// a slot already loaded is only shown again with its new data over its whole length.
 		/// </summary>
 		public void LoadWaveform(int p_nWfm)
 		{
@@ -188,6 +189,8 @@ namespace WaveExpress
 				}
 				UpdateCaption();
 				SetCurosrDiff();
+				if (!this.Visible)
+					this.Show();
 			}
 			catch
 			{
