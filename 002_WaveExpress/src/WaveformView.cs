@@ -604,6 +604,13 @@ namespace WaveExpress
 				{
 					e.Cancel = true;
 				}
+				else
+				{
+					// Not saved on purpose: exiting closes the windows a second time (Exit after
+					// the main window's own closing), which must not ask again.
+					m_objDoc.isDirty[0] = false;
+					m_objDoc.isDirty[1] = false;
+				}
 			}
 			m_objMainForm.AppClose = e.Cancel;
 		}
