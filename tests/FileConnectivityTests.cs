@@ -193,6 +193,50 @@ namespace WaveExpress.Tests
 			Assert.NotEqual(0u, ether.GetIDN(ref model));
 		}
 
+		// Send Waveform > Channel 1 of the main window, with an AWG520 connected in the dialog:
+		// the active Wave Book's file goes to the instrument and plays on channel 1.
+		[Fact]
+		public void SendsTheActiveWaveformToChannel1()
+		{
+			Open("AWG520");
+			Click("tb_Connect");
+			m_objDlg.Close();
+			string path = Path.Combine(Path.GetTempPath(), "send" + Guid.NewGuid().ToString("N").Substring(0, 4) + ".wfm");
+			double[] data = new double[1024];
+			for (int i = 0; i < data.Length; i++)
+				data[i] = Math.Sin(i / 50.0);
+			INFO_WFM2 info = new INFO_WFM2();
+			info.lSize = data.Length;
+			info.dblClock = 1e8;
+			int[] m1 = new int[data.Length], m2 = new int[data.Length];
+			CFileManager saver = new CFileManager();
+			saver.SetInfo_wfm2(ref info);
+			saver.SetData(ref data, ref m1, ref m2);
+			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
+			// where ArbVisa joins folder and name
+			string sent = Path.GetDirectoryName(path) + "\\\\" + Path.GetFileName(path);
+			File.Copy(path, sent);
+			try
+			{
+				Call(m_objMainForm, "Open_CmdLine", path);
+				DotNetBarManager bars = (DotNetBarManager)Field(m_objMainForm, "dotNetBarManager1");
+				BaseItem channel1 = bars.Bars["InstBar"].Items["tb_SendWfm"].SubItems["mnuCh 1"];
+				Call(m_objMainForm, "dotNetBarManager1_ItemClick", channel1, EventArgs.Empty);
+				ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+				string file = "", volts = "";
+				Assert.True(visa.GetCurrentFile(1, ref file));
+				Assert.Equal(Path.GetFileName(path), file);
+				Assert.True(visa.GetVoltage(1, ref volts));
+				WaveformView book = (WaveformView)m_objMainForm.ActiveMdiChild;
+				Assert.Equal(book.GetDocument().GetWaveformSeries(0).Amplitude.ToString("f"), volts);
+			}
+			finally
+			{
+				File.Delete(path);
+				File.Delete(sent);
+			}
+		}
+
 		[Fact]
 		public void ConnectsOverVisaAndSetsTheAFGAmplitudeThroughApply()
 		{

@@ -467,6 +467,15 @@ namespace WaveExpress
 					case "mnu_SaveAs":
 						SaveWaveform(m_nActiveWaveform, true);
 						break;
+					case "tb_SendWfm":
+					case "mnu_SendWfm":
+						// The instrument takes the waveform's file: it is saved first.
+						if (SaveWaveform(m_nActiveWaveform, false))
+						{
+							WaveformSeries objSeries = m_objDoc.GetWaveformSeries(m_nActiveWaveform);
+							m_objMainForm.SendWaveform(objSeries.m_sFilePath, objSeries.Amplitude, objSeries.Offset, (short)m_nChannelNo, m_objMainForm.ChannelOutput);
+						}
+						break;
 				}
 			}
 			catch
