@@ -26,8 +26,8 @@ namespace WaveExpress
             public const int DRIVE_REMOVABLE=2;
             public const int DRIVE_CDROM=5;
 
-            [DllImport("KERNEL32",CharSet = CharSet.Auto)]
-            public static extern int GetDriveType(string lpRootPathName);
+            // kernel32's drive type of a root, taken from System.IO (same numbers): Mono has no KERNEL32
+            public static int GetDriveType(string lpRootPathName) { return (int)new DriveInfo(lpRootPathName).DriveType; }
         }
         
         public class AddDelegate
@@ -2304,6 +2304,20 @@ namespace WaveExpress
             this.dotNetBarMgr1.RightDockSite = this.barRightDockSite;
             this.dotNetBarMgr1.TopDockSite = this.barTopDockSite;
             this.dotNetBarMgr1.ItemClick += new System.EventHandler(this.dotNetBarMgr1_ItemClick);
+            // 
+            // bar1: its definition file is lost, so it is built here
+            // 
+            DevComponents.DotNetBar.Bar bar1 = new DevComponents.DotNetBar.Bar("bar1", "Scope Acquisition", DevComponents.DotNetBar.eBarType.Toolbar);
+            bar1.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
+                new DevComponents.DotNetBar.ButtonItem("tb_Refresh", "Refresh"),
+                new DevComponents.DotNetBar.ButtonItem("tb_Connect", "Connect"),
+                new DevComponents.DotNetBar.ButtonItem("tb_Disconnect", "Disconnect"),
+                new DevComponents.DotNetBar.ButtonItem("tb_Properties", "Properties"),
+                new DevComponents.DotNetBar.ButtonItem("tb_NewWindow", "Open in New Window"),
+                new DevComponents.DotNetBar.ButtonItem("tb_Filter", "Filter..."),
+                new DevComponents.DotNetBar.ButtonItem("tb_EnableFilter", "Filter On/Off"),
+                new DevComponents.DotNetBar.ButtonItem("tb_Help", "Help")});
+            this.dotNetBarMgr1.Bars.Add(bar1);
             // 
             // barBottomDockSite
             // 
