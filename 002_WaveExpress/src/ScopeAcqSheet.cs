@@ -542,9 +542,9 @@ namespace WaveExpress
 				if (e.Size == 1)
 				{
 					m_objFileTransferDlg.Show();
+					Application.DoEvents();
 				}
 				m_objFileTransferDlg.UpdateProgressBar((int)e.Size);
-				Application.DoEvents();
 			}
 			catch
 			{
