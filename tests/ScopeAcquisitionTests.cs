@@ -26,6 +26,7 @@ namespace WaveExpress.Tests
 		{
 			Directory.CreateDirectory(m_sDir);
 			MainForm.documentCount = 0;
+			ScopeAcquistion.m_InstrScannerThread = null;
 		}
 
 		public void Dispose()
@@ -78,7 +79,8 @@ namespace WaveExpress.Tests
 		}
 
 		// Clicks the Communication menu item, which shows the window T modally, and drives that
-		// window from a timer; the window is closed after (if drive left it open).
+		// window from a timer once its Load has started the scan (the dialog's Load handles window
+		// messages before); the window is closed after.
 		void RunModal<T>(string item, Action<T> drive) where T : Form
 		{
 			Exception error = null;
@@ -87,7 +89,7 @@ namespace WaveExpress.Tests
 				timer.Tick += delegate
 				{
 					T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-					if (form == null)
+					if (form == null || ScopeAcquistion.m_InstrScannerThread == null)
 						return;
 					timer.Stop();
 					try { drive(form); }
@@ -154,18 +156,20 @@ namespace WaveExpress.Tests
 				Select(scopes, scopes.Nodes[0].Nodes[0].Nodes[0]);
 				Assert.Equal("CH1", scopes.SelectedNode.Text);
 
-				// The PC folder tree starts at the file system's root.
-				TreeNode folder = folders.Nodes[0];
-				Assert.Equal("/", folder.Text);
+				// The PC folder tree starts at the file system's root; a folder double-clicked in the
+				// files list is selected in the tree (its collapsed parent expanded first).
+				folders.SelectedNode = folders.Nodes[0];
+				Assert.Equal("/", folders.SelectedNode.Text);
+				ListView files = Field<ListView>(dialog, "m_objLocalFilesListView");
 				foreach (string name in m_sDir.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 				{
-					folder.Expand();
-					folder = folder.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+					files.Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
+					typeof(Control).GetMethod("OnDoubleClick", Private).Invoke(files, new object[] { EventArgs.Empty });
 				}
-				folders.SelectedNode = folder;
+				Assert.Equal(Path.GetFileName(m_sDir), folders.SelectedNode.Text);
 				Field<MenuItem>(dialog, "mnAcquire").PerformClick();
 				Field<MenuItem>(dialog, "menuItem5").PerformClick();
-				Assert.Equal("TDS2024_CH1.wfm", Field<ListView>(dialog, "m_objLocalFilesListView").Items[0].Text);
+				Assert.Equal("TDS2024_CH1.wfm", files.Items[0].Text);
 
 				CFileManager opener = new CFileManager(new CalibMDIDoc(null, file, 2));
 				opener.SetFilePath(file);

@@ -3498,6 +3498,9 @@ namespace WaveExpress
                 // "C:\", so paths are built from the node texts.
                 DirectoryInfo l_objDirectory = new DirectoryInfo(l_objSelectedTreeNode.FullPath);
                 TreeNode l_objCurNode = null;
+                // The folder is expanded (its subfolders refilled) before one is selected: selecting
+                // under a collapsed node expands it, and BeforeExpand would clear the node selected.
+                l_objSelectedTreeNode.Expand();
                 l_objCurNode = l_objSelectedTreeNode.FirstNode;
                 if (l_objCurNode == null)
                     return;
