@@ -408,14 +408,22 @@ namespace WaveExpress
 		}
 
 		/// <summary>
-		/// Opens the waveform properties for this dialog's document; an instrument chosen there
-		/// (MainForm.InstrName) is taken up unless one is connected.
+		/// Opens the waveform properties for this dialog's document and takes up what was changed
+		/// there: the instrument (MainForm.InstrName, unless one is connected), the points and the
+		/// clock.
 		/// </summary>
 		private void btn_Properties_Click(object sender, System.EventArgs e)
 		{
+			string sInstrName = m_objMainForm.InstrName;
+			long nPoints = m_objMainForm.m_nWaveformSize;
+			double dbSR = m_objMainForm.m_dbSR;
 			m_objMainForm.InvokeWaveformProperties_Ex((ushort)WfmPropPages.WAVEFORM, true, ref m_objDoc, this);
-			if (!m_bConnected && m_objMainForm.InstrName != m_sInstrName)
+			if (!m_bConnected && m_objMainForm.InstrName != sInstrName)
 				SetInstrument(m_objMainForm.InstrName);
+			if (m_objMainForm.m_nWaveformSize != nPoints)
+				textBox_Points.Text = m_objMainForm.m_nWaveformSize.ToString();
+			if (m_objMainForm.m_dbSR != dbSR)
+				textBox_SamplingRate.Text = m_objEquValidate.FormatValue(m_objMainForm.m_dbSR);
 		}
 
 		private void btn_Open_Click(object sender, System.EventArgs e)

@@ -496,7 +496,7 @@ namespace WaveExpress
 			ShowRow(textBox_ToneSpacing, m_nWaveType == MULTITONE);
 			ShowRow(comboBox_NoiseType, m_nWaveType == NOISE);
 			rb_Basic.Visible = rb_Advanced.Visible = !m_bTourbillon && IsPeriodic;
-			flowLayoutPanel_Horizontal.Top = rb_Basic.Visible ? 42 : 18;
+			flowLayoutPanel_Horizontal.Top = !m_bTourbillon && IsPeriodic ? 42 : 18;
 			groupBox_Horizontal.Visible = !m_bTourbillonCtl;
 			// The control validates its fields whenever the form validates its children, so it
 			// is on the form only while it is in use.
@@ -696,8 +696,9 @@ namespace WaveExpress
 		/// </summary>
 		private void btn_Properties_Click(object sender, System.EventArgs e)
 		{
+			string sInstrName = m_objMainForm.InstrName;
 			m_objMainForm.InvokeWaveformProperties_Ex((ushort)WfmPropPages.WAVEFORM, true, ref m_objDoc, this);
-			if (!m_bConnected && m_objMainForm.InstrName != m_sInstrName)
+			if (!m_bConnected && m_objMainForm.InstrName != sInstrName)
 			{
 				SetInstrument(m_objMainForm.InstrName);
 				InitFunction();
