@@ -510,15 +510,35 @@ namespace WaveExpress
 			objSeries.SetWaveformData(dbData, nMarker1, nMarker2);
 			objSeries.CreateWFM2Struct(dbSR, nPoints, 0);
 			objSeries.SetSamplingRate(dbSR);
+			try
+			{
+				objSeries.InstrumentID = Convert.ToInt32(new Utils().GetIDFromInstrument(m_sInstrName));
+			}
+			catch
+			{
+			}
 			m_objDoc.SetWaveformSize(nPoints);
 			m_objDoc.SetWaveformSamplingRate(dbSR);
 			if (checkBox_Send.Checked && m_bConnected)
-			{
-				m_objDoc.SaveDocument(m_objDoc.WfmSeriesList.Count - 1, m_sInstrName == "AWG2021" || m_sInstrName == "AWG2005");
-				m_objMainForm.FromEquEditor = true;
-				m_objMainForm.SendWaveform(objSeries.m_sFilePath, objSeries.Amplitude, objSeries.Offset);
-			}
+				SendToInstrument(objSeries);
 			this.DialogResult = DialogResult.OK;
+		}
+
+		/// <summary>
+		/// Saves the waveform in the file type of the instrument (.tfw for the AFG3000 table, .csv
+		/// for an MDO) and sends it to channel 1 of the connected instrument through
+		/// MainForm.SendWaveform. The save writes what the window shows, so the window is loaded
+		/// first.
+		/// </summary>
+		private void SendToInstrument(WaveformSeries p_objSeries)
+		{
+			if (m_objEquValidate is TourbillonEquValidate)
+				p_objSeries.SetFilePath(Path.ChangeExtension(p_objSeries.m_sFilePath, m_sInstrName.StartsWith("MDO") ? "csv" : "tfw"));
+			m_objDoc.UpdateAllViews_EX();
+			m_objDoc.LoadWaveform();
+			m_objDoc.SaveDocument(m_objDoc.WfmSeriesList.Count - 1, m_sInstrName == "AWG2021" || m_sInstrName == "AWG2005");
+			m_objMainForm.FromEquEditor = true;
+			m_objMainForm.SendWaveform(p_objSeries.m_sFilePath, p_objSeries.Amplitude, p_objSeries.Offset);
 		}
 
 		/// <summary>
