@@ -397,7 +397,7 @@ namespace WaveExpress
 				errMessage = "1202:\nInvalid Value";
 				return false;
 			}
-			if(m_dbFrequency==0)
+			if(m_dbStartFrequency==0)
 			{
 				errMessage = "1201:\nenter a value";
 				return false;
@@ -426,7 +426,7 @@ namespace WaveExpress
 				errMessage = "1202:\nInvalid Value";
 				return false;
 			}
-			if(m_dbFrequency==0)
+			if(m_dbEndFrequency==0)
 			{
 				errMessage = "1201:\nenter a value";
 				return false;
