@@ -810,5 +810,74 @@ namespace DisplayComponent
 			return aData;
 		}
 		#endregion
+
+		#region Host commands
+		/// <summary>
+		/// Takes the samples between the cursors out of every waveform and pushes one CUT entry
+		/// per waveform in ascending index order, as ArbPaste does, so undo puts the block back at
+		/// its start and redo takes it out again. A range holding the whole record is left alone.
+		/// </summary>
+		public void ArbWfmCut()
+		{
+			long nStart = 0, nEnd = 0;
+			bool bCrossed = false;
+			GetCursorPoint(ref nStart, ref nEnd, ref bCrossed);
+			if (nEnd - nStart + 1 >= m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0))
+				return;
+			for (int i = 0; i < m_nWfmCount; i++)
+			{
+				EditWaveform objWfmEdit = new EditWaveform(1, 1);
+				objWfmEdit.m_nStart = nStart;
+				objWfmEdit.m_nEnd = nEnd;
+				objWfmEdit.m_nOperationType = EditOperation.CUT;
+				objWfmEdit.m_aWfmData = GetEditedData(nStart, nEnd, i);
+				objWfmEdit.m_aMkr1Data = GetEditedMkr1Data(nStart, nEnd, i);
+				objWfmEdit.m_aMkr2Data = GetEditedMkr2Data(nStart, nEnd, i);
+				objWfmEdit.m_nEditXMax = m_objWfmData[i].xMax;
+				objWfmEdit.m_nEditXMin = m_objWfmData[i].xMin;
+				objWfmEdit.m_nWfmID = i;
+				SetCursorPosinStack(ref objWfmEdit, bCrossed, nStart, nEnd);
+				m_objUndoStack.Push(objWfmEdit);
+				ModifyWfmData(objWfmEdit, i);
+				if (m_objZoomPosStack.Count == 0 || m_objWfmData[i].xMax > m_objWfmData[i].Data.GetLength(0) - 1)
+					m_objWfmData[i].xMax = m_objWfmData[i].Data.GetLength(0) - 1;
+			}
+			FireEnableUndoEvent(true);
+			if (m_objRedoStack.Count > 0)
+			{
+				m_objRedoStack.Clear();
+				FireEnableRedoEvent(false);
+			}
+			ValidateCursorPos();
+			SetCursorPosition(m_objCursor1.m_nSamplingIndex, m_objCursor2.m_nSamplingIndex);
+			SetScrollHDim();
+			if (m_objZoomPosStack.Count == 0)
+				SetYAxisParam();
+			InvalidateDispComp();
+		}
+
+		/// <summary>
+		/// Whether the graticule lines are drawn; setting it redraws and tells the host
+		/// (ArbGraticuleTrackStateChanged).
+		/// </summary>
+		public bool GraticuleVisible
+		{
+			get { return m_bEnableGraticule; }
+			set
+			{
+				m_bEnableGraticule = value;
+				FireEnableGraticuleEvent();
+				InvalidateDispComp();
+			}
+		}
+
+		/// <summary>
+		/// The point-draw points of the current waveform, for the host's point table.
+		/// </summary>
+		public PointDrawData GetPointDrawData()
+		{
+			return m_objWfmData[m_nCurrentWfmIndex].m_PointDrawData;
+		}
+		#endregion
 	}
 }
