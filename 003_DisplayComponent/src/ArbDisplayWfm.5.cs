@@ -218,7 +218,8 @@ namespace DisplayComponent
                         break;
 
                     case (int)PastePosition.PASTE_END:
-                        nStartPoint = m_objWfmData[m_nCurrentWfmIndex].xMax;
+                        // The block goes in after the last sample in view.
+                        nStartPoint = m_objWfmData[m_nCurrentWfmIndex].xMax + 1;
                         break;
                 }
 
