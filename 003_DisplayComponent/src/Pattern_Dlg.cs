@@ -153,7 +153,7 @@ namespace DisplayComponent
 			this.button_Ok.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.button_Ok.Location = new System.Drawing.Point(24, 168);
 			this.button_Ok.Name = "button_Ok";
-			this.button_Ok.Size = new System.Drawing.Size(62, 20);
+			this.button_Ok.Size = new System.Drawing.Size(62, 24);
 			this.button_Ok.TabIndex = 3;
 			this.button_Ok.Text = "&OK";
 			this.button_Ok.Click += new System.EventHandler(this.button_Ok_Click);
@@ -164,7 +164,7 @@ namespace DisplayComponent
 			this.button_Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.button_Cancel.Location = new System.Drawing.Point(88, 168);
 			this.button_Cancel.Name = "button_Cancel";
-			this.button_Cancel.Size = new System.Drawing.Size(62, 20);
+			this.button_Cancel.Size = new System.Drawing.Size(62, 24);
 			this.button_Cancel.TabIndex = 4;
 			this.button_Cancel.Text = "&Cancel";
 			// 
@@ -209,7 +209,7 @@ namespace DisplayComponent
 			this.button_Help.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.button_Help.Location = new System.Drawing.Point(152, 168);
 			this.button_Help.Name = "button_Help";
-			this.button_Help.Size = new System.Drawing.Size(62, 20);
+			this.button_Help.Size = new System.Drawing.Size(62, 24);
 			this.button_Help.TabIndex = 6;
 			this.button_Help.Text = "&Help";
 			this.button_Help.Click += new System.EventHandler(this.button_Help_Click);
