@@ -35,6 +35,16 @@ namespace WaveExpress
 		/// </summary>
 		private DotNetBarManager m_objBarManager;
 		private LabelItem m_objClockLabel;
+		/// <summary>
+		/// The menu of a right click on the plot: the paste positions of ArbWfmPaste and the
+		/// waveform math of this window.
+		/// </summary>
+		private System.Windows.Forms.ContextMenu contextMenu_Display;
+		private System.Windows.Forms.MenuItem mnuPasteStart;
+		private System.Windows.Forms.MenuItem mnuPasteEnd;
+		private System.Windows.Forms.MenuItem mnuPasteCursor;
+		private System.Windows.Forms.MenuItem mnuReplace;
+		private System.Windows.Forms.MenuItem mnuMath;
 
 		public WaveformView(CalibMDIDoc p_objDoc, MainForm p_objMainForm)
 		{
@@ -46,7 +56,19 @@ namespace WaveExpress
 		private void InitializeComponent()
 		{
 			this.arbDisplayWfm1 = new DisplayComponent.ArbDisplayWfm();
+			this.contextMenu_Display = new System.Windows.Forms.ContextMenu();
+			this.mnuPasteStart = new System.Windows.Forms.MenuItem("Paste at &Start", new System.EventHandler(this.mnuPaste_Click));
+			this.mnuPasteEnd = new System.Windows.Forms.MenuItem("Paste at &End", new System.EventHandler(this.mnuPaste_Click));
+			this.mnuPasteCursor = new System.Windows.Forms.MenuItem("Paste at &Cursor", new System.EventHandler(this.mnuPaste_Click));
+			this.mnuReplace = new System.Windows.Forms.MenuItem("&Replace Between Cursors", new System.EventHandler(this.mnuPaste_Click));
+			this.mnuMath = new System.Windows.Forms.MenuItem("Waveform &Math...", new System.EventHandler(this.mnuMath_Click));
 			this.SuspendLayout();
+			// 
+			// contextMenu_Display
+			// 
+			this.contextMenu_Display.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.mnuPasteStart, this.mnuPasteEnd, this.mnuPasteCursor, this.mnuReplace, new System.Windows.Forms.MenuItem("-"), this.mnuMath});
+			EnabledPasteCMnu(GlobalClass.IsDataAvailable);
 			// 
 			// arbDisplayWfm1
 			// 
@@ -66,6 +88,7 @@ namespace WaveExpress
 			this.arbDisplayWfm1.ArbPDModeEvent += new ArbDisplayWfm.ArbWfmPDModeHandler(this.arbDisplayWfm1_ArbPDModeEvent);
 			this.arbDisplayWfm1.ArbActiveWfmEvent += new ArbDisplayWfm.ArbActiveWfmEventHandler(this.arbDisplayWfm1_ArbActiveWfmEvent);
 			this.arbDisplayWfm1.cursorDragBegin += new ArbDisplayWfm.ArbWfmCursorEventHandler(this.arbDisplayWfm1_cursorDragBegin);
+			this.arbDisplayWfm1.ArbDispContextMenuEvt += new ArbDisplayWfm.ArbDispContextMenuEventHandler(this.arbDisplayWfm1_ArbDispContextMenuEvt);
 			// 
 			// WaveformView
 			// 
@@ -460,6 +483,139 @@ namespace WaveExpress
 			{
 				switch (p_objItem.Name)
 				{
+					case "tb_Undo":
+					case "mnuCh_Undo":
+						arbDisplayWfm1.ArbWfmUndo();
+						break;
+					case "tb_Redo":
+					case "mnuCh_Redo":
+						arbDisplayWfm1.ArbWfmRedo();
+						break;
+					case "tb_Cut":
+					case "mnuCh_Cut":
+						CopySelection();
+						arbDisplayWfm1.ArbWfmCut();
+						break;
+					case "tb_Copy":
+						CopySelection();
+						break;
+					case "tb_Paste":
+					case "mnuCh_Paste":
+						// With the preference to ask for the paste type the paste menu comes up
+						// over the plot; else the block goes in at the active cursor.
+						if (m_objMainForm.ShowPasteType)
+							ShowDisplayMenu(arbDisplayWfm1.m_WfmDisplayPicCtrl.PointToClient(Control.MousePosition));
+						else
+							Paste((int)ArbDisplayWfm.PastePosition.PASTE_SAMPLE);
+						break;
+					case "tb_ZoomIn":
+					case "mnuCh_ZoomIn":
+						arbDisplayWfm1.SetZoomMode((int)ArbDisplayWfm.ZOOM_MODE.FHZMODE, !((ButtonItem)p_objItem).Checked);
+						UpdateState();
+						break;
+					case "tb_HorZoomIn":
+					case "mnuCh_HorZoomIn":
+						arbDisplayWfm1.SetZoomMode((int)ArbDisplayWfm.ZOOM_MODE.HZMODE, !((ButtonItem)p_objItem).Checked);
+						UpdateState();
+						break;
+					case "tb_ZoomOut":
+					case "mnuCh_ZoomOut":
+						arbDisplayWfm1.ArbZoomOut();
+						break;
+					case "tb_Fit2Wnd":
+					case "mnuCh_Fit2Wnd":
+						arbDisplayWfm1.ArbZoomFit();
+						break;
+					case "mnuCh_Graticule":
+						arbDisplayWfm1.GraticuleVisible = !arbDisplayWfm1.GraticuleVisible;
+						break;
+					case "mnuCh_TimeScale":
+					{
+						bool bTime = arbDisplayWfm1.GetXUnitType() != (int)ArbDisplayWfm.XUnitType.UNIT_TIME;
+						arbDisplayWfm1.SetXUnitType(bTime ? (int)ArbDisplayWfm.XUnitType.UNIT_TIME : (int)ArbDisplayWfm.XUnitType.UNIT_SAMPLES);
+						arbDisplayWfm1.InvalidateDispComp();
+						m_objMainForm.SetTimescale(bTime);
+						break;
+					}
+					case "tb_Cursor":
+						arbDisplayWfm1.m_bCursorVisible = !arbDisplayWfm1.m_bCursorVisible;
+						arbDisplayWfm1.InvalidateDispComp();
+						UpdateState();
+						break;
+					case "tb_Marker":
+					case "mnuCh_Marker":
+						arbDisplayWfm1.MarkerVisible = !arbDisplayWfm1.MarkerVisible;
+						arbDisplayWfm1.SetPicBoxSize();
+						arbDisplayWfm1.InvalidateDispComp();
+						UpdateState();
+						break;
+					case "tb_FreeHand":
+					case "mnuCh_FreeHand":
+						arbDisplayWfm1.SetEditMode((int)ArbDisplayWfm.INTERPOLATION_MODE.ARB_FREE_HAND, !((ButtonItem)p_objItem).Checked);
+						break;
+					case "tb_HorDraw":
+					case "mnuCh_HorDraw":
+						arbDisplayWfm1.SetEditMode((int)ArbDisplayWfm.INTERPOLATION_MODE.ARB_HORIZONTAL_LINE, !((ButtonItem)p_objItem).Checked);
+						break;
+					case "tb_VerDraw":
+					case "mnuCh_VerDraw":
+						arbDisplayWfm1.SetEditMode((int)ArbDisplayWfm.INTERPOLATION_MODE.ARB_VERTICAL_LINE, !((ButtonItem)p_objItem).Checked);
+						break;
+					case "tb_PD_Enable":
+					case "mnuCh_EnablePtDraw":
+						// Point draw starts smooth and compiled on the fly, as the main window's
+						// point-draw bar shows it when it is turned on.
+						if (!((ButtonItem)p_objItem).Checked)
+						{
+							arbDisplayWfm1.PointDrawInterpolationMode = (int)PD_Interpolation.SPLINE;
+							arbDisplayWfm1.SetDynamicCompile(true);
+						}
+						arbDisplayWfm1.SetEditMode((int)ArbDisplayWfm.INTERPOLATION_MODE.ARB_POINT_DRAW, !((ButtonItem)p_objItem).Checked);
+						break;
+					case "tb_PD_Prev_Point":
+					case "mnuCh_PrevPDPoint":
+						arbDisplayWfm1.SetPreviousPDPoint();
+						break;
+					case "tb_PD_Next_Point":
+					case "mnuCh_NextPDPoint":
+						arbDisplayWfm1.SetNextPDPoint();
+						break;
+					case "tb_PD_DeletePoint":
+					case "mnuCh_DeletePoint":
+						arbDisplayWfm1.DeletePDPoint();
+						break;
+					case "tb_PD_Table":
+					case "mnuCh_EditPtDrawTable":
+						EditPointTable();
+						break;
+					case "tb_PD_Compile":
+					case "mnuCh_CompilePtDraw":
+						arbDisplayWfm1.CompilePointDraw();
+						break;
+					case "tb_PD_OntheFly_Enable":
+					case "mnuCh_PD_DynCompile":
+						arbDisplayWfm1.SetDynamicCompile(m_objMainForm.EnablePointDraw_Compile());
+						break;
+					case "tb_PD_ClearAll":
+					case "mnuCh_PD_ClearAll":
+						ClearPDPoints();
+						arbDisplayWfm1.InvalidateDispComp();
+						break;
+					case "tb_PD_Inter_Linear":
+					case "mnuCh_PD_Linear":
+						SetPDInterpolation(PD_Interpolation.LINEAR);
+						break;
+					case "tb_PD_Inter_Smooth":
+					case "mnuCh_PD_smooth":
+						SetPDInterpolation(PD_Interpolation.SPLINE);
+						break;
+					case "tb_PD_Inter_Staircase":
+					case "mnuCh_PD_Staircase":
+						SetPDInterpolation(PD_Interpolation.STAIRCASE);
+						break;
+					case "tb_Validate":
+						ValidateWaveform();
+						break;
 					case "tb_Save":
 					case "mnu_Save":
 						SaveWaveform(m_nActiveWaveform, false);
@@ -468,6 +624,7 @@ namespace WaveExpress
 						SaveWaveform(m_nActiveWaveform, true);
 						break;
 				}
+				SetCurosrDiff();
 			}
 			catch
 			{
@@ -524,6 +681,229 @@ namespace WaveExpress
 			}
 			UpdateCaption();
 			return true;
+		}
+
+		/// <summary>
+		/// Puts the samples and markers between the cursors of the active waveform where every
+		/// book pastes from (the main window's GlobalClass), and as text on the clipboard.
+		/// </summary>
+		private void CopySelection()
+		{
+			long nStart = Math.Min(arbDisplayWfm1.m_objCursor1.m_nSamplingIndex, arbDisplayWfm1.m_objCursor2.m_nSamplingIndex);
+			int nSize = (int)(Math.Abs(arbDisplayWfm1.m_objCursor2.m_nSamplingIndex - arbDisplayWfm1.m_objCursor1.m_nSamplingIndex) + 1);
+			double[] aData = new double[nSize];
+			int[] aMkr1 = new int[nSize], aMkr2 = new int[nSize];
+			Array.Copy(GetWaveformData(m_nActiveWaveform), nStart, aData, 0, nSize);
+			Array.Copy(GetMarker1(m_nActiveWaveform), nStart, aMkr1, 0, nSize);
+			Array.Copy(GetMarker2(m_nActiveWaveform), nStart, aMkr2, 0, nSize);
+			m_objMainForm.SetGlobalClassData(aData, aMkr1, aMkr2);
+			arbDisplayWfm1.CopyToClipBoard();
+			m_objMainForm.EnablePasteTBButton(true);
+		}
+
+		/// <summary>
+		/// Pastes the copied block into this book at a PastePosition of the display.
+		/// </summary>
+		private void Paste(int p_nPosition)
+		{
+			double[] aData = m_objMainForm.GetGlobalClassData();
+			if (aData == null)
+				return;
+			arbDisplayWfm1.ArbWfmPaste(aData, m_objMainForm.GetGlobalClassM1(), m_objMainForm.GetGlobalClassM2(), p_nPosition);
+		}
+
+		/// <summary>
+		/// Shows the plot's menu at a point of the plot, its paste items enabled while there is a
+		/// block to paste.
+		/// </summary>
+		private void ShowDisplayMenu(System.Drawing.Point p_objPos)
+		{
+			EnabledPasteCMnu(GlobalClass.IsDataAvailable);
+			contextMenu_Display.Show(arbDisplayWfm1.m_WfmDisplayPicCtrl, p_objPos);
+		}
+
+		public void EnabledPasteCMnu(bool p_bEnable)
+		{
+			mnuPasteStart.Enabled = p_bEnable;
+			mnuPasteEnd.Enabled = p_bEnable;
+			mnuPasteCursor.Enabled = p_bEnable;
+			mnuReplace.Enabled = p_bEnable;
+		}
+
+		private void arbDisplayWfm1_ArbDispContextMenuEvt(object sender, ArbDisplayWfm.ArbDispContextMenuEventHandlerArgs e)
+		{
+			ShowDisplayMenu(e.DisplayContextMenuEvent);
+		}
+
+		private void mnuPaste_Click(object sender, System.EventArgs e)
+		{
+			int nPosition = (int)ArbDisplayWfm.PastePosition.PASTE_SAMPLE;
+			if (sender == mnuPasteStart)
+				nPosition = (int)ArbDisplayWfm.PastePosition.PASTE_START;
+			else if (sender == mnuPasteEnd)
+				nPosition = (int)ArbDisplayWfm.PastePosition.PASTE_END;
+			else if (sender == mnuReplace)
+				nPosition = (int)ArbDisplayWfm.PastePosition.REPLACE;
+			Paste(nPosition);
+			SetCurosrDiff();
+		}
+
+		/// <summary>
+		/// Waveform math on the active waveform of this book (with the copied block as the vector
+		/// operand). The dialog computes from the document's series, which first takes the
+		/// waveform as shown; its OK puts the result into every view of the book.
+		/// </summary>
+		private void mnuMath_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				UpdateActiveWaveformSeries();
+				NewWaveformMath objMath = new NewWaveformMath(m_objDoc, m_nActiveWaveform, 0, arbDisplayWfm1.m_objCursor1.m_nSamplingIndex,
+					arbDisplayWfm1.m_objCursor2.m_nSamplingIndex, m_objMainForm.GetGlobalClassData());
+				objMath.ShowDialog(this);
+				objMath.Dispose();
+				SetCurosrDiff();
+			}
+			catch
+			{
+				System.Diagnostics.Trace.WriteLine("\n EXCEPTION in mnuMath_Click in WaveformView");
+			}
+		}
+
+		/// <summary>
+		/// Before the math result goes into the display: the waveform as it is goes on the undo
+		/// stack (and the redo stack is emptied).
+		/// </summary>
+		public void MathUndoStack()
+		{
+			arbDisplayWfm1.PushDataToStack_Norm();
+		}
+
+		/// <summary>
+		/// After the math result is in the display: the cursors show its amplitudes and the
+		/// window is drawn again.
+		/// </summary>
+		public void MathRedoStack()
+		{
+			arbDisplayWfm1.SetCursorPosition(arbDisplayWfm1.m_objCursor1.m_nSamplingIndex, arbDisplayWfm1.m_objCursor2.m_nSamplingIndex);
+			arbDisplayWfm1.InvalidateDispComp();
+		}
+
+		/// <summary>
+		/// The number of point-draw points of the active waveform; waveform math is refused while
+		/// there are any, since compiling them would draw over the result.
+		/// </summary>
+		public int IsClearPointDraw()
+		{
+			return arbDisplayWfm1.GetPointDrawData().GetItemCount();
+		}
+
+		/// <summary>
+		/// Shift or rotate from the main window's shift panel: left and right by Shift_Points
+		/// samples (rotate or shift with zeros), up and down by Shift_Voltage, all between the
+		/// cursors.
+		/// </summary>
+		public void WaveformShift(WfmShiftDirection p_eDirection, bool p_bRotate)
+		{
+			switch (p_eDirection)
+			{
+				case WfmShiftDirection.LEFT:
+					arbDisplayWfm1.button_Left_Click(p_bRotate, arbDisplayWfm1.Shift_Points);
+					break;
+				case WfmShiftDirection.RIGHT:
+					arbDisplayWfm1.button_Right_Click(p_bRotate, arbDisplayWfm1.Shift_Points);
+					break;
+				case WfmShiftDirection.UP:
+					arbDisplayWfm1.button_Up_Click();
+					break;
+				case WfmShiftDirection.DOWN:
+					arbDisplayWfm1.button_Down_Click();
+					break;
+			}
+			SetCurosrDiff();
+		}
+
+		private void ClearPDPoints()
+		{
+			ElmeVel.PointDrawData objPoints = arbDisplayWfm1.GetPointDrawData();
+			while (objPoints.GetItemCount() > 0)
+				objPoints.DeletePointDrawItem(0);
+			arbDisplayWfm1.SetActivePDPoint(0);
+		}
+
+		/// <summary>
+		/// Sets the interpolation of the point draw, tells the main window, and draws the curve
+		/// again (compiled when compile on the fly is on).
+		/// </summary>
+		private void SetPDInterpolation(PD_Interpolation p_eMode)
+		{
+			arbDisplayWfm1.PointDrawInterpolationMode = (int)p_eMode;
+			arbDisplayWfm1.FirePDModeEvent();
+			if (arbDisplayWfm1.GetPointDrawData().GetItemCount() > 1)
+				arbDisplayWfm1.CompilePointDrawAndPaint();
+		}
+
+		/// <summary>
+		/// The point-draw points of the active waveform as a table of sample and volts; the rows
+		/// as edited there (inside the waveform, one per sample) replace the points, and the
+		/// curve is drawn again.
+		/// </summary>
+		private void EditPointTable()
+		{
+			ElmeVel.PointDrawData objPoints = arbDisplayWfm1.GetPointDrawData();
+			Form objDlg = new Form();
+			DataGridView objGrid = new DataGridView();
+			Button btnOk = new Button(), btnCancel = new Button();
+			objDlg.Text = "Point Table";
+			objDlg.ClientSize = new System.Drawing.Size(300, 320);
+			objDlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+			objDlg.MaximizeBox = false;
+			objDlg.MinimizeBox = false;
+			objDlg.ShowInTaskbar = false;
+			objDlg.StartPosition = FormStartPosition.CenterParent;
+			objGrid.SetBounds(8, 8, 284, 268);
+			objGrid.Columns.Add("Sample", "Sample");
+			objGrid.Columns.Add("Volts", "Volts");
+			objGrid.Columns[0].ValueType = typeof(long);
+			objGrid.Columns[1].ValueType = typeof(double);
+			ElmeVel.PointDraw objPoint = new ElmeVel.PointDraw(0, 0, 0);
+			for (int i = 0; objPoints.GetPointDrawArrayItem(i, ref objPoint); i++)
+				objGrid.Rows.Add(objPoint.m_nSamplingIndex, objPoint.m_nVoltValue);
+			btnOk.Text = "OK";
+			btnOk.DialogResult = DialogResult.OK;
+			btnOk.SetBounds(136, 286, 75, 25);
+			btnCancel.Text = "Cancel";
+			btnCancel.DialogResult = DialogResult.Cancel;
+			btnCancel.SetBounds(217, 286, 75, 25);
+			objDlg.Controls.AddRange(new Control[] { objGrid, btnOk, btnCancel });
+			objDlg.AcceptButton = btnOk;
+			objDlg.CancelButton = btnCancel;
+			if (objDlg.ShowDialog(this) == DialogResult.OK)
+			{
+				ClearPDPoints();
+				long nLast = GetWaveformSize(m_nActiveWaveform) - 1;
+				foreach (DataGridViewRow objRow in objGrid.Rows)
+				{
+					int nIndex = 0;
+					if (objRow.IsNewRow || objRow.Cells[0].Value == null || objRow.Cells[1].Value == null)
+						continue;
+					long nSample = Convert.ToInt64(objRow.Cells[0].Value);
+					if (nSample >= 0 && nSample <= nLast && objPoints.IsSampleIndexUnique(nSample, ref nIndex))
+						objPoints.Add(nSample, Convert.ToDouble(objRow.Cells[1].Value));
+				}
+				arbDisplayWfm1.CompilePointDrawAndPaint();
+			}
+			objDlg.Dispose();
+		}
+
+		/// <summary>
+		/// Checks the points of the active waveform against the limits of the instrument chosen in
+		/// the main window; ValidatePoints tells what is wrong.
+		/// </summary>
+		private void ValidateWaveform()
+		{
+			if (m_objMainForm.ValidatePoints(GetWaveformSize(m_nActiveWaveform), m_objMainForm.InstrName) == 0)
+				MessageBox.Show("The waveform is valid for " + m_objMainForm.InstrName + ".", "WaveExpress", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
 		#endregion
@@ -648,14 +1028,9 @@ namespace WaveExpress
 
 		#region Left to the editing commands
 
-		public void MathUndoStack() { throw new NotImplementedException(); }
-		public void MathRedoStack() { throw new NotImplementedException(); }
-		public int IsClearPointDraw() { throw new NotImplementedException(); }
 		public void LoadWaveformSettings() { throw new NotImplementedException(); }
 		public void AddChannelContextSideMenus() { throw new NotImplementedException(); }
 		public void RemoveChannelContextSideMenus() { throw new NotImplementedException(); }
-		public void EnabledPasteCMnu(bool p_bEnable) { throw new NotImplementedException(); }
-		public void WaveformShift(WfmShiftDirection p_eDirection, bool p_bRotate) { throw new NotImplementedException(); }
 
 		#endregion
 	}
