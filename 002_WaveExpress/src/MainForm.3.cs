@@ -911,7 +911,7 @@ namespace WaveExpress
                         // Point-draw menu and toolbar buttons are enabled only in point-draw mode.
                         // An unknown mode returns before that step, so those buttons keep their
                         // current state.
-                        blnFlag = true;
+                        blnFlag = p_bVal;
                         break;
                     default:
                         EditMode = (int)DrawMode.MODE_NONE;
