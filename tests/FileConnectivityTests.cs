@@ -106,6 +106,36 @@ namespace WaveExpress.Tests
 			return node;
 		}
 
+		// The /C start: the main window connects to the resource it was given before the dialog
+		// shows, and keeps the connection when the dialog closes.
+		[Fact]
+		public void CommandLineResourceIsConnectedAtStart()
+		{
+			m_instr = SimInstrument.SimInstrument.Start(0, "AFG3102");
+			Environment.SetEnvironmentVariable("VISA_STUB_ADDR", "127.0.0.1:" + m_instr.Port);
+			string sStatus = null;
+			Timer timer = new Timer { Interval = 200 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form is FileConnectivity)
+					{
+						timer.Stop();
+						sStatus = ((Label)Field(form, "m_InstStatusBar")).Text;
+						form.Close();
+						return;
+					}
+			};
+			timer.Start();
+			m_objMainForm = new MainForm("GPIB0::1::INSTR", null);
+			m_objMainForm.Show();
+			timer.Dispose();
+			Assert.StartsWith("Instrument Connected:", sStatus);
+			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+			Assert.True(visa.GetConnectionStatus());
+			Assert.Equal("AFG3102", visa.m_strInstrName);
+		}
+
 		// An AWG520 file goes from the PC to the instrument's main drive (dropped on the
 		// instrument's file list) and back into another PC folder (Copy and Paste menus).
 		[Fact]

@@ -230,6 +230,18 @@ namespace WaveExpress
 		}
 
 		/// <summary>
+		/// The /C start: before the dialog shows, it connects to the resource the main window was
+		/// given, a VISA resource string or else a LAN address; Load then shows it connected.
+		/// </summary>
+		internal void DirectConnect()
+		{
+			if (m_sDirectAppInstrRsrc.IndexOf("::") >= 0)
+				ConnectThruVisa();
+			else
+				ConnectThruLan();
+		}
+
+		/// <summary>
 		/// The main window's instruments outlive the dialog: their progress, their connections and
 		/// the Esc key stop reaching the dialog when it closes.
 		/// </summary>

@@ -201,6 +201,7 @@ namespace WaveExpress
 												  ref m_ConnectedInstrList, ref m_ArbList, false);
 				m_objFTDlg.m_bDirectAppConnectFlag = true;
 				m_objFTDlg.m_sDirectAppInstrRsrc = p_sResource;
+				m_objFTDlg.DirectConnect();
 
 				bArbConnect = true;
 				m_objFTDlg.ShowDialog();
