@@ -45,6 +45,7 @@ namespace WaveExpress
 		private System.Windows.Forms.MenuItem mnuPasteCursor;
 		private System.Windows.Forms.MenuItem mnuReplace;
 		private System.Windows.Forms.MenuItem mnuMath;
+		private System.Windows.Forms.MenuItem mnuSendWfm;
 
 		public WaveformView(CalibMDIDoc p_objDoc, MainForm p_objMainForm)
 		{
@@ -62,12 +63,14 @@ namespace WaveExpress
 			this.mnuPasteCursor = new System.Windows.Forms.MenuItem("Paste at &Cursor", new System.EventHandler(this.mnuPaste_Click));
 			this.mnuReplace = new System.Windows.Forms.MenuItem("&Replace Between Cursors", new System.EventHandler(this.mnuPaste_Click));
 			this.mnuMath = new System.Windows.Forms.MenuItem("Waveform &Math...", new System.EventHandler(this.mnuMath_Click));
+			this.mnuSendWfm = new System.Windows.Forms.MenuItem("Send to &Arb");
+			this.mnuSendWfm.Visible = false;
 			this.SuspendLayout();
 			// 
 			// contextMenu_Display
 			// 
 			this.contextMenu_Display.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.mnuPasteStart, this.mnuPasteEnd, this.mnuPasteCursor, this.mnuReplace, new System.Windows.Forms.MenuItem("-"), this.mnuMath});
+				this.mnuPasteStart, this.mnuPasteEnd, this.mnuPasteCursor, this.mnuReplace, new System.Windows.Forms.MenuItem("-"), this.mnuMath, this.mnuSendWfm});
 			EnabledPasteCMnu(GlobalClass.IsDataAvailable);
 			// 
 			// arbDisplayWfm1
@@ -1035,12 +1038,35 @@ namespace WaveExpress
 
 		#endregion
 
-		#region Left to the editing commands
+		/// <summary>
+		/// Gives the plot's menu one "Channel N" send item for each channel of the connected
+		/// instrument, as the main window's Send Waveform lists have.
+		/// </summary>
+		public void AddChannelContextSideMenus()
+		{
+			mnuSendWfm.MenuItems.Clear();
+			int nChannels = Convert.ToInt32(new Utils().GetChannelFromInstrument(m_objMainForm.InstrName));
+			for (int nCh = 1; nCh <= nChannels; nCh++)
+				mnuSendWfm.MenuItems.Add(new System.Windows.Forms.MenuItem("Channel " + nCh, new System.EventHandler(this.mnuSendChannel_Click)));
+			mnuSendWfm.Visible = nChannels > 0;
+		}
 
+		public void RemoveChannelContextSideMenus()
+		{
+			mnuSendWfm.MenuItems.Clear();
+			mnuSendWfm.Visible = false;
+		}
+
+		private void mnuSendChannel_Click(object sender, System.EventArgs e)
+		{
+			m_nChannelNo = ((System.Windows.Forms.MenuItem)sender).Index + 1;
+			ExecuteToolbarCommands(new DevComponents.DotNetBar.ButtonItem("mnu_SendWfm", "Send to Arb"));
+		}
+
+		/// <summary>
+		/// MainForm.LoadNewVisualSettings calls this through m_objViewSettings, which nothing in
+		/// the program sets, so no job reaches it.
+		/// </summary>
 		public void LoadWaveformSettings() { throw new NotImplementedException(); }
-		public void AddChannelContextSideMenus() { throw new NotImplementedException(); }
-		public void RemoveChannelContextSideMenus() { throw new NotImplementedException(); }
-
-		#endregion
 	}
 }
