@@ -93,7 +93,8 @@ namespace SimInstrument
 
 		/// <summary>
 		/// An oscilloscope starts with a record, a time base, channel scales and a data format set,
-		/// as after its own power-on; a generator starts with nothing set.
+		/// as after its own power-on; a generator starts with each channel's shape, frequency and
+		/// levels set, and an edit memory of 1000 points.
 		/// </summary>
 		private void PowerOn()
 		{
@@ -101,6 +102,14 @@ namespace SimInstrument
 			if (m_bScope)
 				Execute(Encoding.ASCII.GetBytes("HORIZONTAL:RECORDLENGTH 2500;:HORIZONTAL:SCALE 1E-3;:DATA:SOURCE CH1;:DATA:START 1;"
 					+ ":DATA:STOP 2500;:DATA:WIDTH 1;:DATA:ENCDG RIBINARY;:CH1:SCALE 1;:CH2:SCALE 0.5;:CH3:SCALE 0.2;:CH4:SCALE 0.1;:SELECT:CH1 1"));
+			else
+			{
+				Execute(Encoding.ASCII.GetBytes("DATA:POINTS EMEM,1000"));
+				for (int nCh = 1; nCh <= 2; nCh++)
+					Execute(Encoding.ASCII.GetBytes(string.Format("SOURCE{0}:FUNCTION:SHAPE SIN;:SOURCE{0}:FREQUENCY:MODE CW;"
+						+ ":SOURCE{0}:FREQUENCY:CW 1E3;:SOURCE{0}:PHASE:ADJUST 0;:SOURCE{0}:VOLTAGE:LEVEL:IMMEDIATE:AMPLITUDE 1;"
+						+ ":SOURCE{0}:VOLTAGE:LEVEL:IMMEDIATE:OFFSET 0;:OUTPUT{0}:STATE 0", nCh)));
+			}
 		}
 
 		private void AcceptLoop()
