@@ -105,6 +105,51 @@ namespace WaveExpress.Tests
 			}
 		}
 
+		// An AFG with one edit memory: the file's points go to EMEM ("TRACE:DATA EMEM") in the
+		// single-memory form the file-transfer window calls, and come back into a PC file.
+		[Fact]
+		public void SendsWaveformDataToTheEditMemoryAndReadsItBack()
+		{
+			Start("AFG3102");
+			ArbVisa visa = Connect("AFG3102");
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				double[] data = new double[1000];
+				for (int i = 0; i < data.Length; i++)
+					data[i] = Math.Sin(i / 40.0);
+				int[] markers = new int[data.Length];
+				INFO_WFM2 info = new INFO_WFM2();
+				info.lSize = data.Length;
+				info.dblClock = 2.5e8;
+				CFileManager saver = new CFileManager();
+				saver.SetInfo_wfm2(ref info);
+				saver.SetData(ref data, ref markers, ref markers);
+				Assert.Equal(0, saver.FileSave(9, new StringBuilder(Path.Combine(dir, "EMEM.tfw")), 1, 0));
+				Assert.Equal(0u, visa.ReadFileData2("EMEM.tfw", dir));
+				Assert.Equal(0u, visa.WriteFile2("", "EMEM.tfw"));
+				string points = "";
+				Assert.True(visa.GetAFG_EMEMSize(ref points));
+				Assert.Equal("1000", points);
+				Assert.Equal(0u, visa.ReadFileAFG_EMEM_To_PC("BACK.tfw", dir));
+				string back = dir + "\\BACK.tfw";   // as ArbVisa joins folder and name
+				CFileManager opener = new CFileManager(new CalibMDIDoc(null, back, 2));
+				opener.SetFilePath(back);
+				Assert.Equal(0, opener.FileDecode());
+				double[] got = opener.GetFileData();
+				Assert.Equal(data.Length, got.Length);
+				for (int i = 0; i < data.Length; i++)
+					Assert.InRange(got[i] - data[i], -1.0 / 8191, 1.0 / 8191);   // 14-bit points
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+				foreach (string stray in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dir) + "\\*"))
+					File.Delete(stray);
+			}
+		}
+
 		[Fact]
 		public void NoInstrumentAnswers()
 		{
