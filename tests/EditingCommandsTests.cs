@@ -66,37 +66,6 @@ namespace WaveExpress.Tests
 			return part;
 		}
 
-		// Answers each modal box while the program waits on it: a message box is closed and its text
-		// kept, any other dialog is handed to p_Answer.
-		sealed class ModalAnswerer : IDisposable
-		{
-			readonly Timer m_objTimer = new Timer { Interval = 50 };
-			public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
-
-			public ModalAnswerer(Action<Form> p_Answer)
-			{
-				m_objTimer.Tick += delegate
-				{
-					foreach (Form form in new ArrayList(Application.OpenForms))
-					{
-						if (!form.Modal || !form.Visible)
-							continue;
-						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						if (text != null)
-						{
-							Messages.Add((string)text.GetValue(form));
-							form.Close();
-						}
-						else
-							p_Answer(form);
-					}
-				};
-				m_objTimer.Start();
-			}
-
-			public void Dispose() { m_objTimer.Dispose(); }
-		}
-
 		static T Find<T>(Form form, string name) where T : Control
 		{
 			return (T)form.Controls.Find(name, true)[0];

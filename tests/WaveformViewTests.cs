@@ -66,37 +66,6 @@ namespace WaveExpress.Tests
 			return (T)Array.Find(form.Controls.Find(name, true), c => c.Visible);
 		}
 
-		// Answers each modal box while the program waits on it: a message box is closed and its text
-		// kept, any other dialog is handed to p_Answer.
-		sealed class ModalAnswerer : IDisposable
-		{
-			readonly Timer m_objTimer = new Timer { Interval = 50 };
-			public readonly List<string> Messages = new List<string>();
-
-			public ModalAnswerer(Action<Form> p_Answer)
-			{
-				m_objTimer.Tick += delegate
-				{
-					foreach (Form form in new ArrayList(Application.OpenForms))
-					{
-						if (!form.Modal || !form.Visible)
-							continue;
-						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						if (text != null)
-						{
-							Messages.Add((string)text.GetValue(form));
-							form.Close();
-						}
-						else
-							p_Answer(form);
-					}
-				};
-				m_objTimer.Start();
-			}
-
-			public void Dispose() { m_objTimer.Dispose(); }
-		}
-
 		// File > New makes a blank Wave Book at the main window's clock; saved and opened from the
 		// command line it comes back in a second window with the same samples and clock. Close All then
 		// closes both saved books and turns the document commands off.
