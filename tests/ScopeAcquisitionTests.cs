@@ -157,7 +157,7 @@ namespace WaveExpress.Tests
 				Assert.Equal("CH1", scopes.SelectedNode.Text);
 
 				// The PC folder tree starts at the file system's root; a folder double-clicked in the
-				// files list is selected in the tree (its collapsed parent expanded first).
+				// files list is selected in the tree (its collapsed parent expanded first), its path shown.
 				folders.SelectedNode = folders.Nodes[0];
 				Assert.Equal("/", folders.SelectedNode.Text);
 				ListView files = Field<ListView>(dialog, "m_objLocalFilesListView");
@@ -167,6 +167,7 @@ namespace WaveExpress.Tests
 					typeof(Control).GetMethod("OnDoubleClick", Private).Invoke(files, new object[] { EventArgs.Empty });
 				}
 				Assert.Equal(Path.GetFileName(m_sDir), folders.SelectedNode.Text);
+				Assert.EndsWith("Path : " + m_sDir, Field<Label>(dialog, "m_StatusBar").Text);
 				Field<MenuItem>(dialog, "mnAcquire").PerformClick();
 				Field<MenuItem>(dialog, "menuItem5").PerformClick();
 				Assert.Equal("TDS2024_CH1.wfm", files.Items[0].Text);

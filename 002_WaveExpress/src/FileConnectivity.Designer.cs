@@ -109,7 +109,7 @@ namespace WaveExpress
 
                 if (l_SelNode == null) return "";
 
-                l_strFileName = l_SelNode.FullPath;
+                l_strFileName = GetPathFromNode(l_SelNode);
             }
             catch
             {

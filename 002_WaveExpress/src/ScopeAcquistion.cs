@@ -523,7 +523,7 @@ namespace WaveExpress
                     }
                     m_objLocalDirTreeView.Refresh();
                 }
-                strPath1 = "Path : " + m_CurrentLocalTreeNode.FullPath;
+                strPath1 = "Path : " + GetPathFromNode(m_CurrentLocalTreeNode);
                 m_StatusBar.Text = strStatus + strPath1;
                 m_StatusBar.Refresh();
             }
@@ -904,7 +904,7 @@ namespace WaveExpress
                 else
                 {
                     m_objLocalDirTreeView.SelectedNode = l_objAcqSelectedNode;
-                    strAliasPath = l_objAcqSelectedNode.FullPath;
+                    strAliasPath = GetPathFromNode(l_objAcqSelectedNode);
                     string l_strFileToSave = TdsScope.Model + "_" + l_strTest + ".wfm";
                     // A reference trace must be switched on at the scope before it can be read.
                     if (l_strTest.StartsWith("REF") && !TdsScope.GetChState(l_strTest))
@@ -3149,7 +3149,7 @@ namespace WaveExpress
             }
             m_objLocalDirTreeView.SelectedNode = l_objTargetNode;
             string l_strCurveFile = TdsScope.Model + "_" + strCurCh + ".wfm";
-            string l_strTargetPath = l_objTargetNode.FullPath;
+            string l_strTargetPath = GetPathFromNode(l_objTargetNode);
 
             // strCurCh is set only by the Acquire menu item; Paste is disabled in the menu while
             // it is null.
@@ -3316,7 +3316,7 @@ namespace WaveExpress
                             }
                             
                             TreeNode l_objAcqSelectedNode = m_objLocalDirTreeView.SelectedNode;
-                            strAliasPath = l_objAcqSelectedNode.FullPath;
+                            strAliasPath = GetPathFromNode(l_objAcqSelectedNode);
                             int l_nDriveType = 0;                            
                             // Only the drive letter and colon are passed to GetDriveType. A result
                             // of 5 (CD-ROM) sends the file to C:\ instead.
@@ -3494,9 +3494,9 @@ namespace WaveExpress
                 this.Cursor = Cursors.WaitCursor;
                 m_objLocalFilesListView.Items.Clear();
                 TreeNode l_objSelectedTreeNode = m_objLocalDirTreeView.SelectedNode;
-                // FullPath uses the tree's path separator. The drive nodes hold text such as
-                // "C:\", so paths are built from the node texts.
-                DirectoryInfo l_objDirectory = new DirectoryInfo(l_objSelectedTreeNode.FullPath);
+                // The drive nodes hold a root such as "C:\" or "/", which FullPath would join again
+                // with the tree's path separator, so paths are built from the node texts.
+                DirectoryInfo l_objDirectory = new DirectoryInfo(GetPathFromNode(l_objSelectedTreeNode));
                 TreeNode l_objCurNode = null;
                 // The folder is expanded (its subfolders refilled) before one is selected: selecting
                 // under a collapsed node expands it, and BeforeExpand would clear the node selected.
