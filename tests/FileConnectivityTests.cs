@@ -92,18 +92,19 @@ namespace WaveExpress.Tests
 				m_instr.Dispose();
 		}
 
-		// The PC folder's node in the dialog's folder tree, opened level by level from "/".
-		TreeNode SelectFolder(string path)
+		// The PC folder opened level by level from "/", each by a double-click in the PC files list,
+		// which selects its (collapsed) node in the folder tree.
+		void SelectFolder(string path)
 		{
 			TreeView folders = (TreeView)Field(m_objDlg, "m_objLocalDirTreeView");
-			TreeNode node = folders.Nodes[0];
+			ListView files = (ListView)Field(m_objDlg, "m_objLocalDirListView");
+			folders.SelectedNode = folders.Nodes[0];
 			foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				node.Expand();
-				node = node.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+				files.Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
+				typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { EventArgs.Empty });
 			}
-			folders.SelectedNode = node;
-			return node;
+			Assert.Equal(Path.GetFileName(path), folders.SelectedNode.Text);
 		}
 
 		// The /C start: the main window connects to the resource it was given before the dialog

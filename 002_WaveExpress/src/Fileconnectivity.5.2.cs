@@ -1065,6 +1065,9 @@ namespace WaveExpress
 					TreeNode oSelectedTreeNode, oinNode;
 					oSelectedTreeNode = m_objLocalDirTreeView.SelectedNode;
 					string sCompletePath = oSelectedTreeNode.FullPath;
+					// Expanded first: selecting under a collapsed node expands it, and BeforeExpand
+					// would rebuild the children and drop the node selected.
+					oSelectedTreeNode.Expand();
 					for (oinNode = oSelectedTreeNode.FirstNode; oinNode != null; oinNode = oinNode.NextNode)
 					{
 						if (oinNode.Text == strListViewItemName)
