@@ -120,6 +120,22 @@ namespace WaveExpress.Tests
 			Assert.Single(m_objForm.DocList);
 		}
 
+		// Closing the active book leaves the other one active, and the main window takes it up (its
+		// points in the status bar): under Mono that activation raises no MdiChildActivate.
+		[Fact]
+		public void ClosingTheActiveBookHandsTheMainWindowToTheBookLeft()
+		{
+			m_objForm.m_nWaveformSize = 2000;
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			WaveformView objBook1 = Active;
+			m_objForm.m_nWaveformSize = 1024;
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Active.GetDocument().isDirty[0] = false;
+			Active.Close();
+			Assert.Same(objBook1, Active);
+			Assert.StartsWith("Clock: 1MS/s   Points: 2000", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
+		}
+
 		// With the Multi Waveform choice set to the open book and the new waveform's clock, a second
 		// file goes into the same window as waveform 2 and the book takes its clock.
 		[Fact]

@@ -425,7 +425,7 @@ namespace WaveExpress
 			{ }
 		}
 
-		private void MainForm_MdiChildActivate(object sender, System.EventArgs e)
+		public void MainForm_MdiChildActivate(object sender, System.EventArgs e)
 		{
 			try
 			{

@@ -102,6 +102,9 @@ namespace WaveExpress
 			this.Resize += new System.EventHandler(this.WaveformView_Resize);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.WaveformView_Closing);
 			this.Closed += new System.EventHandler(this.WaveformView_Closed);
+			// Mono raises the main window's MdiChildActivate only when a book is shown or Activate()d;
+			// a title-bar click, Tile or a close activates the next book with its Activated alone.
+			this.Activated += new System.EventHandler(m_objMainForm.MainForm_MdiChildActivate);
 			this.ResumeLayout(false);
 		}
 
