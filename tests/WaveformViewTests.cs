@@ -136,6 +136,30 @@ namespace WaveExpress.Tests
 			Assert.StartsWith("Clock: 1MS/s   Points: 2000", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
 		}
 
+		// An edit after a save counts as a change: closing asks again (cancelled, the book stays).
+		// Saved again, the book closes without a question though the display reports its undo state.
+		[Fact]
+		public void AnEditAfterASaveIsAskedAboutOnCloseAndAReportedUndoStateIsNot()
+		{
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			WaveformView objView = Active;
+			string caption = "";
+			objView.GetDocument().SaveDocumentAs(0, Path.Combine(m_sDir, "a.wfm"), "wfm", 2, ref caption);
+			objView.arbDisplayWfm1.SetCursorPosition(10, 20);
+			objView.ExecuteToolbarCommands(m_objBars.Bars["TB_Standard"].Items["tb_Cut"]);
+			using (ModalAnswerer answerer = new ModalAnswerer(null))
+			{
+				objView.Close();
+				Assert.Single(answerer.Messages);
+				Assert.Same(objView, Active);
+				Click(m_objBars.Bars["TB_Standard"].Items["tb_Save"]);
+				objView.UpdateState();
+				objView.Close();
+				Assert.Single(answerer.Messages);
+			}
+			Assert.Null(m_objForm.ActiveMdiChild);
+		}
+
 		// With the Multi Waveform choice set to the open book and the new waveform's clock, a second
 		// file goes into the same window as waveform 2 and the book takes its clock.
 		[Fact]

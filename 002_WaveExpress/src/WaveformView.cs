@@ -404,11 +404,15 @@ namespace WaveExpress
 		private void arbDisplayWfm1_ArbUndoEvent(object sender, ArbDisplayWfm.ArbWfmUndoEventHandlerArgs e)
 		{
 			m_objMainForm.SetCommandUndo(e.UndoEvent);
+			if (e.UndoEvent && !arbDisplayWfm1.m_bReportingState)
+				m_objDoc.isDirty[0] = m_objDoc.isDirty[1] = true;
 		}
 
 		private void arbDisplayWfm1_ArbRedoEvent(object sender, ArbDisplayWfm.ArbWfmRedoEventHandlerArgs e)
 		{
 			m_objMainForm.SetCommandRedo(e.RedoEvent);
+			if (e.RedoEvent && !arbDisplayWfm1.m_bReportingState)
+				m_objDoc.isDirty[0] = m_objDoc.isDirty[1] = true;
 		}
 
 		private void arbDisplayWfm1_ArbZoomInEvent(object sender, ArbDisplayWfm.ArbWfmZoomInEventHandlerArgs e)

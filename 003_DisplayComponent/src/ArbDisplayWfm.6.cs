@@ -576,6 +576,7 @@ namespace DisplayComponent
 				FireEnableFhandEvent(-1,false);
 	
 
+			m_bReportingState = true;
 			if(m_objUndoStack.Count > 0)
 				FireEnableUndoEvent(true);
 			else if(m_objUndoStack.Count <= 0)
@@ -585,6 +586,7 @@ namespace DisplayComponent
 				FireEnableRedoEvent(true);
 			else if(m_objRedoStack.Count <= 0)
 				FireEnableRedoEvent(false);
+			m_bReportingState = false;
 
 			if(m_bPointDraw)
 				FirePDModeEvent();

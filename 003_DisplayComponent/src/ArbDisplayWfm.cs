@@ -109,6 +109,8 @@ namespace DisplayComponent
         private System.Drawing.Color m_BGColor = System.Drawing.Color.Black;
         private bool m_bEnableGraticule = true;
         public bool m_bCursorVisible = true;
+        // True while UpdateState reports the undo and redo state again, which is no edit.
+        public bool m_bReportingState;
         private bool m_bRestoreCursor = true;
 		private float m_nZeroLineStart;
 		private float xInc;
