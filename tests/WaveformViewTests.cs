@@ -120,6 +120,22 @@ namespace WaveExpress.Tests
 			Assert.Single(m_objForm.DocList);
 		}
 
+		// File > Exit stops at a book whose question is cancelled, as Close All does: the book after
+		// it, with nothing to ask, is not closed and the program goes on.
+		[Fact]
+		public void ExitStopsAtAnUnsavedBookWhoseQuestionIsCancelled()
+		{
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Active.GetDocument().isDirty[0] = false;
+			using (ModalAnswerer answerer = new ModalAnswerer(null))
+			{
+				Click(m_objBars.Bars["mainmenu"].Items["mnu_File"].SubItems["mnu_Exit"]);
+				Assert.Equal(new[] { "Save changes to Wave Book1-Waveform1.wfm?" }, answerer.Messages);
+			}
+			Assert.Equal(2, m_objForm.MdiChildren.Length);
+		}
+
 		// Closing the active book leaves the other one active, and the main window takes it up (its
 		// points in the status bar): under Mono that activation raises no MdiChildActivate.
 		[Fact]

@@ -222,6 +222,9 @@ namespace WaveExpress
             foreach (Form ChildForm in this.MdiChildren)
             {
                 ChildForm.Close();
+                // A book whose question was cancelled stops the exit, as it stops Close All.
+                if (AppClose)
+                    break;
             }
             // Application.Exit is skipped when AppClose is already true, so an exit already under
             // way is not started twice.
