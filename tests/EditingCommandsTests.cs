@@ -225,7 +225,7 @@ namespace WaveExpress.Tests
 		}
 
 		// Validate checks the points against the chosen model: 20000 points are too many for an
-		// AFG310 (16384 at most) and fit an AWG520.
+		// AFG310 (16384 at most) and fit an AWG520; with none chosen, the first model, an AWG710.
 		[Fact]
 		public void ValidateRejectsAWaveformTooLongForTheModel()
 		{
@@ -237,9 +237,12 @@ namespace WaveExpress.Tests
 				objView.ExecuteToolbarCommands(Item("TB_Waveform", "tb_Validate"));
 				m_objForm.InstrName = "AWG520";
 				objView.ExecuteToolbarCommands(Item("TB_Waveform", "tb_Validate"));
-				Assert.Equal(2, answerer.Messages.Count);
+				m_objForm.InstrName = null;
+				objView.ExecuteToolbarCommands(Item("TB_Waveform", "tb_Validate"));
+				Assert.Equal(3, answerer.Messages.Count);
 				Assert.StartsWith("\n1005:Total number of points exceeds maximum memory", answerer.Messages[0]);
 				Assert.Equal("The waveform is valid for AWG520.", answerer.Messages[1]);
+				Assert.Equal("The waveform is valid for AWG710.", answerer.Messages[2]);
 			}
 		}
 	}

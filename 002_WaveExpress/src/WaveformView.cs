@@ -917,12 +917,14 @@ namespace WaveExpress
 
 		/// <summary>
 		/// Checks the points of the active waveform against the limits of the instrument chosen in
-		/// the main window; ValidatePoints tells what is wrong.
+		/// the main window (with none chosen, the first model, as the Standard Waveform dialog
+		/// takes); ValidatePoints tells what is wrong.
 		/// </summary>
 		private void ValidateWaveform()
 		{
-			if (m_objMainForm.ValidatePoints(GetWaveformSize(m_nActiveWaveform), m_objMainForm.InstrName) == 0)
-				MessageBox.Show("The waveform is valid for " + m_objMainForm.InstrName + ".", "WaveExpress", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			string sInstrName = m_objMainForm.InstrName ?? new Utils().GetFullInstrumentNameFromID(0);
+			if (m_objMainForm.ValidatePoints(GetWaveformSize(m_nActiveWaveform), sInstrName) == 0)
+				MessageBox.Show("The waveform is valid for " + sInstrName + ".", "WaveExpress", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
 		#endregion
