@@ -617,6 +617,10 @@ namespace WaveExpress
 
 		private void ShowError(Control p_objField, string p_sErr)
 		{
+			// A new padding places the icon beside the field again: the icon was made while the
+			// fields were filled, before the dialog was scaled, and Mono scaled its place a second
+			// time, off the right of the field's row.
+			errorProvider1.SetIconPadding(p_objField, 2);
 			errorProvider1.SetError(p_objField, p_sErr);
 			p_objField.Focus();
 		}
