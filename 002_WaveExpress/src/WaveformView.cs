@@ -99,7 +99,9 @@ namespace WaveExpress
 			this.Controls.Add(this.arbDisplayWfm1);
 			this.Name = "WaveformView";
 			this.Text = "Wave Book";
-			this.Resize += new System.EventHandler(this.WaveformView_Resize);
+			// The display's own size: a book loaded before it is shown is laid out when its display
+			// takes the window's size, as a resize of the window lays it out.
+			this.arbDisplayWfm1.Resize += new System.EventHandler(this.WaveformView_Resize);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.WaveformView_Closing);
 			this.Closed += new System.EventHandler(this.WaveformView_Closed);
 			// Mono raises the main window's MdiChildActivate only when a book is shown or Activate()d;
