@@ -462,7 +462,7 @@ namespace WaveExpress
 				bVal = Reg.ReadRegistry((int)ArbRegistry.Registry.APPLICATION,"Application","TimeScale", ref str6);
 				if(bVal) 
 				{
-					if(str6 == "0")
+					if(str6 == bool.FalseString)
 					{
 						SetTimescale(false);
 						MainTimeScale = false;
