@@ -120,6 +120,62 @@ namespace WaveExpress.Tests
 			Assert.Single(m_objForm.DocList);
 		}
 
+		// File > Exit stops at a book whose question is cancelled, as Close All does: the book after
+		// it, with nothing to ask, is not closed and the program goes on.
+		[Fact]
+		public void ExitStopsAtAnUnsavedBookWhoseQuestionIsCancelled()
+		{
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Active.GetDocument().isDirty[0] = false;
+			using (ModalAnswerer answerer = new ModalAnswerer(null))
+			{
+				Click(m_objBars.Bars["mainmenu"].Items["mnu_File"].SubItems["mnu_Exit"]);
+				Assert.Equal(new[] { "Save changes to Wave Book1-Waveform1.wfm?" }, answerer.Messages);
+			}
+			Assert.Equal(2, m_objForm.MdiChildren.Length);
+		}
+
+		// Closing the active book leaves the other one active, and the main window takes it up (its
+		// points in the status bar): under Mono that activation raises no MdiChildActivate.
+		[Fact]
+		public void ClosingTheActiveBookHandsTheMainWindowToTheBookLeft()
+		{
+			m_objForm.m_nWaveformSize = 2000;
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			WaveformView objBook1 = Active;
+			m_objForm.m_nWaveformSize = 1024;
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Active.GetDocument().isDirty[0] = false;
+			Active.Close();
+			Assert.Same(objBook1, Active);
+			Assert.StartsWith("Clock: 1MS/s   Points: 2000", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
+		}
+
+		// An edit after a save counts as a change: closing asks again (cancelled, the book stays).
+		// Saved again, the book closes without a question though the display reports its undo state.
+		[Fact]
+		public void AnEditAfterASaveIsAskedAboutOnCloseAndAReportedUndoStateIsNot()
+		{
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			WaveformView objView = Active;
+			string caption = "";
+			objView.GetDocument().SaveDocumentAs(0, Path.Combine(m_sDir, "a.wfm"), "wfm", 2, ref caption);
+			objView.arbDisplayWfm1.SetCursorPosition(10, 20);
+			objView.ExecuteToolbarCommands(m_objBars.Bars["TB_Standard"].Items["tb_Cut"]);
+			using (ModalAnswerer answerer = new ModalAnswerer(null))
+			{
+				objView.Close();
+				Assert.Single(answerer.Messages);
+				Assert.Same(objView, Active);
+				Click(m_objBars.Bars["TB_Standard"].Items["tb_Save"]);
+				objView.UpdateState();
+				objView.Close();
+				Assert.Single(answerer.Messages);
+			}
+			Assert.Null(m_objForm.ActiveMdiChild);
+		}
+
 		// With the Multi Waveform choice set to the open book and the new waveform's clock, a second
 		// file goes into the same window as waveform 2 and the book takes its clock.
 		[Fact]

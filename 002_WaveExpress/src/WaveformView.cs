@@ -99,9 +99,14 @@ namespace WaveExpress
 			this.Controls.Add(this.arbDisplayWfm1);
 			this.Name = "WaveformView";
 			this.Text = "Wave Book";
-			this.Resize += new System.EventHandler(this.WaveformView_Resize);
+			// The display's own size: a book loaded before it is shown is laid out when its display
+			// takes the window's size, as a resize of the window lays it out.
+			this.arbDisplayWfm1.Resize += new System.EventHandler(this.WaveformView_Resize);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.WaveformView_Closing);
 			this.Closed += new System.EventHandler(this.WaveformView_Closed);
+			// Mono raises the main window's MdiChildActivate only when a book is shown or Activate()d;
+			// a title-bar click, Tile or a close activates the next book with its Activated alone.
+			this.Activated += new System.EventHandler(m_objMainForm.MainForm_MdiChildActivate);
 			this.ResumeLayout(false);
 		}
 
@@ -401,11 +406,15 @@ namespace WaveExpress
 		private void arbDisplayWfm1_ArbUndoEvent(object sender, ArbDisplayWfm.ArbWfmUndoEventHandlerArgs e)
 		{
 			m_objMainForm.SetCommandUndo(e.UndoEvent);
+			if (e.UndoEvent && !arbDisplayWfm1.m_bReportingState)
+				m_objDoc.isDirty[0] = m_objDoc.isDirty[1] = true;
 		}
 
 		private void arbDisplayWfm1_ArbRedoEvent(object sender, ArbDisplayWfm.ArbWfmRedoEventHandlerArgs e)
 		{
 			m_objMainForm.SetCommandRedo(e.RedoEvent);
+			if (e.RedoEvent && !arbDisplayWfm1.m_bReportingState)
+				m_objDoc.isDirty[0] = m_objDoc.isDirty[1] = true;
 		}
 
 		private void arbDisplayWfm1_ArbZoomInEvent(object sender, ArbDisplayWfm.ArbWfmZoomInEventHandlerArgs e)
@@ -910,12 +919,14 @@ namespace WaveExpress
 
 		/// <summary>
 		/// Checks the points of the active waveform against the limits of the instrument chosen in
-		/// the main window; ValidatePoints tells what is wrong.
+		/// the main window (with none chosen, the first model, as the Standard Waveform dialog
+		/// takes); ValidatePoints tells what is wrong.
 		/// </summary>
 		private void ValidateWaveform()
 		{
-			if (m_objMainForm.ValidatePoints(GetWaveformSize(m_nActiveWaveform), m_objMainForm.InstrName) == 0)
-				MessageBox.Show("The waveform is valid for " + m_objMainForm.InstrName + ".", "WaveExpress", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			string sInstrName = m_objMainForm.InstrName ?? new Utils().GetFullInstrumentNameFromID(0);
+			if (m_objMainForm.ValidatePoints(GetWaveformSize(m_nActiveWaveform), sInstrName) == 0)
+				MessageBox.Show("The waveform is valid for " + sInstrName + ".", "WaveExpress", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
 		#endregion
