@@ -267,18 +267,32 @@ namespace WaveExpress.Tests
 			}
 		}
 
+		// An AFG connected from the instrument tree, its panel filled at connect: an amplitude typed
+		// in its field is checked against the panel's range as the focus moves on, and the values
+		// typed are sent by Apply.
 		[Fact]
-		public void ConnectsOverVisaAndSetsTheAFGAmplitudeThroughApply()
+		public void TypedAFGAmplitudeAndOffsetAreCheckedAndApplied()
 		{
 			Open("AFG3102");
 			Click("tb_Connect");
-			Assert.StartsWith("Instrument Connected:", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
-			((domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown")).Text = "1.5";
-			((Button)Field(m_objDlg, "AFGApplybutton")).PerformClick();
+			domainUpDown amplitude = (domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown");
+			domainUpDown offset = (domainUpDown)Field(m_objDlg, "AFGVOffsetdomainUpDown");
+			Button apply = (Button)Field(m_objDlg, "AFGApplybutton");
+			amplitude.Focus();
+			amplitude.Text = "20";
+			offset.Focus();
+			Assert.Equal("1614 : Invalid amplitude\nVoltage range supported is 0.05 - 10volts",
+				((ErrorProvider)Field(m_objDlg, "errorProvider1")).GetError(amplitude));
+			amplitude.Text = "0.5";
+			offset.Focus();
+			offset.Text = "0.1";
+			apply.Focus();
+			apply.PerformClick();
 			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
-			string volts = "";
-			Assert.True(visa.GetVoltage(1, ref volts));
-			Assert.Equal("1.5", volts);
+			string volts = "", offsetVolts = "";
+			Assert.True(visa.GetVoltage(1, ref volts) && visa.GetOffset(1, ref offsetVolts));
+			Assert.Equal("0.5", volts);
+			Assert.Equal("0.1", offsetVolts);
 		}
 	}
 }

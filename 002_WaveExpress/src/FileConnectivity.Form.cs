@@ -168,10 +168,11 @@ namespace WaveExpress
 		private uint m_nEMEMSize;
 		private int m_nPhase;
 		private const int m_nRES_LEN = 64;
-		private double m_dbAFGMAXAMP;
-		private double m_dbAFGMINAMP;
-		private double m_dbAFGMAXOFFSET;
-		private double m_dbAFGMINOFFSET;
+		// the AFG amplitude (Vpp) and offset (V) limits that the panel's own formulas imply
+		private double m_dbAFGMAXAMP = 10;
+		private double m_dbAFGMINAMP = 0.05;
+		private double m_dbAFGMAXOFFSET = 5;
+		private double m_dbAFGMINOFFSET = -5;
 		private double m_dbFreq;
 		private double m_dbVoltage;
 		private double m_dbVOffset;
