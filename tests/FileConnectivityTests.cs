@@ -136,6 +136,21 @@ namespace WaveExpress.Tests
 			Assert.Equal("AFG3102", visa.m_strInstrName);
 		}
 
+		// A /C start where no instrument answers: after 1601 the dialog closes, and the main window
+		// goes on as after an ordinary open with no instrument.
+		[Fact]
+		public void FailedCommandLineConnectLeavesTheMainWindow()
+		{
+			using (ModalAnswerer answerer = new ModalAnswerer(form => form.Close()))
+			{
+				m_objMainForm = new MainForm("GPIB0::9::INSTR", null);
+				m_objMainForm.Show();
+				Assert.StartsWith("1601", answerer.Messages.Single());
+			}
+			Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is FileConnectivity);
+			Assert.True(m_objMainForm.Visible);
+		}
+
 		// An AWG520 file goes from the PC to the instrument's main drive (dropped on the
 		// instrument's file list) and back into another PC folder (Copy and Paste menus).
 		[Fact]

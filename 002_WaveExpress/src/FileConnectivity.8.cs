@@ -901,8 +901,9 @@ namespace WaveExpress
 
     /// <summary>
     /// The range is chosen by series before the try block. Legacy instruments start at 0.01 Hz to
-    /// 16 MHz, and AFG instruments ask the instrument for per-channel limits. An exception here is
-    /// not caught by this handler.
+    /// 16 MHz, and AFG instruments ask the instrument for per-channel limits. With no instrument
+    /// (after a failed connect) nothing is checked; an exception in the series block is not caught
+    /// by this handler.
     /// </summary>
     private void OutputFrequencydomainUpDown_Validating(object sender, System.ComponentModel.CancelEventArgs e)
     {
@@ -914,6 +915,10 @@ namespace WaveExpress
       double dbMin = (double)0;
       double step = (double)0;
 
+      if (m_ObjInstr == null)
+      {
+        return;
+      }
       nSeries = m_ObjInstr.CheckAWGSeries_NEW();
       if (nSeries == (int)AWG_SERIES.AWG_LEGACY)
       {
@@ -936,10 +941,6 @@ namespace WaveExpress
       {
         if (OutputFrequencydomainUpDown.Text != "")
         {
-          if (m_ObjInstr == null)
-          {
-            return;
-          }
           // For legacy instruments in EDIT function, the ceiling depends on the point count. The
           // EMEM text is reparsed so m_nEMEMSize reflects the field as it currently reads.
           nSeries = m_ObjInstr.CheckAWGSeries_NEW();
