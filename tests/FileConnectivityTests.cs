@@ -106,6 +106,22 @@ namespace WaveExpress.Tests
 			return node;
 		}
 
+		// A sine saved as an AWG500 waveform file.
+		static void SaveWaveform(string path)
+		{
+			double[] data = new double[1024];
+			for (int i = 0; i < data.Length; i++)
+				data[i] = Math.Sin(i / 50.0);
+			INFO_WFM2 info = new INFO_WFM2();
+			info.lSize = data.Length;
+			info.dblClock = 1e8;
+			int[] m1 = new int[data.Length], m2 = new int[data.Length];
+			CFileManager saver = new CFileManager();
+			saver.SetInfo_wfm2(ref info);
+			saver.SetData(ref data, ref m1, ref m2);
+			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
+		}
+
 		// The /C start: the main window connects to the resource it was given before the dialog
 		// shows, and keeps the connection when the dialog closes.
 		[Fact]
@@ -151,8 +167,8 @@ namespace WaveExpress.Tests
 			Assert.True(m_objMainForm.Visible);
 		}
 
-		// An AWG520 file goes from the PC to the instrument's main drive (dropped on the
-		// instrument's file list) and back into another PC folder (Copy and Paste menus).
+		// An AWG520 waveform file goes from the PC to the instrument's main drive (dropped on the
+		// instrument's file list) and back into another PC folder (Copy and Paste menus) unchanged.
 		[Fact]
 		public void CopiesAFileToTheInstrumentAndBack()
 		{
@@ -160,12 +176,9 @@ namespace WaveExpress.Tests
 			string to = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(from);
 			Directory.CreateDirectory(to);
-			byte[] points = new byte[1000];
-			new Random(5).NextBytes(points);
-			Encoding latin1 = Encoding.GetEncoding(28591);
-			byte[] file = latin1.GetBytes("MAGIC 1000\r\n#41000" + latin1.GetString(points) + "CLOCK 1.0000000000e+09\r\n");
+			SaveWaveform(Path.Combine(from, "RAMP.WFM"));
+			byte[] file = File.ReadAllBytes(Path.Combine(from, "RAMP.WFM"));
 			// listed in the folder, and read where ArbVisa joins folder and name
-			File.WriteAllBytes(Path.Combine(from, "RAMP.WFM"), file);
 			File.WriteAllBytes(from + "\\\\RAMP.WFM", file);
 			try
 			{
@@ -247,17 +260,7 @@ namespace WaveExpress.Tests
 			Click("tb_Connect");
 			m_objDlg.Close();
 			string path = Path.Combine(Path.GetTempPath(), "send" + Guid.NewGuid().ToString("N").Substring(0, 4) + ".wfm");
-			double[] data = new double[1024];
-			for (int i = 0; i < data.Length; i++)
-				data[i] = Math.Sin(i / 50.0);
-			INFO_WFM2 info = new INFO_WFM2();
-			info.lSize = data.Length;
-			info.dblClock = 1e8;
-			int[] m1 = new int[data.Length], m2 = new int[data.Length];
-			CFileManager saver = new CFileManager();
-			saver.SetInfo_wfm2(ref info);
-			saver.SetData(ref data, ref m1, ref m2);
-			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
+			SaveWaveform(path);
 			// where ArbVisa joins folder and name
 			string sent = Path.GetDirectoryName(path) + "\\\\" + Path.GetFileName(path);
 			File.Copy(path, sent);

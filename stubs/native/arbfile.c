@@ -11,7 +11,8 @@
  *       "WFMLIST,<n>", "Clock,<clock>,Amplitude,<amp>,Offset,<offset>", then one value a line.
  *   any other code >= 2 (2/3 AWG500 wfm/pat, 4/5 AWG400 wfm/pat, 6 AWG2000 wfm, 9 AWG3000 tfw, 11/12 scope files):
  *       "ARBWFM <type> <n> <clock> <bits> <amp> <offset> <filter>\n", then n native doubles, n bytes of
- *       marker 1, n bytes of marker 2 (type 9: then n 16-bit thumbnail words).
+ *       marker 1, n bytes of marker 2 (type 9: then n 16-bit thumbnail words), then an empty closing line
+ *       that the reader skips: a file sent to an AWG ends with a line feed (ArbVisa.WriteArb500).
  *   -1: a file in none of these layouts (the program then asks for its CSV layout).
  * CSV formats (arbLoadCSVData*): 1 volts, 2 time,volt, 3 index,volt, 5 list of volts; items are split on
  * ',', ';', tabs and blanks; lines whose items are not numbers are passed over.
@@ -163,6 +164,7 @@ static int WriteBinary(int p_nType, const char *p_sName, const INFO_WFM2 *p_pInf
 		fputc(p_pM2 ? (p_pM2[i] != 0) : 0, pFile);
 	if (p_pThumb)
 		fwrite(p_pThumb, sizeof(uint16_t), (size_t)nSize, pFile);
+	fputc('\n', pFile);
 	return fclose(pFile) == 0 ? 0 : ARB_FAIL;
 }
 
