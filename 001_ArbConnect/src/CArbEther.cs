@@ -1,18 +1,16 @@
 using System;
 using System.Diagnostics;
-using System.Net.Sockets;
 using System.Text;
 
 namespace ArbConnect
 {
 	/// <summary>
-	/// An instrument reached over the LAN by a plain socket (the "AWG Ethernet" node of the file
-	/// transfer dialog): SCPI messages ending in a line feed, on the instrument's raw socket port.
-	/// The address is the one the user set, "address" or "address:port"; without a port the
-	/// generators' raw socket port 4000 is used. Connecting, identifying and disconnecting are its
-	/// own; the other ArbBase calls keep the base answers (nothing done, failure).
+	/// An instrument reached over the LAN (the "AWG Ethernet" node of the file transfer dialog):
+	/// a VISA raw socket session, "TCPIP0::host::port::SOCKET", to the address the user set,
+	/// "address" or "address:port"; without a port the generators' raw socket port 4000 is used.
+	/// Over that session it lists, copies, loads and controls as ArbVisa does.
 	/// </summary>
-	public class CArbEther : ArbBase
+	public class CArbEther : ArbVisa
 	{
 		/// <summary>
 		/// Raised by FireToMainform with the connect state and the instrument's name.
@@ -21,11 +19,7 @@ namespace ArbConnect
 		public event ArbEtherStatusHandler EtherConnectEvent;
 
 		private const int m_nRawSocketPort = 4000;
-		private const int m_nTimeout = 5000;
 		private const uint m_nSuccess = 0;
-
-		private TcpClient m_objClient;
-		private NetworkStream m_objStream;
 
 		public CArbEther()
 			:base()
@@ -33,13 +27,12 @@ namespace ArbConnect
 		}
 
 		/// <summary>
-		/// Opens the socket to p_sIPAddr ("address" or "address:port"). True when it is open.
+		/// Opens the session to p_sIPAddr ("address" or "address:port"). True when it is open.
 		/// </summary>
 		public override bool ConnectToServer(string p_sIPAddr)
 		{
 			try
 			{
-				Disconnect();
 				string strHost = p_sIPAddr.Trim();
 				int nPort = m_nRawSocketPort;
 				int nColon = strHost.LastIndexOf(':');
@@ -48,17 +41,11 @@ namespace ArbConnect
 					nPort = Convert.ToInt32(strHost.Substring(nColon + 1));
 					strHost = strHost.Substring(0, nColon);
 				}
-				m_objClient = new TcpClient();
-				IAsyncResult objResult = m_objClient.BeginConnect(strHost, nPort, null, null);
-				if (!objResult.AsyncWaitHandle.WaitOne(m_nTimeout) || !m_objClient.Connected)
+				byte[] aRsrc = Encoding.ASCII.GetBytes("TCPIP0::" + strHost + "::" + nPort + "::SOCKET\0");
+				if ((m_nDefaultRM == 0 && OpenDefaultRM(ref m_nDefaultRM) != m_nSuccess) || Open(aRsrc, 0, 0, ref m_nviAWGSession) != m_nSuccess)
 				{
-					Disconnect();
 					return false;
 				}
-				m_objClient.EndConnect(objResult);
-				m_objClient.ReceiveTimeout = m_nTimeout;
-				m_objClient.SendTimeout = m_nTimeout;
-				m_objStream = m_objClient.GetStream();
 				l_InstrDetails.IPAddress = p_sIPAddr;
 				return true;
 			}
@@ -66,115 +53,20 @@ namespace ArbConnect
 			{
 				Trace.WriteLine("CArbEther exception in ConnectToServer()");
 			}
-			Disconnect();
 			return false;
 		}
 
-		public override void Disconnect()
-		{
-			try
-			{
-				if (m_objClient != null)
-				{
-					m_objClient.Close();
-				}
-			}
-			catch
-			{
-				Trace.WriteLine("CArbEther exception in Disconnect()");
-			}
-			m_objClient = null;
-			m_objStream = null;
-		}
-
 		/// <summary>
-		/// Sends the text of p_buf up to its first NUL as one message, ended by a line feed.
-		/// </summary>
-		public override uint Write(byte[] p_buf)
-		{
-			try
-			{
-				int nLen = Array.IndexOf(p_buf, (byte)0);
-				if (nLen == -1)
-				{
-					nLen = p_buf.Length;
-				}
-				byte[] aMsg = new byte[nLen + 1];
-				Array.Copy(p_buf, aMsg, nLen);
-				aMsg[nLen] = (byte)'\n';
-				m_objStream.Write(aMsg, 0, aMsg.Length);
-				return m_nSuccess;
-			}
-			catch
-			{
-				Trace.WriteLine("CArbEther exception in Write()");
-			}
-			return m_nFail;
-		}
-
-		/// <summary>
-		/// Reads one reply up to its line feed (left out), or until p_ByteBuf is full.
-		/// </summary>
-		public override uint Read(byte[] p_ByteBuf, short p_nBUFFERSIZE, ref short p_nRetCount)
-		{
-			try
-			{
-				int nMax = Math.Min(p_nBUFFERSIZE, p_ByteBuf.Length);
-				p_nRetCount = 0;
-				while (p_nRetCount < nMax)
-				{
-					int nByte = m_objStream.ReadByte();
-					if (nByte == -1)
-					{
-						return m_nFail;
-					}
-					if (nByte == '\n')
-					{
-						break;
-					}
-					p_ByteBuf[p_nRetCount++] = (byte)nByte;
-				}
-				return m_nSuccess;
-			}
-			catch
-			{
-				Trace.WriteLine("CArbEther exception in Read()");
-			}
-			return m_nFail;
-		}
-
-		/// <summary>
-		/// Asks *IDN? and gives the model, the second field of the answer; the object takes it as
-		/// its instrument name.
+		/// Asks *IDN? as ArbVisa does; the object takes the model as its instrument name.
 		/// </summary>
 		public override uint GetIDN(ref string p_sInstrModel)
 		{
-			try
+			uint nStatus = base.GetIDN(ref p_sInstrModel);
+			if (nStatus == m_nSuccess)
 			{
-				if (Write(Encoding.ASCII.GetBytes("*IDN?")) != m_nSuccess)
-				{
-					return m_nFail;
-				}
-				byte[] aReply = new byte[256];
-				short nRetCount = 0;
-				if (Read(aReply, (short)aReply.Length, ref nRetCount) != m_nSuccess)
-				{
-					return m_nFail;
-				}
-				string[] aFields = Encoding.ASCII.GetString(aReply, 0, nRetCount).Split(',');
-				if (aFields.Length < 2)
-				{
-					return m_nFail;
-				}
-				p_sInstrModel = aFields[1].Trim();
 				m_strInstrName = p_sInstrModel;
-				return m_nSuccess;
 			}
-			catch
-			{
-				Trace.WriteLine("CArbEther exception in GetIDN()");
-			}
-			return m_nFail;
+			return nStatus;
 		}
 
 		/// <summary>
@@ -183,7 +75,7 @@ namespace ArbConnect
 		/// </summary>
 		public override uint GetInterfaceString(ref string p_strIntfName)
 		{
-			if (m_objClient == null)
+			if (!m_bConnectionStatus)
 			{
 				return m_nFail;
 			}
@@ -196,17 +88,6 @@ namespace ArbConnect
 		{
 			p_strBusType = "LAN";
 			return m_nSuccess;
-		}
-
-		public override void SetConnectStatus(bool p_bConnectStatus)
-		{
-			m_bConnectionStatus = p_bConnectStatus;
-			l_InstrDetails.InstrConnectStatus = p_bConnectStatus;
-		}
-
-		public override bool GetConnectionStatus()
-		{
-			return m_bConnectionStatus;
 		}
 
 		/// <summary>

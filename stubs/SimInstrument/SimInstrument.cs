@@ -1,7 +1,7 @@
 // Stand-in for the instrument on the other end of the VISA bus: a waveform generator or an
 // oscilloscope of the model named at start, reached through the VISA stand-in
-// (stubs/native/visa32.c) over TCP on 127.0.0.1, or directly as on an instrument's LAN socket port
-// (plain SCPI lines, the LAN instrument CArbEther) on the same port. Run: SimInstrument.exe <port> <model>.
+// (stubs/native/visa32.c) over TCP on 127.0.0.1, the LAN instrument CArbEther included, or directly
+// as on an instrument's LAN socket port (plain SCPI lines) on the same port. Run: SimInstrument.exe <port> <model>.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -4,6 +4,8 @@
    Setting, read at find and open time:
      VISA_STUB_ADDR="[resource=]host:port[;...]"  one item per instrument; without "resource="
                      the n-th item is "GPIB0::n::INSTR". Unset: no instrument is found.
+   A raw socket resource, "TCPIP0::host::port::SOCKET" (the LAN instrument CArbEther), opens
+   host:port itself, whatever VISA_STUB_ADDR says.
 
    Framing to the instrument: u32 length (big-endian), u8 kind, data.
      'W' part of a message (VI_ATTR_SEND_END_EN off), 'E' last part of a message (END),
@@ -227,13 +229,19 @@ ViStatus viFindNext(ViSession list, char *desc)
 
 ViStatus viOpen(ViSession rm, const char *name, uint32_t mode, uint32_t tmo, ViSession *vi)
 {
-	char rsrc[256], addr[128], host[128];
+	char rsrc[256], addr[128], host[128], sock[8];
 	int port = 0, i, fd, found = 0;
 	ViStatus st = VI_ERROR_RSRC_NFOUND;
 	(void)rm; (void)mode; (void)tmo;
 	pthread_mutex_lock(&g_lock);
 	for (i = 0; !found && instrument(i, rsrc, addr); i++)
 		found = same_rsrc(rsrc, name);
+	if (!found && sscanf(name, "TCPIP%*d::%127[^:]::%d::%7s", host, &port, sock) == 3 && strcasecmp(sock, "SOCKET") == 0)
+	{
+		snprintf(rsrc, sizeof rsrc, "TCPIP0::%s::%d::SOCKET", host, port);
+		snprintf(addr, sizeof addr, "%s:%d", host, port);
+		found = 1;
+	}
 	if (found && sscanf(addr, "%127[^:]:%d", host, &port) == 2)
 	{
 		struct sockaddr_in sa;
