@@ -212,12 +212,13 @@ namespace WaveExpress.Tests
 			}
 		}
 
-		// The address set on the Ethernet node reaches the instrument's socket; the main window
-		// learns of the connection, and Disconnect ends it.
+		// The address set on the Ethernet node reaches the instrument's socket: an AFG there shows
+		// its panel with its settings read back; the main window learns of the connection, and
+		// Disconnect ends it.
 		[Fact]
 		public void ConnectsAndDisconnectsOverTheLAN()
 		{
-			m_instr = SimInstrument.SimInstrument.Start(0, "AWG5014");
+			m_instr = SimInstrument.SimInstrument.Start(0, "AFG3102");
 			OpenDialog();
 			TreeView instruments = (TreeView)Field(m_objDlg, "m_objInstTreeView");
 			instruments.SelectedNode = instruments.Nodes[0];
@@ -228,7 +229,9 @@ namespace WaveExpress.Tests
 			((Button)Field(setAddress, "m_btnOK")).PerformClick();
 			setAddress.Dispose();
 			Assert.Equal("AWG Ethernet -( 127.0.0.1:" + m_instr.Port + " )", instruments.Nodes[0].Text);
-			Assert.StartsWith("Instrument Connected:     AWG5014", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			Assert.StartsWith("Instrument Connected:     AFG3102", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			Assert.True(((Control)Field(m_objDlg, "AFGInstControlPanel")).Visible);
+			Assert.Equal("1", ((domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown")).Text);
 			CONNECTEDINSTR_DETAILS connected = (CONNECTEDINSTR_DETAILS)((ArrayList)Field(m_objMainForm, "m_ConnectedInstrList"))[0];
 			Assert.Equal("ETHERNET", connected.m_strConnectionType);
 			Assert.Equal("LAN::127.0.0.1:" + m_instr.Port + "::INSTR", connected.m_strInterfaceString);

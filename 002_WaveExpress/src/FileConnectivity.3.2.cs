@@ -985,7 +985,10 @@ namespace WaveExpress
             mnDisconnectLAN.Enabled = true;
             mnSetIPAddress.Enabled = false;
             ShowInstrumentConnectedState(true);
-            AWGControlsVisible(true);
+            m_bAFGFlag = (m_ObjInstr.GetInstrType(m_strInstrName) == 1);
+            AWGControlsVisible(!m_bAFGFlag);
+            pictureBox3xx.Visible = (m_strInstrName == "AFG310") || (m_strInstrName == "AFG320");
+            pictureBox3xxx.Visible = !pictureBox3xx.Visible;
             dotNetBarMgr1.Bars["Toolbar"].Items["tb_Connect"].Enabled = false;
             dotNetBarMgr1.Bars["Toolbar"].Items["tb_Disconnect"].Enabled = true;
             return;
