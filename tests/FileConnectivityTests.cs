@@ -107,6 +107,22 @@ namespace WaveExpress.Tests
 			Assert.Equal(Path.GetFileName(path), folders.SelectedNode.Text);
 		}
 
+		// A sine saved as an AWG500 waveform file.
+		static void SaveWaveform(string path)
+		{
+			double[] data = new double[1024];
+			for (int i = 0; i < data.Length; i++)
+				data[i] = Math.Sin(i / 50.0);
+			INFO_WFM2 info = new INFO_WFM2();
+			info.lSize = data.Length;
+			info.dblClock = 1e8;
+			int[] m1 = new int[data.Length], m2 = new int[data.Length];
+			CFileManager saver = new CFileManager();
+			saver.SetInfo_wfm2(ref info);
+			saver.SetData(ref data, ref m1, ref m2);
+			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
+		}
+
 		// The /C start: the main window connects to the resource it was given before the dialog
 		// shows, and keeps the connection when the dialog closes.
 		[Fact]
@@ -137,8 +153,23 @@ namespace WaveExpress.Tests
 			Assert.Equal("AFG3102", visa.m_strInstrName);
 		}
 
-		// An AWG520 file goes from the PC to the instrument's main drive (dropped on the
-		// instrument's file list) and back into another PC folder (Copy and Paste menus).
+		// A /C start where no instrument answers: after 1601 the dialog closes, and the main window
+		// goes on as after an ordinary open with no instrument.
+		[Fact]
+		public void FailedCommandLineConnectLeavesTheMainWindow()
+		{
+			using (ModalAnswerer answerer = new ModalAnswerer(form => form.Close()))
+			{
+				m_objMainForm = new MainForm("GPIB0::9::INSTR", null);
+				m_objMainForm.Show();
+				Assert.StartsWith("1601", answerer.Messages.Single());
+			}
+			Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is FileConnectivity);
+			Assert.True(m_objMainForm.Visible);
+		}
+
+		// An AWG520 waveform file goes from the PC to the instrument's main drive (dropped on the
+		// instrument's file list) and back into another PC folder (Copy and Paste menus) unchanged.
 		[Fact]
 		public void CopiesAFileToTheInstrumentAndBack()
 		{
@@ -146,12 +177,9 @@ namespace WaveExpress.Tests
 			string to = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(from);
 			Directory.CreateDirectory(to);
-			byte[] points = new byte[1000];
-			new Random(5).NextBytes(points);
-			Encoding latin1 = Encoding.GetEncoding(28591);
-			byte[] file = latin1.GetBytes("MAGIC 1000\r\n#41000" + latin1.GetString(points) + "CLOCK 1.0000000000e+09\r\n");
+			SaveWaveform(Path.Combine(from, "RAMP.WFM"));
+			byte[] file = File.ReadAllBytes(Path.Combine(from, "RAMP.WFM"));
 			// listed in the folder, and read where ArbVisa joins folder and name
-			File.WriteAllBytes(Path.Combine(from, "RAMP.WFM"), file);
 			File.WriteAllBytes(from + "\\\\RAMP.WFM", file);
 			try
 			{
@@ -185,12 +213,13 @@ namespace WaveExpress.Tests
 			}
 		}
 
-		// The address set on the Ethernet node reaches the instrument's socket; the main window
-		// learns of the connection, and Disconnect ends it.
+		// The address set on the Ethernet node reaches the instrument's socket: an AFG there shows
+		// its panel with its settings read back; the main window learns of the connection, and
+		// Disconnect ends it.
 		[Fact]
 		public void ConnectsAndDisconnectsOverTheLAN()
 		{
-			m_instr = SimInstrument.SimInstrument.Start(0, "AWG5014");
+			m_instr = SimInstrument.SimInstrument.Start(0, "AFG3102");
 			OpenDialog();
 			TreeView instruments = (TreeView)Field(m_objDlg, "m_objInstTreeView");
 			instruments.SelectedNode = instruments.Nodes[0];
@@ -201,7 +230,9 @@ namespace WaveExpress.Tests
 			((Button)Field(setAddress, "m_btnOK")).PerformClick();
 			setAddress.Dispose();
 			Assert.Equal("AWG Ethernet -( 127.0.0.1:" + m_instr.Port + " )", instruments.Nodes[0].Text);
-			Assert.StartsWith("Instrument Connected:     AWG5014", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			Assert.StartsWith("Instrument Connected:     AFG3102", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
+			Assert.True(((Control)Field(m_objDlg, "AFGInstControlPanel")).Visible);
+			Assert.Equal("1", ((domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown")).Text);
 			CONNECTEDINSTR_DETAILS connected = (CONNECTEDINSTR_DETAILS)((ArrayList)Field(m_objMainForm, "m_ConnectedInstrList"))[0];
 			Assert.Equal("ETHERNET", connected.m_strConnectionType);
 			Assert.Equal("LAN::127.0.0.1:" + m_instr.Port + "::INSTR", connected.m_strInterfaceString);
@@ -233,17 +264,7 @@ namespace WaveExpress.Tests
 			Click("tb_Connect");
 			m_objDlg.Close();
 			string path = Path.Combine(Path.GetTempPath(), "send" + Guid.NewGuid().ToString("N").Substring(0, 4) + ".wfm");
-			double[] data = new double[1024];
-			for (int i = 0; i < data.Length; i++)
-				data[i] = Math.Sin(i / 50.0);
-			INFO_WFM2 info = new INFO_WFM2();
-			info.lSize = data.Length;
-			info.dblClock = 1e8;
-			int[] m1 = new int[data.Length], m2 = new int[data.Length];
-			CFileManager saver = new CFileManager();
-			saver.SetInfo_wfm2(ref info);
-			saver.SetData(ref data, ref m1, ref m2);
-			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
+			SaveWaveform(path);
 			// where ArbVisa joins folder and name
 			string sent = Path.GetDirectoryName(path) + "\\\\" + Path.GetFileName(path);
 			File.Copy(path, sent);
@@ -268,18 +289,32 @@ namespace WaveExpress.Tests
 			}
 		}
 
+		// An AFG connected from the instrument tree, its panel filled at connect: an amplitude typed
+		// in its field is checked against the panel's range as the focus moves on, and the values
+		// typed are sent by Apply.
 		[Fact]
-		public void ConnectsOverVisaAndSetsTheAFGAmplitudeThroughApply()
+		public void TypedAFGAmplitudeAndOffsetAreCheckedAndApplied()
 		{
 			Open("AFG3102");
 			Click("tb_Connect");
-			Assert.StartsWith("Instrument Connected:", ((Label)Field(m_objDlg, "m_InstStatusBar")).Text);
-			((domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown")).Text = "1.5";
-			((Button)Field(m_objDlg, "AFGApplybutton")).PerformClick();
+			domainUpDown amplitude = (domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown");
+			domainUpDown offset = (domainUpDown)Field(m_objDlg, "AFGVOffsetdomainUpDown");
+			Button apply = (Button)Field(m_objDlg, "AFGApplybutton");
+			amplitude.Focus();
+			amplitude.Text = "20";
+			offset.Focus();
+			Assert.Equal("1614 : Invalid amplitude\nVoltage range supported is 0.05 - 10volts",
+				((ErrorProvider)Field(m_objDlg, "errorProvider1")).GetError(amplitude));
+			amplitude.Text = "0.5";
+			offset.Focus();
+			offset.Text = "0.1";
+			apply.Focus();
+			apply.PerformClick();
 			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
-			string volts = "";
-			Assert.True(visa.GetVoltage(1, ref volts));
-			Assert.Equal("1.5", volts);
+			string volts = "", offsetVolts = "";
+			Assert.True(visa.GetVoltage(1, ref volts) && visa.GetOffset(1, ref offsetVolts));
+			Assert.Equal("0.5", volts);
+			Assert.Equal("0.1", offsetVolts);
 		}
 	}
 }
