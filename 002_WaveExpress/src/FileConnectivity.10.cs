@@ -913,7 +913,7 @@ namespace WaveExpress
                 if (p_bWait)
                     this.Cursor = Cursors.WaitCursor;
                 else
-                    this.Cursor = Cursors.Arrow;
+                    this.Cursor = Cursors.Default;  // the menus and Apply wait for Default, which Mono tells from Arrow
             }
             catch
             {

@@ -1,7 +1,7 @@
 // Stand-in for the instrument on the other end of the VISA bus: a waveform generator or an
 // oscilloscope of the model named at start, reached through the VISA stand-in
-// (stubs/native/visa32.c) over TCP on 127.0.0.1, the LAN instrument CArbEther included, or directly
-// as on an instrument's LAN socket port (plain SCPI lines) on the same port. Run: SimInstrument.exe <port> <model>.
+// (stubs/native/visa32.c) over TCP on 127.0.0.1, the LAN instrument CArbEther included.
+// Run: SimInstrument.exe <port> <model>.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -143,11 +143,6 @@ namespace SimInstrument
 			try
 			{
 				NetworkStream stream = p_client.GetStream();
-				// a VISA session's first byte is the high byte of a length, 0; text is a raw
-				// socket session
-				byte[] first = new byte[1];
-				if (p_client.Client.Receive(first, 1, SocketFlags.Peek) == 1 && first[0] != 0)
-					ServeRaw(stream);
 				byte[] head = new byte[5];
 				while (ReadExactly(stream, head))
 				{
@@ -192,30 +187,6 @@ namespace SimInstrument
 			{
 			}
 			p_client.Close();
-		}
-
-		/// <summary>
-		/// A raw socket session, as instruments serve one on their LAN port: each message ends with
-		/// a line feed, and its reply (ending with a line feed) is sent back at once.
-		/// </summary>
-		private void ServeRaw(NetworkStream p_stream)
-		{
-			MemoryStream msg = new MemoryStream();
-			int nByte;
-			while ((nByte = p_stream.ReadByte()) != -1)
-			{
-				if (nByte != '\n')
-				{
-					msg.WriteByte((byte)nByte);
-					continue;
-				}
-				byte[] reply;
-				lock (m_lock)
-					reply = Execute(msg.ToArray());
-				if (reply != null)
-					p_stream.Write(reply, 0, reply.Length);
-				msg.SetLength(0);
-			}
 		}
 
 		private static bool ReadExactly(Stream p_stream, byte[] p_buf)
