@@ -985,10 +985,7 @@ namespace WaveExpress
             mnDisconnectLAN.Enabled = true;
             mnSetIPAddress.Enabled = false;
             ShowInstrumentConnectedState(true);
-            m_bAFGFlag = (m_ObjInstr.GetInstrType(m_strInstrName) == 1);
-            AWGControlsVisible(!m_bAFGFlag);
-            pictureBox3xx.Visible = (m_strInstrName == "AFG310") || (m_strInstrName == "AFG320");
-            pictureBox3xxx.Visible = !pictureBox3xx.Visible;
+            ShowPanelOfInstrument();
             dotNetBarMgr1.Bars["Toolbar"].Items["tb_Connect"].Enabled = false;
             dotNetBarMgr1.Bars["Toolbar"].Items["tb_Disconnect"].Enabled = true;
             return;

@@ -1085,10 +1085,7 @@ namespace WaveExpress
 				}
 				m_InstStatusBar.Text = "Instrument Connected:     " + m_strInstrName + " ( " + structConnected.m_strInterfaceString + " )";
 				ShowInstrumentConnectedState(true);
-				m_bAFGFlag = (m_ObjInstr.GetInstrType(m_strInstrName) == 1);
-				AWGControlsVisible(!m_bAFGFlag);
-				pictureBox3xx.Visible = (m_strInstrName == "AFG310") || (m_strInstrName == "AFG320");
-				pictureBox3xxx.Visible = !pictureBox3xx.Visible;
+				ShowPanelOfInstrument();
 				InitializeInstrControls(m_strInstrName);
 				if (!m_bAFGFlag)
 				{
@@ -1101,6 +1098,18 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("CheckConnectedInstronArbList exception");
 			}
+		}
+
+		/// <summary>
+		/// Shows the AFG panel (the AFG310/320 or the AFG3000 memory boxes) for an AFG, else the AWG
+		/// panel, as ConnectThruVisa does.
+		/// </summary>
+		private void ShowPanelOfInstrument()
+		{
+			m_bAFGFlag = (m_ObjInstr.GetInstrType(m_strInstrName) == 1);
+			AWGControlsVisible(!m_bAFGFlag);
+			pictureBox3xx.Visible = (m_strInstrName == "AFG310") || (m_strInstrName == "AFG320");
+			pictureBox3xxx.Visible = !pictureBox3xx.Visible;
 		}
 
 		/// <summary>
