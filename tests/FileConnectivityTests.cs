@@ -213,6 +213,51 @@ namespace WaveExpress.Tests
 			}
 		}
 
+		// Copy on an AFG's edit memory box, then Paste in the PC files list: the edit memory's points
+		// are written to a file in the PC folder.
+		[Fact]
+		public void PastesTheAFGEditMemoryIntoThePCFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				Open("AFG3102");
+				Click("tb_Connect");
+				double[] data = new double[100];
+				for (int i = 0; i < data.Length; i++)
+					data[i] = Math.Sin(i / 10.0);
+				int[] markers = new int[data.Length];
+				INFO_WFM2 info = new INFO_WFM2();
+				info.lSize = data.Length;
+				info.dblClock = 1e8;
+				CFileManager saver = new CFileManager();
+				saver.SetInfo_wfm2(ref info);
+				saver.SetData(ref data, ref markers, ref markers);
+				Assert.Equal(0, saver.FileSave(9, new StringBuilder(Path.Combine(dir, "W100.tfw")), 1, 0));
+				ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+				Assert.Equal(0u, visa.ReadFileData2("W100.tfw", dir));
+				Assert.Equal(0u, visa.WriteFile2("", "W100.tfw"));
+
+				SelectFolder(dir);
+				((MenuItem)Field(m_objDlg, "m_EMEMCtxCopy")).PerformClick();
+				MenuItem paste = (MenuItem)Field(m_objDlg, "m_LocalListVPastectxmenu");
+				Assert.True(paste.Enabled);
+				paste.PerformClick();
+				string saved = dir + "\\EMEMFile.tfw";   // as ArbVisa joins folder and name
+				CFileManager opener = new CFileManager(new CalibMDIDoc(null, saved, 2));
+				opener.SetFilePath(saved);
+				Assert.Equal(0, opener.FileDecode());
+				Assert.Equal(data.Length, opener.GetFileData().Length);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+				foreach (string stray in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dir) + "\\*"))
+					File.Delete(stray);
+			}
+		}
+
 		// The address set on the Ethernet node reaches the instrument's socket: an AFG there shows
 		// its panel with its settings read back; the main window learns of the connection, and
 		// Disconnect ends it.

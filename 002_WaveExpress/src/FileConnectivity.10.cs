@@ -806,6 +806,7 @@ namespace WaveExpress
             try
             {
                 m_bEMEMFileCopyFlag_AFG3xxx = true;
+                m_LocalListVPastectxmenu.Enabled = true;
             }
             catch
             {

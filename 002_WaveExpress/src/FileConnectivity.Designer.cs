@@ -187,6 +187,7 @@ namespace WaveExpress
                 {
                     m_strRFileName = "EMEMFile";
                     m_bEMEMFileCopyFlag_AFG3xxx = true;
+                    m_LocalListVPastectxmenu.Enabled = true;
                 }
                 else
                 {
