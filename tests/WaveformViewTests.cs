@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -150,6 +151,28 @@ namespace WaveExpress.Tests
 			Active.Close();
 			Assert.Same(objBook1, Active);
 			Assert.StartsWith("Clock: 1MS/s   Points: 2000", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
+		}
+
+		// A book whose title bar is clicked (Mono's window manager hands it to MdiClient.ActivateChild)
+		// after a control of the Shortcuts panel had the focus is the one the main window takes up,
+		// also when it was the active book before that control.
+		[Fact]
+		public void TheBookClickedAfterTheShortcutsPanelHadTheFocusIsTakenUp()
+		{
+			List<WaveformView> books = new List<WaveformView>();
+			foreach (int size in new int[] { 1000, 1400 })
+			{
+				m_objForm.m_nWaveformSize = size;
+				Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+				books.Add(Active);
+			}
+			m_objForm.ActiveControl = (Control)typeof(MainForm).GetField("textBox_Edit_Points", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_objForm);
+			MdiClient client = (MdiClient)Array.Find(m_objForm.Controls.Cast<Control>().ToArray(), c => c is MdiClient);
+			MethodInfo titleClick = typeof(MdiClient).GetMethod("ActivateChild", BindingFlags.NonPublic | BindingFlags.Instance);
+			titleClick.Invoke(client, new object[] { books[0] });
+			titleClick.Invoke(client, new object[] { books[1] });
+			Assert.Same(books[1], Active);
+			Assert.StartsWith("Clock: 1MS/s   Points: 1400", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
 		}
 
 		// An edit after a save counts as a change: closing asks again (cancelled, the book stays).

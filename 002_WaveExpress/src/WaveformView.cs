@@ -105,8 +105,9 @@ namespace WaveExpress
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.WaveformView_Closing);
 			this.Closed += new System.EventHandler(this.WaveformView_Closed);
 			// Mono raises the main window's MdiChildActivate only when a book is shown or Activate()d;
-			// a title-bar click, Tile or a close activates the next book with its Activated alone.
-			this.Activated += new System.EventHandler(m_objMainForm.MainForm_MdiChildActivate);
+			// a title-bar click, Tile or a close gives the next book the focus (its Activated is not
+			// raised again after a control outside the books had the focus).
+			this.GotFocus += new System.EventHandler(m_objMainForm.MainForm_MdiChildActivate);
 			this.ResumeLayout(false);
 		}
 
