@@ -175,6 +175,16 @@ namespace WaveExpress.Tests
 			Assert.StartsWith("Clock: 1MS/s   Points: 1400", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
 		}
 
+		// With the time axis read from the settings at start (MainTimeScale), a new book starts on it,
+		// though the display's load sets the axis to samples.
+		[Fact]
+		public void ANewBookStartsOnTheTimeAxisReadAtStart()
+		{
+			m_objForm.MainTimeScale = true;
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Assert.Equal((int)DisplayComponent.ArbDisplayWfm.XUnitType.UNIT_TIME, Active.arbDisplayWfm1.GetXUnitType());
+		}
+
 		// An edit after a save counts as a change: closing asks again (cancelled, the book stays).
 		// Saved again, the book closes without a question though the display reports its undo state.
 		[Fact]

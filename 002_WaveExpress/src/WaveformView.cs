@@ -210,6 +210,9 @@ namespace WaveExpress
 				if (p_nWfm >= nLoaded)
 				{
 					arbDisplayWfm1.LoadWaveForm(p_nWfm);
+					// the first load resets the axis to samples; the time axis read at start follows it
+					if (p_nWfm == 0 && m_objMainForm.MainTimeScale)
+						arbDisplayWfm1.SetXUnitType((int)ArbDisplayWfm.XUnitType.UNIT_TIME);
 				}
 				else
 				{
