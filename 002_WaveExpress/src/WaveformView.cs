@@ -172,6 +172,13 @@ namespace WaveExpress
 				sNames += (sNames.Length > 0 ? ", " : "") + objUtils.ExtractNamefrompath(objSeries.m_sFilePath);
 			}
 			this.Text = m_sCaption + sNames;
+			// Mono draws a book's title bar itself and does not draw it again for a new text
+			// (WM_NCPAINT asks for it)
+			if (this.Visible)
+			{
+				Message objPaintTitle = Message.Create(this.Handle, 0x0085, IntPtr.Zero, IntPtr.Zero);
+				WndProc(ref objPaintTitle);
+			}
 		}
 
 		/// <summary>
