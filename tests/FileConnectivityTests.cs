@@ -224,20 +224,10 @@ namespace WaveExpress.Tests
 			{
 				Open("AFG3102");
 				Click("tb_Connect");
-				double[] data = new double[100];
-				for (int i = 0; i < data.Length; i++)
-					data[i] = Math.Sin(i / 10.0);
-				int[] markers = new int[data.Length];
-				INFO_WFM2 info = new INFO_WFM2();
-				info.lSize = data.Length;
-				info.dblClock = 1e8;
-				CFileManager saver = new CFileManager();
-				saver.SetInfo_wfm2(ref info);
-				saver.SetData(ref data, ref markers, ref markers);
-				Assert.Equal(0, saver.FileSave(9, new StringBuilder(Path.Combine(dir, "W100.tfw")), 1, 0));
+				SaveWaveform(Path.Combine(dir, "SINE.WFM"));
 				ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
-				Assert.Equal(0u, visa.ReadFileData2("W100.tfw", dir));
-				Assert.Equal(0u, visa.WriteFile2("", "W100.tfw"));
+				Assert.Equal(0u, visa.ReadFileData2("SINE.WFM", dir));
+				Assert.Equal(0u, visa.WriteFile2("", "SINE.WFM"));
 
 				SelectFolder(dir);
 				((MenuItem)Field(m_objDlg, "m_EMEMCtxCopy")).PerformClick();
@@ -248,7 +238,7 @@ namespace WaveExpress.Tests
 				CFileManager opener = new CFileManager(new CalibMDIDoc(null, saved, 2));
 				opener.SetFilePath(saved);
 				Assert.Equal(0, opener.FileDecode());
-				Assert.Equal(data.Length, opener.GetFileData().Length);
+				Assert.Equal(1024, opener.GetFileData().Length);   // the points SaveWaveform writes
 			}
 			finally
 			{
