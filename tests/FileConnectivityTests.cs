@@ -326,7 +326,7 @@ namespace WaveExpress.Tests
 
 		// An AFG connected from the instrument tree, its panel filled at connect: an amplitude typed
 		// in its field is checked against the panel's range as the focus moves on, and the values
-		// typed are sent by Apply.
+		// typed are sent by Apply, after which the panel reads the function back.
 		[Fact]
 		public void TypedAFGAmplitudeAndOffsetAreCheckedAndApplied()
 		{
@@ -350,6 +350,7 @@ namespace WaveExpress.Tests
 			Assert.True(visa.GetVoltage(1, ref volts) && visa.GetOffset(1, ref offsetVolts));
 			Assert.Equal("0.5", volts);
 			Assert.Equal("0.1", offsetVolts);
+			Assert.Equal("Sine", ((ComboBox)Field(m_objDlg, "FunctionComboBox")).Text);
 		}
 	}
 }

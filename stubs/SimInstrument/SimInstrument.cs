@@ -9,16 +9,17 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace SimInstrument
 {
 	/// <summary>
 	/// Answers *IDN? with its model, *OPC? with 1, and every other query with what its command
-	/// last set. Keeps definite-length blocks (waveform data, files) and returns them on the
-	/// matching query, keeps a small file system for the MMEMory/DISK commands, and as an
-	/// oscilloscope computes CURVe? and the waveform preamble from its record length, scales and
-	/// data format.
+	/// last set (as a generator, a word in its SCPI short form). Keeps definite-length blocks
+	/// (waveform data, files) and returns them on the matching query, keeps a small file system
+	/// for the MMEMory/DISK commands, and as an oscilloscope computes CURVe? and the waveform
+	/// preamble from its record length, scales and data format.
 	/// </summary>
 	public class SimInstrument : IDisposable
 	{
@@ -427,7 +428,7 @@ namespace SimInstrument
 			if (setting != null && setting.Block != null)
 				return Block(setting.Block);
 			if (setting != null)
-				return Text(setting.Value);
+				return Text(m_bScope ? setting.Value : ShortForm(setting.Value));
 			if (m_bScope && p_nodes.Length == 2 && (SameNode(p_nodes[0], "WFMPRE") || SameNode(p_nodes[0], "WFMOUTPRE")))
 			{
 				string strValue = Preamble(p_nodes[1]);
@@ -438,6 +439,25 @@ namespace SimInstrument
 			if (bLimit)
 				return Text(p_strSelector.StartsWith("MAX") ? "9.9E+37" : "-9.9E+37");
 			return Text("0");
+		}
+
+		/// <summary>
+		/// A generator answers a value that is one bare word as an SCPI instrument does: ON and
+		/// OFF as 1 and 0, other words in capitals in their short form (the first four letters,
+		/// three when the fourth is a vowel: Sinusoid as SIN, ERise as ERIS), digits after the
+		/// letters kept. Numbers, quoted strings and lists stay as they were set.
+		/// </summary>
+		private static string ShortForm(string p_strValue)
+		{
+			Match match = Regex.Match(p_strValue, "^([A-Za-z]+)([0-9]*)$");
+			if (!match.Success)
+				return p_strValue;
+			string strWord = match.Groups[1].Value.ToUpperInvariant();
+			if (match.Groups[2].Value == "" && (strWord == "ON" || strWord == "OFF"))
+				return strWord == "ON" ? "1" : "0";
+			if (strWord.Length > 4)
+				strWord = strWord.Substring(0, "AEIOU".IndexOf(strWord[3]) < 0 ? 4 : 3);
+			return strWord + match.Groups[2].Value;
 		}
 
 		private Setting Find(string[] p_nodes, string p_strSelector)
