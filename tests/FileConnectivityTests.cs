@@ -326,7 +326,7 @@ namespace WaveExpress.Tests
 
 		// An AFG connected from the instrument tree, its panel filled at connect: an amplitude typed
 		// in its field is checked against the panel's range as the focus moves on, and the values
-		// typed are sent by Apply, after which the panel reads the function back.
+		// typed are sent by Apply, after which the panel reads the function and operating mode back.
 		[Fact]
 		public void TypedAFGAmplitudeAndOffsetAreCheckedAndApplied()
 		{
@@ -351,6 +351,15 @@ namespace WaveExpress.Tests
 			Assert.Equal("0.5", volts);
 			Assert.Equal("0.1", offsetVolts);
 			Assert.Equal("Sine", ((ComboBox)Field(m_objDlg, "FunctionComboBox")).Text);
+			// each operating mode applied ends the one before and reads back in the list's wording
+			ComboBox mode = (ComboBox)Field(m_objDlg, "OprtgModeComboBox");
+			Assert.Equal("Continuous", mode.Text);
+			foreach (string applied in new string[] { "Burst 1-Cycle", "Sweep", "Modulation AM", "Continuous" })
+			{
+				mode.SelectedIndex = mode.FindStringExact(applied);
+				apply.PerformClick();
+				Assert.Equal(applied, mode.Text);
+			}
 		}
 	}
 }

@@ -259,25 +259,22 @@ namespace WaveExpress
                         bFlag = m_ObjInstr.GetAFGOperatingMode(p_nCh, ref strOutputOprtgMode);
                         if (bFlag == true)
                         {
-                            // The AFG1K reports short mode names. They are turned into the list's
-                            // wording, and any other name is kept as it is.
-                            if (nSeries == (int)WaveExpress.UI_TYPE.AFG1K)
+                            // The instrument reports its frequency modes by short names. They are
+                            // turned into the list's wording, and any other name is kept as it is.
+                            string strTmp = "";
+                            if (strOutputOprtgMode.Equals("CW"))
                             {
-                                string strTmp = "";
-                                if (strOutputOprtgMode.Equals("CW"))
-                                {
-                                    strTmp = "Continuous";
-                                }
-                                else if (strOutputOprtgMode.Equals("SWE"))
-                                {
-                                    strTmp = "Sweep";
-                                }
-                                else
-                                {
-                                    strTmp = strOutputOprtgMode;
-                                }
-                                strOutputOprtgMode = strTmp;
+                                strTmp = "Continuous";
                             }
+                            else if (strOutputOprtgMode.Equals("SWE"))
+                            {
+                                strTmp = "Sweep";
+                            }
+                            else
+                            {
+                                strTmp = strOutputOprtgMode;
+                            }
+                            strOutputOprtgMode = strTmp;
 
                             int nIndex1 = this.OprtgModeComboBox.FindString(strOutputOprtgMode);
                             this.OprtgModeComboBox.SelectedIndex = nIndex1;

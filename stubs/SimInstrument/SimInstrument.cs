@@ -16,10 +16,11 @@ namespace SimInstrument
 {
 	/// <summary>
 	/// Answers *IDN? with its model, *OPC? with 1, and every other query with what its command
-	/// last set (as a generator, a word in its SCPI short form). Keeps definite-length blocks
-	/// (waveform data, files) and returns them on the matching query, keeps a small file system
-	/// for the MMEMory/DISK commands, and as an oscilloscope computes CURVe? and the waveform
-	/// preamble from its record length, scales and data format.
+	/// last set (as a generator, a word in its SCPI short form and a number without its unit, one
+	/// run mode at a time on a source). Keeps definite-length blocks (waveform data, files) and
+	/// returns them on the matching query, keeps a small file system for the MMEMory/DISK
+	/// commands, and as an oscilloscope computes CURVe? and the waveform preamble from its record
+	/// length, scales and data format.
 	/// </summary>
 	public class SimInstrument : IDisposable
 	{
@@ -412,6 +413,8 @@ namespace SimInstrument
 			}
 			string strValue = nSpace < 0 ? "" : strUnit.Substring(nSpace + 1).Trim();
 			Store(nodes, "", strValue, null);
+			if (!m_bScope)
+				EndOtherRunModes(nodes, strValue);
 			if (args.Count > 1)
 				Store(nodes, strSelector, strValue.Substring(strValue.IndexOf(',') + 1).Trim(), null);
 			return null;
@@ -442,13 +445,39 @@ namespace SimInstrument
 		}
 
 		/// <summary>
+		/// A generator runs one mode at a time on a source: setting its frequency mode turns burst
+		/// and each modulation off, and turning burst or a modulation on turns the others off and
+		/// sets the frequency mode to CW.
+		/// </summary>
+		private void EndOtherRunModes(string[] p_nodes, string p_strValue)
+		{
+			string[] states = { "BURS", "AM", "FM", "PM", "FSK", "PSK", "PWM" };
+			if (p_nodes.Length != 3 || !p_nodes[0].StartsWith("SOUR"))
+				return;
+			bool bFreqMode = SameNode(p_nodes[1], "FREQ") && SameNode(p_nodes[2], "MODE");
+			bool bStateOn = SameNode(p_nodes[2], "STAT") && ShortForm(p_strValue) == "1"
+				&& Array.Exists(states, strState => SameNode(p_nodes[1], strState));
+			if (!bFreqMode && !bStateOn)
+				return;
+			foreach (string strState in states)
+				if (!SameNode(p_nodes[1], strState))
+					Store(new string[] { p_nodes[0], strState, "STAT" }, "", "0", null);
+			if (bStateOn)
+				Store(new string[] { p_nodes[0], "FREQ", "MODE" }, "", "CW", null);
+		}
+
+		/// <summary>
 		/// A generator answers a value that is one bare word as an SCPI instrument does: ON and
 		/// OFF as 1 and 0, other words in capitals in their short form (the first four letters,
 		/// three when the fourth is a vowel: Sinusoid as SIN, ERise as ERIS), digits after the
-		/// letters kept. Numbers, quoted strings and lists stay as they were set.
+		/// letters kept; and a number followed by a unit (0DEG) as the number alone. Other
+		/// numbers, quoted strings and lists stay as they were set.
 		/// </summary>
 		private static string ShortForm(string p_strValue)
 		{
+			Match number = Regex.Match(p_strValue, "^([-+]?[0-9.]+(E[-+]?[0-9]+)?)[A-Z]+$", RegexOptions.IgnoreCase);
+			if (number.Success)
+				return number.Groups[1].Value;
 			Match match = Regex.Match(p_strValue, "^([A-Za-z]+)([0-9]*)$");
 			if (!match.Success)
 				return p_strValue;
