@@ -146,12 +146,11 @@ namespace ArbConnect
         }
 
         /// <summary>
-        /// Unlike the other transfer defaults, this returns 0 rather than m_nFail. A caller that
-        /// tests for m_nFail will treat the missing override as success.
+        /// Like the other transfer defaults, this returns m_nFail when not overridden.
         /// </summary>
         public virtual uint ReadFileAFG_EMEM_To_PC(string p_strFileName, string p_sLocalListVFilePath)
         {
-            return 0;
+            return m_nFail;
         }
 
         public virtual uint ReadFileData2(string p_strFileName, string p_strLocalFFilePath) { return m_nFail; }
