@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Globalization;
 
 
 namespace ArbConnect
@@ -408,15 +409,6 @@ namespace ArbConnect
 
 
                     default:
-                        //To create filestream object 
-                        if (File.Exists(m_strWfmFilePath))
-                            File.Delete(m_strWfmFilePath);
-
-                        // The target file is recreated before any command is sent. The early
-                        // m_nFAIL returns below leave it open and possibly empty.
-                        m_fileStream = new FileStream(m_strWfmFilePath, FileMode.Create, FileAccess.Write);
-                        BinaryWriter bw = new BinaryWriter(m_fileStream);
-                        bw.BaseStream.Seek(0, SeekOrigin.Begin);
                         strQuery = string.Empty;
 
                         // Any family not named here, such as E_5000_GEN or E_MSO_GEN, leaves
@@ -515,7 +507,7 @@ namespace ArbConnect
                                     temp = string.Empty;
                                     ConvertByteArrayToString(ref temp, readBuff);
 
-                                    this.m_nYOff = Convert.ToDouble(temp);
+                                    this.m_nYOff = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 
                                     byte[] writeBuf3 = new byte[100];
 
@@ -537,7 +529,7 @@ namespace ArbConnect
                                     temp = string.Empty;
                                     ConvertByteArrayToString(ref temp, readBuff);
 
-                                    m_nYZero = Convert.ToDouble(temp);
+                                    m_nYZero = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                                     byte[] writeBuf6 = new byte[100];
                                     s = "wfmpre:ymult?";
                                     ConvertStrToByteArray(s, ref writeBuf6);
@@ -557,7 +549,7 @@ namespace ArbConnect
                                     temp = string.Empty;
                                     ConvertByteArrayToString(ref temp, readBuff);
 
-                                    m_nYMult = Convert.ToDouble(temp);
+                                    m_nYMult = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                                     byte[] write = new byte[100];
                                     s = "wfmpre:xincr?";
                                     ConvertStrToByteArray(s, ref write);
@@ -576,7 +568,7 @@ namespace ArbConnect
                                     temp = string.Empty;
                                     ConvertByteArrayToString(ref temp, readBuff);
 
-                                    m_nXIncr = Convert.ToDouble(temp);
+                                    m_nXIncr = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                                     byte[] writeBuf5 = new byte[100];
                                     s = "wfmpre:pt_off?";
                                     ConvertStrToByteArray(s, ref writeBuf5);
@@ -616,6 +608,15 @@ namespace ArbConnect
                         {
                             return m_nFAIL;
                         }
+
+                        //To create filestream object 
+                        if (File.Exists(m_strWfmFilePath))
+                            File.Delete(m_strWfmFilePath);
+
+                        // The target file is recreated only after all commands have been sent.
+                        m_fileStream = new FileStream(m_strWfmFilePath, FileMode.Create, FileAccess.Write);
+                        BinaryWriter bw = new BinaryWriter(m_fileStream);
+                        bw.BaseStream.Seek(0, SeekOrigin.Begin);
 
                         //To read string from file
                         ret = ReadFileDataString();
@@ -665,16 +666,16 @@ namespace ArbConnect
                         byte[] chkBuf = new byte[1];
                         int Idx = 0;
                         m_fileStream.Read(chkBuf, 0, 1);
-                        // Skips the IEEE 488.2 definite-length block prefix: '#' (35) followed by
-                        // ASCII digits (48..57). The loop stops on the first byte that is neither,
-                        // so Idx ends one past the last prefix byte and is stepped back before the
-                        // re-read.
-                        while ((35 == chkBuf[0]) || ((48 <= chkBuf[0]) && (57 >= chkBuf[0])))
+                        // Skips the IEEE 488.2 definite-length block prefix: '#' (35), one ASCII
+                        // digit n, then n length digits. Idx is set to the index of the last
+                        // prefix byte, or -1 when there is no prefix.
+                        if (35 == chkBuf[0])
                         {
-                            m_fileStream.Read(chkBuf, 0, 1);
-                            Idx++;
+                            if ((1 == m_fileStream.Read(chkBuf, 0, 1)) && (48 <= chkBuf[0]) && (57 >= chkBuf[0]))
+                                Idx = chkBuf[0] - 48 + 1;
                         }
-                        Idx--;
+                        else
+                            Idx = -1;
                         m_fileStream.Seek(0, SeekOrigin.Begin);
                         // Re-reads from the start through index Idx so the stream sits on the
                         // first byte after the '#' and digit prefix. Only prefix bytes are
