@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace ArbConnect
 {
@@ -499,17 +500,6 @@ namespace ArbConnect
                     else
                         return 0;
                 }
-                if (File.Exists(l_strPathName))
-                {
-                    File.Delete(l_strPathName);
-                }
-
-                //++ 0x00100, File IO
-                m_fileStream = new FileStream(l_strPathName, FileMode.Create, FileAccess.Write);
-                BinaryWriter l_binWriter = new BinaryWriter(m_fileStream);
-                l_binWriter.BaseStream.Seek(0, SeekOrigin.Begin);
-                //-- 0x00100, File IO
-
                 string command = string.Empty;
                 switch (nInstrType)
                 {
@@ -584,7 +574,7 @@ namespace ArbConnect
 
                         l_str = string.Empty;
                         ConvertByteArrayToString(ref l_str, l_acReadBuffDest);
-                        m_nYOff = Convert.ToDouble(l_str);
+                        m_nYOff = Convert.ToDouble(l_str, CultureInfo.InvariantCulture);
                         byte[] l_buffCommand6 = new byte[100];
                         l_StrData = "wfmpre:yzero?";
                         ConvertStrToByteArray(l_StrData, ref l_buffCommand6);
@@ -598,7 +588,7 @@ namespace ArbConnect
                             return m_nFAIL;
                         l_str = string.Empty;
                         ConvertByteArrayToString(ref l_str, l_acReadBuffDest);
-                        m_nYZero = Convert.ToDouble(l_str);
+                        m_nYZero = Convert.ToDouble(l_str, CultureInfo.InvariantCulture);
                         byte[] l_buffCommand7 = new byte[100];
                         l_StrData = "wfmpre:ymult?";
                         ConvertStrToByteArray(l_StrData, ref l_buffCommand7);
@@ -612,7 +602,7 @@ namespace ArbConnect
                             return m_nFAIL;
                         l_str = string.Empty;
                         ConvertByteArrayToString(ref l_str, l_acReadBuffDest);
-                        m_nYMult = Convert.ToDouble(l_str);
+                        m_nYMult = Convert.ToDouble(l_str, CultureInfo.InvariantCulture);
                         byte[] l_buffCommand8 = new byte[100];
                         l_StrData = "wfmpre:xincr?";
                         ConvertStrToByteArray(l_StrData, ref l_buffCommand8);
@@ -628,7 +618,7 @@ namespace ArbConnect
 
                         l_str = string.Empty;
                         ConvertByteArrayToString(ref l_str, l_acReadBuffDest);
-                        m_nXIncr = Convert.ToDouble(l_str);
+                        m_nXIncr = Convert.ToDouble(l_str, CultureInfo.InvariantCulture);
                         byte[] l_buffCommand9 = new byte[100];
                         l_StrData = "wfmpre:pt_off?";
                         ConvertStrToByteArray(l_StrData, ref l_buffCommand9);
@@ -661,6 +651,17 @@ namespace ArbConnect
                 l_nRet = Write(l_buffCommand10);
                 if (0 != l_nRet)
                     return m_nFAIL;
+
+                if (File.Exists(l_strPathName))
+                {
+                    File.Delete(l_strPathName);
+                }
+
+                //++ 0x00100, File IO
+                m_fileStream = new FileStream(l_strPathName, FileMode.Create, FileAccess.Write);
+                BinaryWriter l_binWriter = new BinaryWriter(m_fileStream);
+                l_binWriter.BaseStream.Seek(0, SeekOrigin.Begin);
+                //-- 0x00100, File IO
 
                 l_nRet = ReadFileDataString();
                 // An aborted read is reported as success (0) after the partial file is deleted.
@@ -721,16 +722,21 @@ namespace ArbConnect
                 //++ Skip the preceding block header made of '#' and digits
                 byte[] l_cSkipChar = new byte[1];	
                 int l_nSkipCount = 0;
+                int l_nHdrLen = 0;
                 l_Ret = m_fileStream.Read(l_cSkipChar, 0, 1);
-                // Worked example: a reply starting "#41000" then data. The six bytes
-                // '#','4','1','0','0','0' keep this loop going, and the seventh byte stops it with
+                if ((l_Ret == 1) && (l_cSkipChar[0] == '#'))
+                    l_nHdrLen = 1;
+                // Worked example: a reply starting "#41000" then data. The digit after '#' gives
+                // the number of length digits, so the loop reads the seventh byte and stops with
                 // the count at 6. After the decrement and the rereads below, the stream sits on
-                // that seventh byte. If the first byte is neither '#' nor a digit, the count drops
-                // to -1 and nothing is skipped.
-                while ((l_cSkipChar[0] == '#') || (l_cSkipChar[0] >= '0') && (l_cSkipChar[0] <= '9'))
+                // that seventh byte. If the first byte is not '#', the count drops to -1 and
+                // nothing is skipped.
+                while ((l_Ret == 1) && (l_nSkipCount < l_nHdrLen))
                 {
                     l_Ret = m_fileStream.Read(l_cSkipChar, 0, 1);
                     l_nSkipCount++;
+                    if ((l_Ret == 1) && (l_nSkipCount == 1) && (l_cSkipChar[0] >= '0') && (l_cSkipChar[0] <= '9'))
+                        l_nHdrLen += 1 + (l_cSkipChar[0] - '0');
                 }
                 l_nSkipCount--;
                 m_fileStream.Seek(0,SeekOrigin.Begin);
