@@ -943,12 +943,20 @@ namespace ArbConnect
                     }
 
                     result = Write(headBuff);
+                    if (result != 0)
+                    {
+                        return m_nFAIL;
+                    }
 
 
                     //传送文件开始部分
 
                     buff = br.ReadBytes(ckSize);
                     result = Write(buff);
+                    if (result != 0)
+                    {
+                        return m_nFAIL;
+                    }
                 }
                 catch (Exception)
                 {
@@ -965,11 +973,15 @@ namespace ArbConnect
                     byte[] buff2 = new byte[ckSize];
                     buff2 = br.ReadBytes(ckSize);
                     result = Write(buff2);
+                    if (result != 0)
+                    {
+                        return m_nFAIL;
+                    }
                     n = n + ckSize;
                     // Before the last chunk the end flag is enabled and the chunk shrunk to the
                     // remaining bytes, so 1050 bytes in chunks of 105 end with a chunk of the
                     // exact remainder.
-                    if (n + ckSize > size && !temp)
+                    if (n + ckSize >= size && !temp)
                     {
                         temp = true;
                         viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
