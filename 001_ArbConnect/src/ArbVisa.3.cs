@@ -985,7 +985,17 @@ namespace ArbConnect
                 Err = Write(cbufferz);
             }
             catch (Exception)
-            { }
+            {
+                m_binaryReader.Close();
+                viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                return m_nFAIL;
+            }
+            if (Err != 0)
+            {
+                m_binaryReader.Close();
+                viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                return m_nFAIL;
+            }
 
             int iBufferPos = n_NoOfBytes;
             bool bEOIset = false;
@@ -997,9 +1007,15 @@ namespace ArbConnect
                 cbuffer1 = m_binaryReader.ReadBytes(n_NoOfBytes);
 
                 Err = Write(cbuffer1);
+                if (Err != 0)
+                {
+                    m_binaryReader.Close();
+                    viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                    return m_nFAIL;
+                }
                 iBufferPos += n_NoOfBytes;
                 //MAKE SURE THE LAST WRITE SETS BIT 1!!
-                if (iBufferPos + n_NoOfBytes > n_len && !bEOIset)
+                if (iBufferPos + n_NoOfBytes >= n_len && !bEOIset)
                 {
                     bEOIset = true;
                     viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
@@ -1007,6 +1023,7 @@ namespace ArbConnect
                 }
             }
 
+            m_binaryReader.Close();
             return 0;
         }
 
