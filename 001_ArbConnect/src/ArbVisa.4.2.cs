@@ -241,6 +241,11 @@ namespace ArbConnect
                         // The count passed is 2*lLoopCnt, so the trailing zero byte in the buffer
                         // is never sent.
                         retVal = viWrite(m_nviAWGSession, l_cCommand_dest_temp, (uint)(2 * lLoopCnt), ref l_nWrtCnt);
+                        if (retVal != 0)
+                        {
+                            viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                            return m_nFAIL;
+                        }
                         FireFileTransfer(RetCount);
                     }
                     p_bCompleted = false;
@@ -255,11 +260,17 @@ namespace ArbConnect
                     // transfer is treated as finished at once.
                     if (m_sInterfaceString.StartsWith("USB")==false)
                     {
+                        int nOpcCnt = 0;
                         do
                         {
                             retVal = QueryOPC(ref p_bCompleted);
+                            if (retVal != 0)
+                            {
+                                return m_nFAIL;
+                            }
                             System.Threading.Thread.Sleep(200);
-                        } while (p_bCompleted == false);
+                            nOpcCnt++;
+                        } while ((p_bCompleted == false) && (nOpcCnt < 1000));
                     }
                     else
                     {
@@ -325,6 +336,7 @@ namespace ArbConnect
                     {
                         if (GetCancelState() == true)
                         {
+                            viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
                             break;
                         }
                         pg_Data = p_WfmData[i - 1];
@@ -336,8 +348,8 @@ namespace ArbConnect
                         {
                             Afg3KFormat(pg_Data, ref l_cCommand_dest);
                         }
-                        // If cancel breaks the loop earlier, END is left off here and not restored
-                        // before returning.
+                        // If cancel breaks the loop earlier, END is turned back on in the cancel
+                        // branch before leaving the loop.
                         if (i == p_nSize)
                         {
                             viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
@@ -361,11 +373,17 @@ namespace ArbConnect
                         SetCancelState(false);
                         return 0;
                     }
+                    int nOpcCnt = 0;
                     do
                     {
                         retVal = QueryOPC(ref p_bCompleted);
+                        if (retVal != 0)
+                        {
+                            return m_nFAIL;
+                        }
                         System.Threading.Thread.Sleep(200);
-                    } while (p_bCompleted == false);
+                        nOpcCnt++;
+                    } while ((p_bCompleted == false) && (nOpcCnt < 1000));
                 }
 
                 System.Threading.Thread.Sleep(500);
@@ -498,6 +516,7 @@ namespace ArbConnect
                 retVal = viRead(m_nviAWGSession, l_cCommand_dest, (uint)lDataLen, ref l_nRdCnt);
                 if (l_nRdCnt == 0)
                 {
+                    viSetAttribute(m_nviAWGSession, m_nVI_ATTR_TERMCHAR_EN, true);
                     return m_nFail;
                 }
                 p_nTotalRdCntAll += l_nRdCnt;
@@ -597,6 +616,7 @@ namespace ArbConnect
             try
             {
                 Numcnt = p_bytArrList.Count;
+                nCount = Numcnt;
                 if (Numcnt <= 0)
                 {
                     return;
@@ -832,8 +852,8 @@ namespace ArbConnect
             return 0;
         }
         /// <summary>
-        /// Builds an int from four bytes of m_cReadBuffDest at p_nIndex, each in hex with no
-        /// leading zero, then parses the joined text as hex.
+        /// Builds an int from four bytes of m_cReadBuffDest at p_nIndex, each as two hex digits,
+        /// then parses the joined text as hex.
         /// </summary>
         private bool GetDataOffsetFromFileHeader(ref int p_nVal, int p_nIndex)
         {
@@ -844,7 +864,7 @@ namespace ArbConnect
             {
                 for (; i < (p_nIndex + 4); i++)
                 {
-                    data = data + Convert.ToString(m_cReadBuffDest[i], 16);
+                    data = data + Convert.ToString(m_cReadBuffDest[i], 16).PadLeft(2, '0');
                 }
                 p_nVal = Convert.ToInt32(data, 16);
                 status = true;
