@@ -813,6 +813,11 @@ namespace ArbConnect
                         lowIncrement = maxIncrement + 1;
                         buffer[incrementCount * bytesPerDataPt] = 0;
                         retVal = viWrite(m_nviAWGSession, buffer, (uint)(bytesPerDataPt * incrementCount), ref nRetCnt);
+                        if (retVal != 0)
+                        {
+                            viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                            return m_nFAIL;
+                        }
                         FireFileTransfer(tCumulative);
                     }
                     bWait = false;
@@ -1138,6 +1143,8 @@ namespace ArbConnect
                 nRetVal = viRead(m_nviAWGSession, readArray, (uint)nDataBytes, ref nBytesRead);
                 if (nBytesRead == 0)
                 {
+                    nRetVal = viSetAttribute(m_nviAWGSession, m_nVI_ATTR_TERMCHAR, (long)10);
+                    nRetVal = viSetAttribute(m_nviAWGSession, m_nVI_ATTR_TERMCHAR_EN, true);
                     return (m_nFail);
                 }
 
