@@ -71,7 +71,7 @@ namespace ArbConnect
 				// nUnlimPhseNextCnt counts the non-final writes so far. At 0 the pass uses the
 				// caller's myWrtCnt, at 1 the count set below, and from 2 on a full 10000-byte
 				// chunk.
-				if(nUnlimPhseNextCnt == 1)
+				if(nUnlimPhseNextCnt == 1 && bIsLastChunk == false)
 				{
 					bIsUnluspeoftCmdLen = false;
 					// Second pass: the length of the text in l_cTemp (12), plus l_nDigitCnt, plus
@@ -272,7 +272,7 @@ namespace ArbConnect
 				// in the catch, returns false and leaves p_nVal unchanged.
 				for(; j < p_nIndex + 4; j++)
 				{
-					l_strDataOfs += Convert.ToString(m_cReadBuffDest[j],16);
+					l_strDataOfs += Convert.ToString(m_cReadBuffDest[j],16).PadLeft(2,'0');
 				}
 				// Base-16 Convert.ToInt32 turns eight hex digits with the top bit set into a
 				// negative number.
@@ -966,7 +966,7 @@ namespace ArbConnect
 					if( l_strRecvq==null )
 						return false;
 					if(l_strRecvq.Length >= 2)
-						l_strRecvq = l_strRecvq.Substring(1,nOffset);
+						l_strRecvq = l_strRecvq.Substring(1,Math.Min(nOffset,l_strRecvq.Length - 1));
 					else
 						return false;
 					if(l_strRecvq =="FLOP")
