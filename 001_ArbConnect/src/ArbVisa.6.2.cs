@@ -525,6 +525,10 @@ namespace ArbConnect
                             sGPIB2K = "Output:CH2:State 1";
                         }
                     }
+                    if (sGPIB2K == "Output:CH2:State?")
+                    {
+                        return true;
+                    }
                     break;
                 }
                 case 7:
@@ -616,6 +620,10 @@ namespace ArbConnect
                             sGPIB2K = "Output:CH2:State 0";
                         }
                     }
+                    if (sGPIB2K == "Output:CH2:State?")
+                    {
+                        return true;
+                    }
                     break;
                 }
                 case 7:
@@ -663,7 +671,7 @@ namespace ArbConnect
                     case 3:
                     case 4:
                         sGPIB2K = "Output" + Convert.ToString(l_nCh) + ":State ON";
-                        if ((this.m_nInstrModelNumber < 300) && (this.m_nInstrModelNumber > 400))
+                        if ((this.m_nInstrModelNumber > 300) && (this.m_nInstrModelNumber < 400))
                         {
                             bStatus = this.GetOption(ref strData);
                             if (!bStatus)
