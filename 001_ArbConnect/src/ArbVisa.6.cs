@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Text;
+using System.Globalization;
 
 namespace ArbConnect
 {
@@ -138,9 +139,8 @@ namespace ArbConnect
         public override bool SetClock(System.Int16 l_nChNo, double Clock)
         {
             uint l_rStatus = 1;
-            // Only exactly zero is refused, so negative values pass through. Clock.ToString()
-            // follows the current culture, so where the decimal separator is a comma the command
-            // carries a comma.
+            // Only exactly zero is refused, so negative values pass through. Clock is formatted
+            // with the invariant culture, so the decimal separator is always a point.
             if (Clock == 0)
                 return false;
             byte[] OutputString = new byte[100];
@@ -155,12 +155,12 @@ namespace ArbConnect
             switch (l_nSeries)
             {
                 case (uint)SeriesNumber.AWG600:
-                    sStr = "Source" + System.Convert.ToString(l_nChNo) + ":FREQ:FIXED " + Clock.ToString();
+                    sStr = "Source" + System.Convert.ToString(l_nChNo) + ":FREQ:FIXED " + Clock.ToString(CultureInfo.InvariantCulture);
                     break;
 
                 case (uint)SeriesNumber.AWG400:
                     // AWG400 always sets Source1, and l_nChNo is not used for this series.
-                    sStr = "Source1:FREQ:FIXED " + Clock.ToString();
+                    sStr = "Source1:FREQ:FIXED " + Clock.ToString(CultureInfo.InvariantCulture);
                     break;
 
                 case (uint)SeriesNumber.TEKEXPRESS:
@@ -172,7 +172,7 @@ namespace ArbConnect
                     sStr = "Clock:Source Internal";
                     OutputString = Encoding.ASCII.GetBytes(sStr);
                     l_rStatus = Write(OutputString);
-                    sStr = "Clock:Freq " + Clock.ToString();
+                    sStr = "Clock:Freq " + Clock.ToString(CultureInfo.InvariantCulture);
                     break;
                 default:
                     return (false);
@@ -329,9 +329,9 @@ namespace ArbConnect
             {
                 case (uint)SeriesNumber.AWG600:
                 case (uint)SeriesNumber.AWG400:
-                    // Convert.ToString(double) also follows the current culture for the decimal
+                    // The voltage is formatted with the invariant culture for the decimal
                     // separator.
-                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker1:Voltage:Level:Immediate:high " + System.Convert.ToString(l_fVolts);
+                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker1:Voltage:Level:Immediate:high " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     break;
 
                 case (uint)SeriesNumber.TEKEXPRESS:
@@ -342,7 +342,7 @@ namespace ArbConnect
                     // HeaderOff has already been sent.
                     if ((m_strInstrName == "AWG2040") || (m_strInstrName == "AWG2041"))
                     {
-                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel1:High " + System.Convert.ToString(l_fVolts);
+                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel1:High " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     }
                     else
                         return (false);
@@ -372,7 +372,7 @@ namespace ArbConnect
             {
                 case (uint)SeriesNumber.AWG600:
                 case (uint)SeriesNumber.AWG400:
-                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker1:Voltage:Level:Immediate:Low " + System.Convert.ToString(l_fVolts);
+                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker1:Voltage:Level:Immediate:Low " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     break;
                 case (uint)SeriesNumber.TEKEXPRESS:
                     if (!(HeaderOff()))
@@ -380,7 +380,7 @@ namespace ArbConnect
                     // Same name rule as SetMarker1High.
                     if ((m_strInstrName == "AWG2040") || (m_strInstrName == "AWG2041"))
                     {
-                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel1:Low " + System.Convert.ToString(l_fVolts);
+                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel1:Low " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     }
                     else
                         return (false);
@@ -539,7 +539,7 @@ namespace ArbConnect
             {
                 case (uint)SeriesNumber.AWG600:
                 case (uint)SeriesNumber.AWG400:
-                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker2:Voltage:Level:Immediate:High " + System.Convert.ToString(l_fVolts);
+                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker2:Voltage:Level:Immediate:High " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     break;
                 case (uint)SeriesNumber.TEKEXPRESS:
                     if (!(HeaderOff()))
@@ -547,7 +547,7 @@ namespace ArbConnect
                     // Same name rule as for marker 1.
                     if ((m_strInstrName == "AWG2040") || (m_strInstrName == "AWG2041"))
                     {
-                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel2:High " + System.Convert.ToString(l_fVolts);
+                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel2:High " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     }
                     else
                         return (false);
@@ -575,7 +575,7 @@ namespace ArbConnect
             {
                 case (uint)SeriesNumber.AWG600:
                 case (uint)SeriesNumber.AWG400:
-                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker2:Voltage:Level:Immediate:Low " + System.Convert.ToString(l_fVolts);
+                    sStr = "Source" + System.Convert.ToString(l_nCh) + ":Marker2:Voltage:Level:Immediate:Low " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     break;
                 case (uint)SeriesNumber.TEKEXPRESS:
                     if (!(HeaderOff()))
@@ -583,7 +583,7 @@ namespace ArbConnect
                     // Same name rule as for marker 1.
                     if ((m_strInstrName == "AWG2040") || (m_strInstrName == "AWG2041"))
                     {
-                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel2:Low " + System.Convert.ToString(l_fVolts);
+                        sStr = ":CH" + System.Convert.ToString(l_nCh) + ":MarkerLevel2:Low " + System.Convert.ToString(l_fVolts, CultureInfo.InvariantCulture);
                     }
                     else
                         return (false);
@@ -1103,8 +1103,8 @@ namespace ArbConnect
                     if (!(HeaderOff()))
                         return false;
                     // This series has no single run command here. Each channel's output state is
-                    // read first, and the final write below sends whatever sStr holds when the
-                    // switch ends.
+                    // read first, and the final write below sends the CH2 command, if one was set,
+                    // when the switch ends.
                     sStr = "Output:CH1:State?";
                     Readfunc = System.Text.Encoding.ASCII.GetBytes(sStr);
                     l_rStatus = Write(Readfunc);
@@ -1157,6 +1157,10 @@ namespace ArbConnect
                         {
                             sStr = "Output:CH2:State 1";
                         }
+                    }
+                    if (sStr == "Output:CH2:State?")
+                    {
+                        return true;
                     }
                     break;
                 default:
@@ -1246,6 +1250,10 @@ namespace ArbConnect
                             sStr = "Output:CH2:State 0";
                         }
                     }
+                    if (sStr == "Output:CH2:State?")
+                    {
+                        return true;
+                    }
                     break;
 
                 default:
@@ -1291,7 +1299,7 @@ namespace ArbConnect
                         // From here Buffer holds the State command, so a break before it is
                         // replaced still sends State ON through the common write.
                         Buffer = "Output" + System.Convert.ToString(l_nCh) + ":State ON";
-                        if (m_nInstrModelNumber < 300 && m_nInstrModelNumber > 400)
+                        if (m_nInstrModelNumber > 300 && m_nInstrModelNumber < 400)
                         {
                             l_nStatus = GetOption(ref l_sTemp);
                             if (l_nStatus == false)
@@ -1393,7 +1401,7 @@ namespace ArbConnect
                     case 4: // Vantage
                     case 7: //AWG600
                         Buffer = "Output" + System.Convert.ToString(l_nCh) + ":State OFF";
-                        if (m_nInstrModelNumber < 300 && m_nInstrModelNumber > 400)
+                        if (m_nInstrModelNumber > 300 && m_nInstrModelNumber < 400)
                         {
                             l_nStatus = GetOption(ref l_sTemp);
                             if (l_nStatus == false)
