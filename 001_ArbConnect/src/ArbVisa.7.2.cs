@@ -1038,11 +1038,11 @@ namespace ArbConnect
 						ConvertStrToByteArray(l_sCmd,ref outputBuffer);
 						Write(outputBuffer);
 						bool bState = false;
-						// The result of QueryOPC is not checked, so a query that keeps failing
-						// leaves bState false and the loop never ends.
+						// A failed QueryOPC ends the wait, since bState would otherwise stay
+						// false and the loop would never end.
 						do 
 						{
-							QueryOPC(ref bState);
+							if (QueryOPC(ref bState) != CApp.VI_SUCCESS) break;
 							System.Threading.Thread.Sleep(100);
 						}while (bState == false);
 					break;
@@ -1084,7 +1084,7 @@ namespace ArbConnect
 						bool bState = false;
 						do 
 						{
-							QueryOPC(ref bState);
+							if (QueryOPC(ref bState) != CApp.VI_SUCCESS) break;
 							System.Threading.Thread.Sleep(100);
 						}while (bState == false);
 						break;
@@ -1136,7 +1136,7 @@ namespace ArbConnect
 						    bool bState = false;
 						    do 
 						    {
-								QueryOPC(ref bState);
+								if (QueryOPC(ref bState) != CApp.VI_SUCCESS) break;
 								System.Threading.Thread.Sleep(100);
 						    }while (bState == false);
 						break;
@@ -1186,10 +1186,9 @@ namespace ArbConnect
 					return m_nFAIL;
 				}
 				ConvertByteArrayToString(ref strMax,bufA);
-				// Convert.ToSingle parses with the current culture. A reply it cannot parse
-				// throws, is caught below, and the method still returns 0 with only some fields
-				// filled in.
-				objMinMaxValues.AmpMax=Convert.ToSingle(strMax);
+				// Convert.ToSingle parses with the invariant culture. A reply it cannot parse
+				// throws, is caught below, and the method returns m_nFAIL.
+				objMinMaxValues.AmpMax=Convert.ToSingle(strMax, System.Globalization.CultureInfo.InvariantCulture);
 				//For MIn
 				temp="SOURCE"+Convert.ToString(Ch)+":VOLTAGE? MIN"; 
 				cmd1=new byte[temp.Length + 1];
@@ -1205,26 +1204,26 @@ namespace ArbConnect
 					return m_nFAIL;
 				}
 				ConvertByteArrayToString(ref strMin,bufA);
-				objMinMaxValues.AmpMin=Convert.ToSingle(strMin);			
+				objMinMaxValues.AmpMin=Convert.ToSingle(strMin, System.Globalization.CultureInfo.InvariantCulture);			
 			
 				temp="SOURCE"+Convert.ToString(Ch)+":VOLTAGE:Level:Immediate:Offset? MAX"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.OffsetMax = Convert.ToSingle(cmd);
+					objMinMaxValues.OffsetMax = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 
 				temp="SOURCE"+Convert.ToString(Ch)+":VOLTAGE:Level:Immediate:Offset? MIN"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.OffsetMin = Convert.ToSingle(cmd);
+					objMinMaxValues.OffsetMin = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 			
 				// The clock limits come from the fixed-frequency limits of the channel, parsed as
 				// double.
 				temp="SOURCE"+Convert.ToString(Ch)+":FREQ:FIXED? MAX";
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.ClockMax = Convert.ToDouble(cmd);
+					objMinMaxValues.ClockMax = Convert.ToDouble(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 				temp="SOURCE"+Convert.ToString(Ch)+":FREQ:FIXED? MIN";
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.ClockMin = Convert.ToDouble(cmd);
+					objMinMaxValues.ClockMin = Convert.ToDouble(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 
@@ -1233,33 +1232,33 @@ namespace ArbConnect
 				// ranges.
 				temp="SOURCE"+Convert.ToString(Ch)+":Marker1:Voltage:Level:Immediate:High? MAX"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.MkrHighMax = Convert.ToSingle(cmd);
+					objMinMaxValues.MkrHighMax = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 				temp="SOURCE"+Convert.ToString(Ch)+":Marker1:Voltage:Level:Immediate:High? MIN"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.MkrHighMin = Convert.ToSingle(cmd);
+					objMinMaxValues.MkrHighMin = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 			
 				temp="SOURCE"+Convert.ToString(Ch)+":Marker1:Voltage:Level:Immediate:Low? MAX"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.MkrLowMax = Convert.ToSingle(cmd);
+					objMinMaxValues.MkrLowMax = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 				temp="SOURCE"+Convert.ToString(Ch)+":Marker1:Voltage:Level:Immediate:Low? MIN"; 
 				if (SendCmd(temp, ref cmd)==0)
-					objMinMaxValues.MkrLowMin = Convert.ToSingle(cmd);
+					objMinMaxValues.MkrLowMin = Convert.ToSingle(cmd, System.Globalization.CultureInfo.InvariantCulture);
 				else
 					return m_nFAIL;
 			
 			}
 			catch(System.Exception )
 			{
+				return m_nFAIL;
 			}
 			
-			// This point is reached after the last query and after any caught exception, so 0 is
-			// returned in both cases.
+			// This point is reached only after the last query succeeds, so 0 is returned.
 			ret=0;
 			return (ret);
 		}
