@@ -979,6 +979,7 @@ namespace ArbConnect
 									l_sCmdString1 = "Source"  + Convert.ToString(p_nCh) + ":BURSt:MODE TRIG";
 									l_sCmdString2 = "Source"  + Convert.ToString(p_nCh) + ":BURSt:NCYCles 5";							
 									break;
+							case "Burst Inf-Cycle":
 							case "Burst Inf-Cycles":
 									l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":BURST:STAT ON";   
 									l_sCmdString1 = "Source"  + Convert.ToString(p_nCh) + ":BURSt:MODE TRIG";
@@ -988,6 +989,8 @@ namespace ArbConnect
 									l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":BURST:STAT ON";   
 									l_sCmdString1 = "Source"  + Convert.ToString(p_nCh) + ":BURSt:MODE Gated";
 									break;
+							default:
+									return false;
 							
 						}						
 						break;
@@ -997,6 +1000,10 @@ namespace ArbConnect
 				}
 				l_btarray = System.Text.Encoding.ASCII.GetBytes(l_sCmdString);
 				l_nStatus = Write(l_btarray);
+				if(l_nStatus != 0)
+				{
+					return false;
+				}
 				// The follow-up burst commands are sent only when the chosen mode set them;
 				// non-burst modes write a single command.
 				if(l_sCmdString1 != "")
