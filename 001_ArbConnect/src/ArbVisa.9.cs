@@ -602,9 +602,9 @@ namespace ArbConnect
                 byte[] cmdbuf = new byte[6];
                 cmdbuf = System.Text.Encoding.ASCII.GetBytes(_idn_cmd);
 
-                // The length passed is one more than the encoded command, so one byte past the
-                // array end is sent; the five-byte "*IDN?" goes out as six.
-                status = viWrite(m_nviAWGSession, cmdbuf, (uint)cmdbuf.Length + 1, ref temp);
+                // The length passed is that of the encoded command, so the five-byte "*IDN?"
+                // goes out as five.
+                status = viWrite(m_nviAWGSession, cmdbuf, (uint)cmdbuf.Length, ref temp);
                 if (status != m_nVI_SUCCESS)
                 {
                     nGetStatus = m_nFAIL;
@@ -722,7 +722,7 @@ namespace ArbConnect
 
                         AssignByteArray(cmd, ref c);
 
-                        status = viWrite(instr, c, (uint)c.Length + 1, ref nRetCount);
+                        status = viWrite(instr, c, (uint)c.Length, ref nRetCount);
                         if (status == m_nVI_SUCCESS)
                         {
                             byte[] r = new byte[200];
@@ -796,12 +796,14 @@ namespace ArbConnect
                 {
                     return 0;
                 }
-                // Joins every digit in the string, not only the first run; for example
-                // "AFG3021,C0" gives 30210.
+                // Takes only the first run of digits in the string; for example
+                // "AFG3021,C0" gives 3021.
                 while (nCount < p_sIDN.Length)
                 {
                     if (char.IsDigit(p_sIDN, nCount))
                         sModelNum += p_sIDN[nCount];
+                    else if (sModelNum != "")
+                        break;
                     nCount++;
 
                 }
@@ -1294,7 +1296,7 @@ namespace ArbConnect
                 {
                     nReadStatus = viRead(m_nviAWGSession, rb, nCount, ref nRetCnt);
 
-                    if (nReadStatus != m_nVI_SUCCESS)
+                    if ((int)nReadStatus < m_nVI_SUCCESS)
                     {
                         return m_nFail;
                     }
