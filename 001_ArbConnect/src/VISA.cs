@@ -164,7 +164,10 @@ namespace ArbConnect
 				// The resource manager closes after the instrument session, because closing it
 				// ends the sessions opened through it.
 				if (this.RMSession != 0)
+				{
 					this.Close (this.RMSession);
+					this.RMSession = 0;
+				}
 			}
 		}
 
@@ -487,12 +490,12 @@ namespace ArbConnect
 		private unsafe bool GetAttribute(uint Session, VISADefs.Attributes AttributeName, int Count, out string OutputBuffer)
 		{
 			StringBuilder s = new StringBuilder(Count);
-			byte[] bytes = new byte[Count];
+			byte[] bytes = new byte[Math.Max(Count, 256)];
 			char c;
 
 			bytes[0] = 0;				
-			// The driver writes a NUL-terminated string straight into the pinned array. Count must
-			// be at least 1, because element 0 is written before the call.
+			// The driver writes a NUL-terminated string straight into the pinned array, which holds
+			// at least the 256 bytes a VISA string attribute can need.
 			fixed (byte* pOutData = &bytes[0])
 			{
 				this.OnErrorHandler(viGetAttributePByte
@@ -507,7 +510,7 @@ namespace ArbConnect
 				if (c != '\r' && c != '\t' && c != '\n')
 					s.Append(c);
 				loop++;
-			} while (c != 0);
+			} while (c != 0 && loop < bytes.Length);
 			OutputBuffer = s.ToString();
 			// The result is cut to Count characters at most.
 			if (Count < OutputBuffer.Length)
@@ -740,7 +743,7 @@ namespace ArbConnect
 				// Each try sleeps Timeout - 1 ms and then locks with a 1 ms timeout, so one try
 				// takes about Timeout ms. Retries of 3 with Timeout 100 waits about 300 ms in
 				// total.
-				Thread.Sleep((int)Timeout-1);
+				Thread.Sleep(Math.Max((int)Timeout-1, 0));
 				retVal = Lock(AccessMode, 1, KeyID, out AccessKey);
 			}
 			return retVal;
@@ -881,6 +884,7 @@ namespace ArbConnect
 			catch(Exception e)
 			{
 				e.Message.ToString();
+				throw;
 			}
 			if(Length > 0)
 			{
@@ -927,6 +931,7 @@ namespace ArbConnect
 			catch(Exception e)
 			{
 				e.Message.ToString();
+				throw;
 			}
 			
 			if(Length > 0)
@@ -959,13 +964,19 @@ namespace ArbConnect
 			// command between this command and its reply.
 			if (this.Lock(VISADefs.AccessModes.VI_EXCLUSIVE_LOCK) == true)
 			{
-				if	(this.Write(InputBuffer, ref ReturnCount) == true)
+				try
 				{
-					stats = Read(Count, out OutputBuffer);
+					if	(this.Write(InputBuffer, ref ReturnCount) == true)
+					{
+						stats = Read(Count, out OutputBuffer);
+					}
 				}
-				// Unlock runs whenever the lock was taken, even if the write failed, so the lock
-				// is never left held by this method.
-				this.Unlock();
+				finally
+				{
+					// Unlock runs whenever the lock was taken, even if the write failed, so the lock
+					// is never left held by this method.
+					this.Unlock();
+				}
 			}
 			return stats;
 		}
@@ -1092,10 +1103,8 @@ namespace ArbConnect
 				// The resource manager opens lazily on first use and is shared by every later find
 				// and open on this object.
 				OnErrorHandler(viOpenDefaultRM (out RMSession));
-				// This resets the error settings to no throw and no callback, which replaces
-				// anything set earlier with OnError. Only the open error just above could still
-				// throw.
-				OnError("Create VISA", false, null);
+				// The error settings already in place are kept.
+				OnError("Create VISA", this.ThrowOnError, this.ErrorHandlerProc);
 			}
 
 			if (OnErrorHandler(
@@ -1227,10 +1236,9 @@ namespace ArbConnect
 
 			if (RMSession == 0)
 			{
-				// Same lazy open as in FindRsrc, including the reset of the error settings that
-				// follows.
+				// Same lazy open as in FindRsrc, keeping the error settings already in place.
 				OnErrorHandler(viOpenDefaultRM (out RMSession));
-				OnError("Create VISA", false, null);
+				OnError("Create VISA", this.ThrowOnError, this.ErrorHandlerProc);
 			}
 
 			if (!OnErrorHandler(viOpen(
