@@ -294,8 +294,8 @@ namespace ArbConnect
       {
 		  get
         {
-			  // Counts only the 1-byte array, so it throws if the data was read as 2 or 4 bytes.
-			  return bytes.Length;
+			  // Counts the points of whichever array the data was read into.
+			  return nRecLen;
         }
     }
 	
