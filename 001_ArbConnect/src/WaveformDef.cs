@@ -259,7 +259,6 @@ namespace ArbConnect
 				{
 					v = 0;
 				}
-				retValue = true;
 			}
 			else if (p_width == 4)
 			{
@@ -267,12 +266,12 @@ namespace ArbConnect
 				{
 					// Float samples are already in measured units and are not scaled.
 					v = sp;
+					retValue = true;
 				}
 				else
 				{
 					v = 0;
 				}
-				retValue = true;
 			}
 			else
 			{
@@ -283,13 +282,13 @@ namespace ArbConnect
 
 
 		/// <summary>
-		/// Counts only the 1-byte array, so this throws when the data was read at width 2 or 4.
+		/// Counts the points of whichever array the data was read into.
 		/// </summary>
 		public virtual long Size
 		{
 			get
 			{
-				return bytes.Length;
+				return nRecLen;
 			}
 		}
 
