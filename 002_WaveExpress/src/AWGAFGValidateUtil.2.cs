@@ -431,7 +431,7 @@ namespace WaveExpress
         {
             try
             {
-                // An empty string and a zero count both give 1201.
+                // An empty string and a zero or negative count all give 1201.
                 if (p_sCycleValue.Length == 0)
                 {
                     errMessage = "1201:\nenter a value";
@@ -441,7 +441,7 @@ namespace WaveExpress
                 // Non-numeric or out-of-range Int64 text throws and is reported as 1202 by the
                 // catch below.
                 m_nCycles = Convert.ToInt64(p_sCycleValue);
-                if (m_nCycles == 0)
+                if (m_nCycles <= 0)
                 {
                     errMessage = "1201:\nenter a value";
                     return false;
