@@ -430,7 +430,7 @@ namespace WaveExpress
 				m_nCycles = Convert.ToInt64(sCycleValue);
 				// Zero is rejected here because IsPointsPerCycleValid divides total points by
 				// cycles for Sinc, Exponential and Lorentz.
-				if (m_nCycles == 0)
+				if (m_nCycles <= 0)
 				{
 					errMessage = "1201:\nenter a value";
 					return false;
