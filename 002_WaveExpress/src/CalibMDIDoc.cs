@@ -352,8 +352,10 @@ namespace WaveExpress
 					m_objMainForm.EnableWaveformList(true);
 				}
 			}
-			catch(System.Exception)
+			catch(System.Exception objMsg)
 			{
+				System.Diagnostics.Trace.WriteLine(objMsg.ToString());
+				return -1;
 			}
 			return 0;
 		}
