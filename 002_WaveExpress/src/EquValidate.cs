@@ -516,16 +516,19 @@ namespace WaveExpress
 		}
 
 		/// <summary>
-		/// Same filter for the sampling rate box, which also allows "." (46) and "m" (109). The
-		/// text must not be empty: its last character is read before the caret is checked.
+		/// Same filter for the sampling rate box, which also allows "." (46) and "m" (109). When
+		/// the text is not empty, its last character is read before the caret is checked.
 		/// </summary>
 		public void IsValidKeyPressForSamplingRate(System.Windows.Forms.KeyPressEventArgs e, int p_nCaretPos, string p_sText)
 		{
 			int  nCursorLocation = p_nCaretPos;
 			string sText = p_sText ;
 
-			char[] ChkText = p_sText.ToCharArray((sText.Length -1) , 1);
-			m_cPrev = ChkText[0];
+			if(sText.Length > 0)
+			{
+				char[] ChkText = p_sText.ToCharArray((sText.Length -1) , 1);
+				m_cPrev = ChkText[0];
+			}
 
 			if(nCursorLocation == 0)
 			{
@@ -1285,7 +1288,7 @@ namespace WaveExpress
 					}
 				case "AFG 3101" :
 				case "AFG 3102" :
-					if(m_dbRange > 50000000.0 || m_dbRange < 0.01)
+					if(m_dbRange > 100.0 || m_dbRange < 0.00005)
 					{
 						errMessage = "1203:\nInvalid Range  \nRange supported is 100s - 50us ";
 						return false;
@@ -1297,7 +1300,7 @@ namespace WaveExpress
 					}
 				case "AFG 3251" :
 				case "AFG 3252" :
-					if(m_dbRange > 50000000.0 || m_dbRange < 0.01)
+					if(m_dbRange > 100.0 || m_dbRange < 0.00005)
 					{
 						errMessage = "1203:\nInvalid Range  \nRange supported is 100s - 50us ";
 						return false;
