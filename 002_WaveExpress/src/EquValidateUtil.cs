@@ -517,10 +517,13 @@ namespace WaveExpress
 		{
 			int nCaretPos = p_nCaretPos;
 			string sText = p_sText;
-			// The last character is read before the caret test, so p_sText must not be empty even
-			// when the caret is at 0.
-			char[] charPrev = p_sText.ToCharArray(sText.Length - 1, 1);
-			m_cPrev = charPrev[0];
+			// The last character is read before the caret test, and only when p_sText is not
+			// empty.
+			if(sText.Length > 0)
+			{
+				char[] charPrev = p_sText.ToCharArray(sText.Length - 1, 1);
+				m_cPrev = charPrev[0];
+			}
 			if(nCaretPos == 0)
 			{
 				// At position 0, a digit, '.' or backspace is allowed. Unlike the points box, a
