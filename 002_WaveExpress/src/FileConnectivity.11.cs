@@ -99,7 +99,7 @@ namespace WaveExpress
                 }
                 if (this.m_objLocalDirTreeView.Nodes.Count != 0)
                 {
-                    this.m_objLocalDirTreeView.SelectedNode = this.m_objLocalDirTreeView.Nodes[1];
+                    this.m_objLocalDirTreeView.SelectedNode = this.m_objLocalDirTreeView.Nodes[0];
                     this.m_objLocalDirTreeView.SelectedNode.Expand();
                 }
             }
