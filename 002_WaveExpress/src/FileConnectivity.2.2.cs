@@ -114,8 +114,8 @@ namespace WaveExpress
                         break;
 
                     case 6:		// New LP (610x/612x)
-                        // This compares sChannel, not sOption, with "02".
-                        if (p_strInstrName.CompareTo("AWG615") == 0 && sChannel.CompareTo("02") == 0)
+                        // This compares sOption with "02".
+                        if (p_strInstrName.CompareTo("AWG615") == 0 && sOption.CompareTo("02") == 0)
                             VoltagedomainUpDown.SetMaxMinStep(1.0, 0.5, 0.001);
                         else if (sChannel.CompareTo("1") == 0)
                         {
