@@ -205,13 +205,15 @@ namespace WaveExpress
 						minVal = -.75;
 					}//end if
 
-					// Only maxVal is bounded by the model's offset limits. minVal keeps its
-					// negated value from above.
+					// maxVal and minVal are bounded by the model's offset limits.
 					if(maxVal > m_dbAFGMAXOFFSET)  
 							maxVal = m_dbAFGMAXOFFSET;
 
 					if(maxVal < m_dbAFGMINOFFSET)  
 						maxVal = m_dbAFGMINOFFSET;
+
+					if(minVal < m_dbAFGMINOFFSET)
+						minVal = m_dbAFGMINOFFSET;
 
 					// The listed series skip the computed range and take the offset limits from
 					// the instrument for the selected channel, with a step of 0.01. Every other
@@ -291,7 +293,7 @@ namespace WaveExpress
 					offset = Convert.ToDouble(AFGVOffsetdomainUpDown.Text);
 					// This is the reverse of the amplitude rule: an offset of 1 allows an
 					// amplitude of up to 2*(5-1) = 8, capped at m_dbAFGMAXAMP.
-					maxVal = 2*(5 - offset);
+					maxVal = 2*(5 - Math.Abs(offset));
 					if(maxVal > m_dbAFGMAXAMP)  
 							maxVal = m_dbAFGMAXAMP;
 		
@@ -381,6 +383,8 @@ namespace WaveExpress
 			catch
 			{
 				System.Diagnostics.Trace.WriteLine("Fileconnectivity exception in SetEMEMSizeValue()");
+				errMessage = "1620 : Invalid Edit Memory Size";
+				return false;
 			}
 			// A count of zero, including "0K", is reported the same way as an empty field.
 			if(m_nEMEMSize==0)
@@ -461,6 +465,8 @@ namespace WaveExpress
 			catch
 			{
 				System.Diagnostics.Trace.WriteLine("Fileconnectivity exception in SetPhaseValue()");
+				errMessage = "1618 : Invalid phase.";
+				return false;
 			}
 			errMessage = "";
 			return true;
@@ -640,6 +646,8 @@ namespace WaveExpress
 			catch
 			{
 				System.Diagnostics.Trace.WriteLine("Fileconnectivity exception in SetFrequencyValue()");
+				errMessage = "1612 : Enter a value";
+				return false;
 			}
 			errMessage = "";
 			return true;
@@ -658,6 +666,8 @@ namespace WaveExpress
 			double minVal=0;
 			double minSpin = 0;
 			double minStep= 0;
+			if (m_ObjInstr == null)
+				return;
 			nSeries =  m_ObjInstr.CheckAWGSeries_NEW();
 			if(nSeries == (int)ArbSeries.AWG520)
 			{
