@@ -1037,9 +1037,12 @@ namespace WaveExpress
                 return;
             }
             m_objInstTreeView.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { leafNode });
-            // The previously selected node becomes a child of the new identity node, so it must
-            // not already belong to a tree.
-            leafNode.Nodes.Add(m_objInstTreeView.SelectedNode);
+            // A copy of the previously selected node becomes a child of the new identity node,
+            // since a node cannot belong to two places in a tree.
+            if (m_objInstTreeView.SelectedNode != null)
+            {
+                leafNode.Nodes.Add((System.Windows.Forms.TreeNode)m_objInstTreeView.SelectedNode.Clone());
+            }
         }
         catch
         {
