@@ -552,11 +552,13 @@ namespace WaveExpress
                 else if (m_bEMEM1FileCopyFlag_AFG3xxx == true)
                 {
                     // Source channel 1 for the size query. CopyEMEM_To_USER reads enter_ch for the
-                    // copy itself, and this method does not set it.
+                    // copy itself, so it is set to the same channel here.
+                    enter_ch = 1;
                     CopyEMEM_To_USER(p_strUserName,1);
                 }
                 else if (m_bEMEM2FileCopyFlag_AFG3xxx == true)
                 {
+                    enter_ch = 2;
                     CopyEMEM_To_USER(p_strUserName,2);
 
                 }
