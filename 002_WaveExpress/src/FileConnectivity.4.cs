@@ -709,9 +709,9 @@ namespace WaveExpress
                 }
                 else
                 {
-                    // Other payloads reach EMEM1 only when the instrument has two edit memories
-                    // and channel 2 is current. Otherwise the drop does nothing.
-                    if (has2EMEM && chSelect == 2)
+                    // Other payloads reach EMEM1 when the instrument has a single edit memory, or
+                    // when it has two and channel 2 is current. Otherwise the drop does nothing.
+                    if (!has2EMEM || chSelect == 2)
                         this.AFGDrgDrop(e, "EMEM1");
                     else
                         return;
