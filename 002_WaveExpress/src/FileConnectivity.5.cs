@@ -144,8 +144,11 @@ namespace WaveExpress
 						else
 						{
 							this.Cursor = Cursors.VSplit;
+							return;
 						}
 					}
+					else
+						return;
 				}
 					//
 					//source is AFG EMEM,USER1-USER4 etc...
