@@ -154,7 +154,7 @@ namespace WaveExpress
 					if (strClassName == "CArbEther")
 					{
 						m_bLANConnetedFlag = true;
-						m_strIPAddress = ExtractIPAddrFromLANInterfaceStr(InterfaceString);
+						m_strIPAddress = ExtractIPAddrFromLANInterfaceStr(((CONNECTEDINSTR_DETAILS)m_MnFrmconnectedInstrDetails[0]).m_strInterfaceString);
 					}
 				}
 			}catch
@@ -299,8 +299,11 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEMEMFile_DragDrop()");
 				this.Cursor = Cursors.Default;
-				m_objFileTransferDlg.Close();
-				m_objFileTransferDlg.Dispose();
+				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+				{
+					m_objFileTransferDlg.Close();
+					m_objFileTransferDlg.Dispose();
+				}
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -418,8 +421,11 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				m_objFileTransferDlg.Close();
-				m_objFileTransferDlg.Dispose();
+				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+				{
+					m_objFileTransferDlg.Close();
+					m_objFileTransferDlg.Dispose();
+				}
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -516,8 +522,11 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				m_objFileTransferDlg.Close();
-				m_objFileTransferDlg.Dispose();
+				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+				{
+					m_objFileTransferDlg.Close();
+					m_objFileTransferDlg.Dispose();
+				}
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -613,8 +622,11 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				m_objFileTransferDlg.Close();
-				m_objFileTransferDlg.Dispose();
+				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+				{
+					m_objFileTransferDlg.Close();
+					m_objFileTransferDlg.Dispose();
+				}
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -624,6 +636,7 @@ namespace WaveExpress
 			uint dwResult = m_nFail;
 			bool blResult = false;
 			bool blListViewdata = false;
+			bool blFileWritten = false;
 			try
 			{
 				if (m_ObjInstr == null)
@@ -685,10 +698,16 @@ namespace WaveExpress
 									m_objFileTransferDlg.Dispose();
 									return;
 								}
+								blFileWritten = true;
 							}
 							else
 								this.Cursor = Cursors.VSplit;
 						}
+					}
+					if (blFileWritten == false)
+					{
+						this.Cursor = Cursors.Default;
+						return;
 					}
 				}
 				else
@@ -746,8 +765,11 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				m_objFileTransferDlg.Close();
-				m_objFileTransferDlg.Dispose();
+				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+				{
+					m_objFileTransferDlg.Close();
+					m_objFileTransferDlg.Dispose();
+				}
 			}
 			this.Cursor = Cursors.Default;
 		}
