@@ -747,7 +747,7 @@ namespace WaveExpress
 
                     intdotIndex = AFGVOffsetdomainUpDown.Text.IndexOf('.');
                     intmIndex = AFGVOffsetdomainUpDown.Text.IndexOf('m');
-                    intMinusIndex = VOffsetdomainUpDown.Text.IndexOf('-');
+                    intMinusIndex = AFGVOffsetdomainUpDown.Text.IndexOf('-');
                     if (intdotIndex != -1)
                     {
                         m_bdotCharPresentFlag = true;
@@ -983,6 +983,8 @@ namespace WaveExpress
                         return true;
 
                     }
+                    e.Handled = true;
+                    return false;
                 }
                 else
                 {
