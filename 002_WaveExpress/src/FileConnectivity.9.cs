@@ -244,8 +244,11 @@ namespace WaveExpress
                 // method catches its own, so this block is reached only if something before or
                 // around the call throws.
                 this.Cursor = Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
 
             }
             // The cursor is reset on every path, because the paste can leave it set to WaitCursor
@@ -490,8 +493,11 @@ namespace WaveExpress
                 MessageBox.Show("1605 : Unable to Write to the instrument",
                                             "ArbExpress-AWG/AFG File Transfer and Control");
                 this.Cursor = Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
 
             }
             this.Cursor = Cursors.Default;
@@ -904,10 +910,12 @@ namespace WaveExpress
             {
                 Trace.WriteLine("Fileconnectivity exception in UpdateOperatingModeList()");
             }
-            // This runs even after an exception and restores the saved position by index, not by
-            // text. It overrides the Continuous choice made above, and it would throw if k is past
-            // the end of a shorter list.
-            OprtgModeComboBox.SelectedIndex = k;
+            // This runs even after an exception and, when the rebuild dropped the selection,
+            // restores the saved mode by text. A Continuous choice made above is kept.
+            if (OprtgModeComboBox.SelectedIndex == -1)
+            {
+                OprtgModeComboBox.SelectedIndex = OprtgModeComboBox.FindStringExact(strOprtgMode);
+            }
 
         }
 
@@ -933,12 +941,13 @@ namespace WaveExpress
         /// <summary>
         /// Rebuilds the waveform list for the operating mode. Modulation PM allows only Pulse. The
         /// other modulations and Sweep drop Pulse, DC and Noise. Burst modes drop DC and Noise. Any
-        /// other mode gets every waveform. The selection is restored by index afterwards, so the
-        /// highlighted name can change when the order differs.
+        /// other mode gets every waveform. The selection is restored by name afterwards, or the first
+        /// waveform is chosen when the new list does not hold it.
         /// </summary>
         private void SetAFGFunctionList_AFG3xxx(string strOprtgMode)
         {
             int k = 0;
+            string strFunction = "";
             try
             {
                 if (strOprtgMode == "")
@@ -947,6 +956,7 @@ namespace WaveExpress
                 }
 
                 k = FunctionComboBox.SelectedIndex;
+                strFunction = FunctionComboBox.Text;
                 switch (strOprtgMode)
                 {
                     case "Modulation PM":
@@ -1003,8 +1013,13 @@ namespace WaveExpress
             {
                 Trace.WriteLine("Fileconnectivity exception in SetAFGFunctionList_AFG3xxx()");
             }
-            // This runs even if rebuilding failed. An index beyond the new list's length throws
-            // here, outside the try.
+            // This runs even if rebuilding failed. The saved waveform is restored by text, or the
+            // first item is selected when the new list does not hold it.
+            k = this.FunctionComboBox.FindStringExact(strFunction);
+            if (k == -1 && this.FunctionComboBox.Items.Count > 0)
+            {
+                k = 0;
+            }
             this.FunctionComboBox.SelectedIndex = k;
 
         }
