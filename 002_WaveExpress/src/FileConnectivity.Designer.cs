@@ -643,8 +643,11 @@ namespace WaveExpress
             catch
             {
                 this.Cursor = System.Windows.Forms.Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
             this.Cursor = Cursors.Default;
             return m_nFail;
