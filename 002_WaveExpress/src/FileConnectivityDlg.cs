@@ -811,6 +811,8 @@ namespace WaveExpress
                     if (lRetVal != 0)
                     {
                         this.Cursor = Cursors.Default;
+                        m_objFileTransferDlg.Close();
+                        m_objFileTransferDlg.Dispose();
                         return lRetVal;
                     }
 
@@ -915,8 +917,11 @@ namespace WaveExpress
             catch
             {
                 this.Cursor = Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
             this.Cursor = Cursors.Default;
             return m_nFail; //lRetVal;
