@@ -35,9 +35,9 @@ namespace WaveExpress
 			isDirty[1]=false;
 
 			m_objMainForm = mainWin;
-			// The ID is one past the main form's document count; this class never raises that
-			// count, and DecrementDocumentCount lowers it.
-			docID = MainForm.documentCount + 1;
+			// The ID is one past the main form's document count, or past any ID an open book
+			// still holds; this class never raises that count, and DecrementDocumentCount lowers it.
+			docID = mainWin.GetUnusedDocID(MainForm.documentCount + 1);
 			WaveformView objView = new WaveformView(this, mainWin);
 			objView.SetWindowCaption("Wave Book" + docID.ToString() + "-" );
 			objView.MdiParent = mainWin;			
@@ -59,7 +59,7 @@ namespace WaveExpress
 			{
 				isDirty[0]=true;
 				isDirty[1]=true;
-				docID = MainForm.documentCount + 1;
+				docID = mainWin.GetUnusedDocID(MainForm.documentCount + 1);
 				//Create a Waveformview and display the contents of waveform
 				WaveformView objView = new WaveformView(this, mainWin);
 				objView.SetWindowCaption("Wave Book" + docID.ToString() + "-" );
@@ -75,7 +75,7 @@ namespace WaveExpress
 			{
 				isDirty[0]=true;
 				isDirty[1]=true;
-				docID = MainForm.documentCount + 1;
+				docID = mainWin.GetUnusedDocID(MainForm.documentCount + 1);
 				WaveformView objView = new WaveformView( this,  mainWin);
 				objView.SetWindowCaption("Wave Book" + docID.ToString() + "-" );
 				objView.MdiParent = mainWin;

@@ -608,14 +608,14 @@ namespace WaveExpress
                     {
                         ret = doc.NewDocument_EX(name);
                     }
-                    // The ID is assigned from the incremented counter, so IDs start at 1 and track
-                    // the number of open books.
+                    // The ID is assigned from the incremented counter, so IDs start at 1, and it
+                    // is moved past any ID still held by an open book.
                     if (ret == 0)
                     {
                         documentCount++;
-                        doc.docID = documentCount;
+                        doc.docID = GetUnusedDocID(documentCount);
                         DocList.Add(doc);
-                        AddToExistingWindowComboBox(documentCount);
+                        AddToExistingWindowComboBox(doc.docID);
                     }
                     else
                     {
@@ -666,6 +666,16 @@ namespace WaveExpress
             }
         }
 
+		public int GetUnusedDocID(int p_nID)
+		{
+			foreach (CalibMDIDoc d in DocList)
+			{
+				if (d.docID >= p_nID)
+					p_nID = d.docID + 1;
+			}
+			return p_nID;
+		}
+
 		// Add new document
 		private CalibMDIDoc CreateDocument(string p_Str, int p_nType)
         {
@@ -675,9 +685,9 @@ namespace WaveExpress
                 {
 					CalibMDIDoc doc = new CalibMDIDoc(this, p_Str, p_nType);
 					documentCount++;
-					doc.docID = documentCount;
+					doc.docID = GetUnusedDocID(documentCount);
 					DocList.Add(doc);
-					AddToExistingWindowComboBox(documentCount);
+					AddToExistingWindowComboBox(doc.docID);
 					return doc;
 				}
                 return null;
@@ -697,9 +707,9 @@ namespace WaveExpress
                 {
 					CalibMDIDoc doc = new CalibMDIDoc(this);					
 					documentCount++;
-					doc.docID = documentCount;					
+					doc.docID = GetUnusedDocID(documentCount);					
 					DocList.Add(doc);
-					AddToExistingWindowComboBox(documentCount);
+					AddToExistingWindowComboBox(doc.docID);
 					return doc;
 				}
 				return null; 
