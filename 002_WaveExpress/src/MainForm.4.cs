@@ -231,8 +231,11 @@ namespace WaveExpress
             {
                 System.Diagnostics.Trace.WriteLine("Exception Mainform in SendWaveform()");
                 this.Cursor = Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
         }
         #endregion
