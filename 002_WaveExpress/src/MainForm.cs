@@ -270,16 +270,21 @@ namespace WaveExpress
 					case "tb_Cursor":
 					case "tb_Marker":
 					{
-						// If there is no active view, the early return skips EndModalDisplay, and
-						// the bar manager stays in modal display.
+						// Modal display always ends, even on an early return or an exception.
 						dotNetBarManager1.BeginModalDisplay();
-						WaveformView one = (WaveformView)this.ActiveMdiChild;
-						if (one == null)
+						try
 						{
-							return;
+							WaveformView one = (WaveformView)this.ActiveMdiChild;
+							if (one == null)
+							{
+								return;
+							}
+							one.ExecuteToolbarCommands(item);
 						}
-						one.ExecuteToolbarCommands(item);
-						dotNetBarManager1.EndModalDisplay();
+						finally
+						{
+							dotNetBarManager1.EndModalDisplay();
+						}
 						break;
 					}
 					case "tb_Wfm_Basic":
