@@ -1629,7 +1629,8 @@ namespace WaveExpress
         private System.Double[] VectorMath(System.Double[] p_nPrev2)
         {
             // Applies the clipboard scratch array to a copy of the active waveform. The start
-            // passed is always 0, and the scratch array is zero outside the clipboard span.
+            // passed is the lower cursor with the cursor option on and 0 without it, and the
+            // scratch array is zero outside the clipboard span.
             try
             {
                 if (m_dbClipBoard == null)
@@ -1653,6 +1654,7 @@ namespace WaveExpress
                 if (RB_VectorMath.Checked)
                 {
                     int l_nOp = -1;
+                    int l_nStart = 0;
                     //* Bug Fix:41
                     int l_nStop = l_nPrev1.GetLength(0) - 1;
 
@@ -1668,8 +1670,9 @@ namespace WaveExpress
                             System.Windows.Forms.MessageBoxIcon.Error);
                             return null;
                         }
-                        // Only the end of the range depends on the cursors. Without the cursor
-                        // option, it is the last index.
+                        // Both ends of the range depend on the cursors. Without the cursor
+                        // option, the range runs from 0 to the last index.
+                        l_nStart = (int)Math.Min(m_nCursorPos1, m_nCursorPos2);
                         l_nStop = (int)Math.Max(m_nCursorPos1, m_nCursorPos2);
                     }
 
@@ -1696,7 +1699,7 @@ namespace WaveExpress
                                               l_nPrev1, 
                                               p_nPrev2, 
                                               0.0, 
-                                              0, 
+                                              l_nStart, 
                                               l_nStop);
                     
                     m_dbResultant = l_nPrev1;
