@@ -170,11 +170,11 @@ namespace WaveExpress
 								// goes through duplicate checking.
 								if(j == 0)
 								{
-									AddAllRes1(ref strCurrent_1,strBusType, nChannels, sBandwidth, nMaxRecLen);
-									// The descriptor is fetched after the add, so the entry just
-									// added reads m_strDescriptor from the previous instrument
-									// (empty on the first) when it has a friendly name.
+									// The descriptor is fetched before the add, so the entry just
+									// added reads m_strDescriptor for this instrument when it has a
+									// friendly name.
 									m_strDescriptor = myScope.GetDescriptor(strBusType);
+									AddAllRes1(ref strCurrent_1,strBusType, nChannels, sBandwidth, nMaxRecLen);
 									if((m_acq != null)&&m_acq.Visible)
 										m_acq.Invoke(add);
 									else if(m_AcqWiz != null)
@@ -182,10 +182,10 @@ namespace WaveExpress
 								}
 								else
 								{
+									m_strDescriptor = myScope.GetDescriptor(strBusType);
+
 									bDuplicate = VerifyAndAddRes1(ref strCurrent_1, strBusType, nChannels, 
 											sBandwidth, nMaxRecLen);
-
-									m_strDescriptor = myScope.GetDescriptor(strBusType);
 									
 									if(bDuplicate)
 									{									
@@ -230,7 +230,8 @@ namespace WaveExpress
 					m_acq.Invoke(m_acq.m_SAUpdateCursorDelegate,new object[]{p1});		
 				// ResetAbort lets the scan thread be aborted from outside without the abort
 				// propagating; it throws if no abort is pending.
-				System.Threading.Thread.ResetAbort();
+				if((System.Threading.Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+					System.Threading.Thread.ResetAbort();
 			}
 		}
 
@@ -308,10 +309,13 @@ namespace WaveExpress
 						{	
 							strCurrent1 = strCurrent + ";" + sConnectedRes;
 							nFail = myArbScope.GetBusType_Temp(nHandle, strCurrRes, ref strBusType); 
-							// A failed bus type query ends the whole scan here, skipping the
-							// cursor reset and the remaining progress events.
+							// A failed bus type query skips this generator; the scan goes on with
+							// the remaining resources.
 							if(nFail != m_nSuccess)
-								return;
+							{
+								FireNewResourceEvent(i + 1);
+								continue;
+							}
 							if(j == 0)
 							{
 								AddAllArbRes(ref strCurrent1, strBusType);
@@ -352,7 +356,8 @@ namespace WaveExpress
 				p1 = false;
 				if((m_FTC != null)&&m_FTC.Visible)
 					m_FTC.Invoke(m_FTC.m_FTUpdateCursorDelegate,new object[]{p1});	
-				System.Threading.Thread.ResetAbort();
+				if((System.Threading.Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+					System.Threading.Thread.ResetAbort();
 			}
 		}
 
@@ -597,7 +602,10 @@ namespace WaveExpress
 				
 					if(m_temp.l_strInterfaceName == strID) //Address of instrument self.
 					{
-						if(m_temp.l_strInstrName == m_str2)
+						string sName = m_temp.l_strInstrName;
+						if(sName.IndexOf("[") > 0)
+							sName = sName.Substring(0, sName.IndexOf("[") - 1).TrimEnd(' ');
+						if(sName == m_str2)
 						{
 							return IsInList;
 						}
