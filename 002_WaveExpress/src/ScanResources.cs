@@ -216,8 +216,8 @@ namespace  WaveExpress
                                 // and replaces stale ones.
                                 if (index == 0)
                                 {
-                                    AddAllRes1(ref ResourceString, sBusType, nChannels, sBandwidth, nMaxRecLen);
                                     m_strDescriptor = tempScope.GetDescriptor(sBusType);
+                                    AddAllRes1(ref ResourceString, sBusType, nChannels, sBandwidth, nMaxRecLen);
                                     if (m_acq != null)
                                     {
                                         if (this.m_acq.Visible)
@@ -230,8 +230,8 @@ namespace  WaveExpress
                                 }
                                 else
                                 {
-                                    bMatched = VerifyAndAddRes1(ref ResourceString, sBusType, nChannels, sBandwidth, nMaxRecLen);
                                     m_strDescriptor = tempScope.GetDescriptor(sBusType);
+                                    bMatched = VerifyAndAddRes1(ref ResourceString, sBusType, nChannels, sBandwidth, nMaxRecLen);
                                     // if scope is listed from a previous iteration check to see if the scope has been updated
                                     if (bMatched)
                                     {
@@ -298,7 +298,8 @@ namespace  WaveExpress
                
                 // Cancels a pending ThreadAbortException so it is not re-raised at the end of this
                 // catch, after the cursor has been restored.
-                Thread.ResetAbort();
+                if ((Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+                    Thread.ResetAbort();
             }
         } // END [UpdateResList Method]
 
@@ -396,11 +397,13 @@ namespace  WaveExpress
                             BusRetVal = tempAWG.GetBusType_Temp(nBusType, bResString, ref sBusType);
 
                             // m_nSuccess keeps its default of 0, so only a return of 0 counts as
-                            // success. Any other value leaves the method at once: later resources
-                            // are not queried, no further progress events fire, and the cursor is
-                            // not reset here.
+                            // success. Any other value skips adding this resource, and the scan
+                            // goes on with the next one.
                             if (BusRetVal != m_nSuccess)
-                                return;
+                            {
+                                FireNewResourceEvent(i + 1);
+                                continue;
+                            }
 
                             if (index == 0)
                             {
@@ -455,7 +458,8 @@ namespace  WaveExpress
                 }
 		        // Cancels a pending thread abort after the cursor is restored, as in
 		        // UpdateResList.
-		        Thread.ResetAbort();
+		        if ((Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+		            Thread.ResetAbort();
             }
         } // END [Update Method]
 
@@ -635,7 +639,7 @@ namespace  WaveExpress
                     l_structArb = (ARBLIST_DETAILS)m_ArbArrayList[i];
                     if (l_structArb.l_strInterfaceName == tempInterface)
                     {
-                        if (l_structArb.l_strInstrName == tempInstr)
+                        if (l_structArb.l_strInstrName == tempInstr || l_structArb.l_strInstrName == tempInstr + "   [" + GetFriendlyName(tempInterface) + "]")
                         {
                             return l_bMatched;
                         }
