@@ -978,8 +978,11 @@ namespace WaveExpress
             }
             catch
             {
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
         }
 
@@ -3362,10 +3365,10 @@ namespace WaveExpress
                         // The dialog's selection array replaces this form's array, so from here on
                         // both refer to the filter state the dialog returned.
                         m_bWaveformSel = l_objFilterSetup.m_bWaveformSel;
-                        m_CurrentInstrTreeNode = m_objLocalDirTreeView.SelectedNode;
-                        if (m_CurrentInstrTreeNode != null)
+                        TreeNode l_objFilterNode = m_objLocalDirTreeView.SelectedNode;
+                        if (l_objFilterNode != null)
                         {
-                            AddFiles(m_CurrentInstrTreeNode);
+                            AddFiles(l_objFilterNode);
                         }
 
                         DevComponents.DotNetBar.ButtonItem l_mnBar = sc as DevComponents.DotNetBar.ButtonItem;
@@ -3617,18 +3620,17 @@ namespace WaveExpress
                     SetConnectedScope(ref TdsScope);
                 }
                 l_nModelNum = TdsScope.nModelNum;
-                // Index 3 of the acquisition-mode submenu is HiRes in the designer order. It is
-                // removed for model numbers below 4000 and for those between 5000 and 8000,
-                // exclusive.
+                // HiRes is removed from the acquisition-mode submenu for model numbers below 4000
+                // and for those between 5000 and 8000, exclusive.
                 if (l_nModelNum < 4000)
                 {
-                    MenuItem l_objAcqHiRes = mnAcqMode.MenuItems[3];
+                    MenuItem l_objAcqHiRes = mnHiRes;
                     mnAcqMode.MenuItems.Remove(l_objAcqHiRes);
                 }
                 else if (l_nModelNum > 5000 && l_nModelNum < 8000)
                 {
 
-                    MenuItem l_objAcqHiRes = mnAcqMode.MenuItems[3];
+                    MenuItem l_objAcqHiRes = mnHiRes;
                     mnAcqMode.MenuItems.Remove(l_objAcqHiRes);
                 }
             }
