@@ -490,7 +490,8 @@ namespace WaveExpress
 
 				if ( SetPoints (p_sIntValue,out m_sErrorMsg) == false)
 				{
-					textBox_Points.Text = "10";
+					p_sIntValue = "10";
+					SetPoints (p_sIntValue,out m_sErrorMsg);
 				}
 				textBox_Points.Text = m_objFormatUtil.FormatValue(m_objValidateUtil.GetValueFromString(p_sIntValue));
 
