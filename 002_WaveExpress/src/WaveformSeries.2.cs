@@ -604,6 +604,7 @@ namespace WaveExpress
 			catch
 			{
 				System.Diagnostics.Trace.WriteLine("\n EXCEPTION:- FileSave in WaveformSeries");
+				throw;
 			}
 
 		}
@@ -667,6 +668,7 @@ namespace WaveExpress
 			catch
 			{
 				System.Diagnostics.Trace.WriteLine("\n EXCEPTION:- FileSave in WaveformSeries");
+				throw;
 			}
 
 		}
