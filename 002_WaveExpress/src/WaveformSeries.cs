@@ -454,10 +454,16 @@ namespace WaveExpress
                     // copy markers
                     nTempMark1 = m_nMark1;
                     m_nMark1 = new int[p_nNewSize];
-                    Array.Copy(nTempMark1, m_nMark1, nOldSize);
+                    if (nTempMark1 != null)
+                    {
+                        Array.Copy(nTempMark1, m_nMark1, nOldSize);
+                    }
                     nTempMark2 = m_nMark2;
                     m_nMark2 = new int[p_nNewSize];
-                    Array.Copy(nTempMark2, m_nMark2, nOldSize);
+                    if (nTempMark2 != null)
+                    {
+                        Array.Copy(nTempMark2, m_nMark2, nOldSize);
+                    }
                 }
                 else if (p_nNewSize < nOldSize)
                 {
@@ -468,10 +474,16 @@ namespace WaveExpress
                     // copy marker data
                     nTempMark1 = m_nMark1;
                     m_nMark1 = new int[p_nNewSize];
-                    Array.Copy(nTempMark1, m_nMark1, (p_nNewSize));
+                    if (nTempMark1 != null)
+                    {
+                        Array.Copy(nTempMark1, m_nMark1, (p_nNewSize));
+                    }
                     nTempMark2 = m_nMark2;
                     m_nMark2 = new int[p_nNewSize];
-                    Array.Copy(nTempMark2, m_nMark2, (p_nNewSize));
+                    if (nTempMark2 != null)
+                    {
+                        Array.Copy(nTempMark2, m_nMark2, (p_nNewSize));
+                    }
                 }
                 else
                 {
@@ -568,7 +580,7 @@ namespace WaveExpress
             catch
             {
                 System.Diagnostics.Trace.WriteLine("\n EXCEPTION:- FileSave in WaveformSeries");
-              
+                throw;
             }
         }
 
@@ -631,6 +643,7 @@ namespace WaveExpress
             catch
             {
                 System.Diagnostics.Trace.WriteLine("\n EXCEPTION:- FileSave in WaveformSeries");
+                throw;
             }
         }
 
@@ -680,6 +693,7 @@ namespace WaveExpress
             catch
             {
                 System.Diagnostics.Trace.WriteLine("\n EXCEPTION:- FileSave in WaveformSeries");
+                throw;
             }
         }
 
