@@ -184,12 +184,11 @@ namespace DisplayComponent
                 // repaint below still run.
                 if (m_nUnitType == 1)
                 {
-                    // Convert.ToInt64 throws on empty or non-numeric text, and nothing in this
-                    // handler catches it. Both boxes must therefore hold digits before Return is
-                    // pressed.
-                    position_1 = System.Convert.ToInt64(this.textBox_cur1.Text);
-                    position_2 = System.Convert.ToInt64(this.textBox_cur2.Text);
-                    SetCursorPosition(position_1, position_2);
+                    // If either box is empty or does not hold a whole number, the cursors are
+                    // left where they are.
+                    if (long.TryParse(this.textBox_cur1.Text, out position_1) &&
+                        long.TryParse(this.textBox_cur2.Text, out position_2))
+                        SetCursorPosition(position_1, position_2);
                 }
                 else if (m_nUnitType == 0)
                 {
@@ -220,9 +219,9 @@ namespace DisplayComponent
                 double dposition_2 = 0;
                 if (m_nUnitType == 1)
                 {
-                    position_1 = System.Convert.ToInt64(this.textBox_cur1.Text);
-                    position_2 = System.Convert.ToInt64(this.textBox_cur2.Text);
-                    SetCursorPosition(position_1, position_2);
+                    if (long.TryParse(this.textBox_cur1.Text, out position_1) &&
+                        long.TryParse(this.textBox_cur2.Text, out position_2))
+                        SetCursorPosition(position_1, position_2);
                 }
                 else if (m_nUnitType == 0)
                 {
