@@ -422,7 +422,7 @@ namespace DisplayComponent
 			System.Drawing.Pen pPen = new System.Drawing.Pen(System.Drawing.Color.LightGreen,1);
 
 			// Calculate the XMove
-			nXMove = ( m_MarkerPicCtrl.Width ) / ( m_objWfmData[m_nCurrentWfmIndex].xMax - m_objWfmData[m_nCurrentWfmIndex].xMin );
+			nXMove = ( (float) m_MarkerPicCtrl.Width ) / Math.Max( 1L, m_objWfmData[m_nCurrentWfmIndex].xMax - m_objWfmData[m_nCurrentWfmIndex].xMin );
 
 			// Calculate X position
 			nXPos = ( lPosX - m_objWfmData[m_nCurrentWfmIndex].xMin ) * nXMove ;
