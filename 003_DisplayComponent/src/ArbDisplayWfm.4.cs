@@ -104,9 +104,12 @@ namespace DisplayComponent
 
 					// number of points to be plotted
 					long nRange = m_objWfmData[nWfmCount].xMax - m_objWfmData[nWfmCount].xMin;
-					// This leaves the loop, so no later waveform is drawn either.
+					// This skips only this waveform, so later waveforms are still drawn.
 					if (nRange <= 0)
-						break;
+					{
+						objPen.Dispose();
+						continue;
+					}
 
 					// check if multiple sampling points need to plotted
 					wfmStep = (long)System.Math.Round((decimal)(nRange / this.Width));
