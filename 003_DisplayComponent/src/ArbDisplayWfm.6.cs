@@ -1182,7 +1182,7 @@ namespace DisplayComponent
 		/// <summary>
 		/// Rescales the active waveform about its midpoint so that its y range maps to -1..1.
 		/// Example: yMin 2, yMax 6 gives offset 4 and half-span 2, so 6 becomes 1 and 2 becomes -1.
-		/// The edited span is saved on the undo stack before the data changes.
+		/// The whole waveform is saved on the undo stack before the data changes.
 		/// </summary>
 		public void Math_Normalize()
 		{
@@ -1196,22 +1196,21 @@ namespace DisplayComponent
 				//Set up undo parameters
 				GetMinMax(m_objWfmData[m_nCurrentWfmIndex].Data, 0,m_objWfmData[m_nCurrentWfmIndex].xMax+1, ref (m_objWfmData[m_nCurrentWfmIndex].yMinReal),ref (m_objWfmData[m_nCurrentWfmIndex].yMaxReal));
 					
-				m_objWfmData[m_nCurrentWfmIndex].yMin   =  m_objWfmData[m_nCurrentWfmIndex].yMin; 
-				m_objWfmData[m_nCurrentWfmIndex].yMax   =  m_objWfmData[m_nCurrentWfmIndex].yMax; 
+				m_objWfmData[m_nCurrentWfmIndex].yMin   =  m_objWfmData[m_nCurrentWfmIndex].yMinReal; 
+				m_objWfmData[m_nCurrentWfmIndex].yMax   =  m_objWfmData[m_nCurrentWfmIndex].yMaxReal; 
 
-				// Half-span and midpoint are taken from yMin and yMax, not from the yMinReal and
-				// yMaxReal just computed, so the result depends on whatever yMin and yMax already
-				// hold.
+				// Half-span and midpoint are taken from yMin and yMax, which now hold the
+				// yMinReal and yMaxReal just computed.
 				double nNormVolt = (m_objWfmData[m_nCurrentWfmIndex].yMax - m_objWfmData[m_nCurrentWfmIndex].yMin)/2;
 				double nOffset   = (m_objWfmData[m_nCurrentWfmIndex].yMax + m_objWfmData[m_nCurrentWfmIndex].yMin)/2;
 				GetActiveCursorPoint(ref nStart,ref nEnd, ref nActiveCursor);
 				
-				objEditWfm.m_nStart 			= nStart;
-				objEditWfm.m_nEnd 				= nEnd;
+				objEditWfm.m_nStart 			= 0;
+				objEditWfm.m_nEnd 				= m_objWfmData[m_nCurrentWfmIndex].Data.GetLength(0)-1;
 				objEditWfm.m_nWfmID				= m_nCurrentWfmIndex;
 				objEditWfm.m_nOperationType		= (int)EDIT_OPERATION.OPERATION_MATH;
-				// The undo entry keeps the samples from nStart to nEnd as they were before the
-				// math runs, so it must be built before ScalarMath.
+				// The undo entry keeps all samples as they were before the math runs, so it
+				// must be built before ScalarMath.
 				objEditWfm.m_aWfmData			= GetDrawEditedData(objEditWfm.m_nStart, objEditWfm.m_nEnd,	m_objWfmData[m_nCurrentWfmIndex].Data);
 				
 				
@@ -1235,8 +1234,8 @@ namespace DisplayComponent
 					
 				// Min and max are recomputed from the normalized data so that SetYAxisParam
 				// rescales the axis to the new range.
-				m_objWfmData[m_nCurrentWfmIndex].yMin   =  m_objWfmData[m_nCurrentWfmIndex].yMin; 
-				m_objWfmData[m_nCurrentWfmIndex].yMax   =  m_objWfmData[m_nCurrentWfmIndex].yMax; 
+				m_objWfmData[m_nCurrentWfmIndex].yMin   =  m_objWfmData[m_nCurrentWfmIndex].yMinReal; 
+				m_objWfmData[m_nCurrentWfmIndex].yMax   =  m_objWfmData[m_nCurrentWfmIndex].yMaxReal; 
 
 				//Update Display
 				SetYAxisParam();
