@@ -241,7 +241,7 @@ namespace DisplayComponent
 
 				for (l_Loop = 4; l_Loop >= 0; l_Loop--)
 				{
-					if (l_nDivisor[l_Loop] > (int) l_nMultiplier) 
+					if (l_nDivisor[l_Loop] <= (int) l_nMultiplier) 
 					{ 
 						break;
 					}
