@@ -183,7 +183,7 @@ namespace DisplayComponent
 				// last point.
 				for (; l_loop < p_objWfm.Data.Length; l_loop++)
 				{
-					p_objWfm.Data[l_loop] = (double) GetEstimateSplineValue(l_X_1DArray, l_Y_1DArray, l_Y2_1DArray, l_Value, l_loop);
+					p_objWfm.Data[l_loop] = (double) GetEstimateSplineValue(l_X_1DArray, l_Y_1DArray, l_Y2_1DArray, l_TotalPointCount - 1, l_loop);
 				}
 			} 
 			catch {}
@@ -271,7 +271,7 @@ namespace DisplayComponent
             
 				y2[n-1] = (l_UN - l_P * u[n-2]) / (l_P * y2[n-2] + 1.0);
 
-				l_Loop = n-1;
+				l_Loop = n-2;
 				// Back substitution runs from the top index down, so each y2 uses the one above
 				// it, which is already solved.
 				for (; l_Loop >= 1; l_Loop--)    // This is the backsubstitution loop of the tridiagonal algorithm
@@ -313,9 +313,9 @@ namespace DisplayComponent
 				}
 
 				long	l_XA_Value1 = xa[l_HighValue] - x;
-				double	l_Point = l_XA_Value1 / l_XA_Value ;
+				double	l_Point = (double) l_XA_Value1 / l_XA_Value ;
 				long	l_Value1 = x - xa[l_lo];
-				long l_Value2 = l_Value1 / l_XA_Value;
+				double l_Value2 = (double) l_Value1 / l_XA_Value;
 
 				l_Value = l_Point * ya[l_lo]
 					+ l_Value2 * ya[l_HighValue]
@@ -491,7 +491,7 @@ namespace DisplayComponent
 				l_nPoint2X = l_PD2.m_nSamplingIndex;
 				l_nPoint2Y = l_PD2.m_nVoltValue;
 
-				if (l_loop_Temp < l_TotalPointCount - 2) 
+				if (l_loop_Temp < l_TotalPointCount - 1) 
 				{
 					l_DX1 = l_nPoint2X - l_nPointX;
 					l_DY = l_nPoint2Y - l_nPointY;
@@ -526,7 +526,7 @@ namespace DisplayComponent
 										
 				l_DY = l_nPointY;
                     
-				if (l_loop_Temp < l_TotalPointCount - 2) 
+				if (l_loop_Temp < l_TotalPointCount - 1) 
 				{
 					l_step = l_nPoint2X - l_nPointX;
 				}
