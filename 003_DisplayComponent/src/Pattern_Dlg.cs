@@ -206,7 +206,7 @@ namespace DisplayComponent
 			// button_Help
 			// 
 			this.button_Help.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(165)), ((System.Byte)(187)), ((System.Byte)(225)));
-			this.button_Help.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.button_Help.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.button_Help.Location = new System.Drawing.Point(152, 168);
 			this.button_Help.Name = "button_Help";
 			this.button_Help.Size = new System.Drawing.Size(62, 24);
