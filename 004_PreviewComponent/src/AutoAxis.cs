@@ -244,7 +244,7 @@ namespace PreviewComponent
     /// <summary>
     /// Returns e such that |value| / 10^e falls in [1,10), for example 0.0031 gives -3 and 3100
     /// gives 3. An exact power of ten above 1 lands on mantissa 1 with the exponent one higher. A
-    /// zero input never leaves the second loop.
+    /// zero input returns 0.
     /// </summary>
     private int ScaleExponent(double p_nValue)
     {
@@ -259,7 +259,7 @@ namespace PreviewComponent
         ++nResult;
       }
 
-      while (dResult < 1)
+      while (dResult < 1 && dResult > 0)
       {
         dResult *= 10;
         --nResult;
@@ -425,9 +425,9 @@ namespace PreviewComponent
       else
       {
         sTemp = "   kkkMMMGGGTTT";
-        // Offset by one so exponents 0..2 select a blank and 3..5 select 'k'. Exponents at or
-        // beyond the table give an empty unit.
-        nExponent = p_nExpIndex + 1;
+        // The exponent indexes directly, so exponents 0..2 select a blank and 3..5 select 'k'.
+        // Exponents at or beyond the table give an empty unit.
+        nExponent = p_nExpIndex;
       }
 
       if  (nExponent < sTemp.Length)
