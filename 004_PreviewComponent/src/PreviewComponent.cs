@@ -933,7 +933,7 @@ namespace PreviewComponent
 					try
 					{
 
-						for (count = 0; count< m_objWfmData[m_nCurrentWfmIndex].xMax; count ++)
+						for (count = 0; count<= m_objWfmData[m_nCurrentWfmIndex].xMax; count ++)
 						{
 					
 							if (YMin > m_objWfmData[m_nCurrentWfmIndex].Data[count])
