@@ -763,7 +763,7 @@ namespace ElmeVel
 
           if (parentSizeMode == PictureBoxSizeMode.CenterImage)
           {
-            g.DrawImage(parentImage, bmp.Width / 2 - parentImage.Width / 2,
+            bmpGraph.DrawImage(parentImage, bmp.Width / 2 - parentImage.Width / 2,
                 bmp.Height / 2 - parentImage.Height / 2);
           }
           else if (parentSizeMode == PictureBoxSizeMode.StretchImage)
