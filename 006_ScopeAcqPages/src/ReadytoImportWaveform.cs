@@ -460,7 +460,7 @@ namespace ScopeAcqPages
 			try
 			{					
 				//Check for non digit
-				if(!(char.IsDigit(e.KeyChar)))
+				if(!(char.IsDigit(e.KeyChar)) && e.KeyChar != (char)Keys.Back)
 				{
 					//Backspace 
 					if(e.KeyChar == (char)Keys.Back)										
