@@ -448,7 +448,7 @@ namespace WaveExpress
 				}
 				if (m_objLocalDirTreeView.Nodes.Count != 0)
 				{
-					m_objLocalDirTreeView.SelectedNode = m_objLocalDirTreeView.Nodes[Math.Min(1, m_objLocalDirTreeView.Nodes.Count - 1)];
+					m_objLocalDirTreeView.SelectedNode = m_objLocalDirTreeView.Nodes[0];
 					m_objLocalDirTreeView.SelectedNode.Expand();
 				}
 			}
