@@ -412,8 +412,7 @@ namespace WaveExpress
             dbMin = -0.75;
           }
           
-          // Only dbMax is clamped to the AFG offset limits. dbMin keeps its value from the
-          // amplitude rule above.
+          // dbMax and dbMin are clamped to the AFG offset limits.
           if (dbMax > m_dbAFGMAXOFFSET)
           {
             dbMax = m_dbAFGMAXOFFSET;
@@ -421,6 +420,10 @@ namespace WaveExpress
           if (dbMax < m_dbAFGMINOFFSET)
           {
             dbMax = m_dbAFGMINOFFSET;
+          }
+          if (dbMin < m_dbAFGMINOFFSET)
+          {
+            dbMin = m_dbAFGMINOFFSET;
           }
           // On AFG-series instruments the computed window is discarded. The instrument's own
           // reported limits for the selected channel are used, with a coarser 0.01 step.
@@ -497,9 +500,9 @@ namespace WaveExpress
         if (AFGVOffsetdomainUpDown.Text != "")
         {
           dbOffset = Convert.ToDouble(AFGVOffsetdomainUpDown.Text);
-          // The amplitude ceiling shrinks as the offset grows. For example, an offset of 1 gives 2
-          // * (5 - 1) = 8, which is then capped at m_dbAFGMAXAMP.
-          dbMax = 2 * (5 - dbOffset);
+          // The amplitude ceiling shrinks as the offset moves from 0. For example, an offset of 1
+          // or -1 gives 2 * (5 - 1) = 8, which is then capped at m_dbAFGMAXAMP.
+          dbMax = 2 * (5 - Math.Abs(dbOffset));
           if (dbMax > m_dbAFGMAXAMP)
           {
             dbMax = m_dbAFGMAXAMP;
@@ -575,7 +578,7 @@ namespace WaveExpress
         if ((strEMEMSizeUnit == "K") || (strEMEMSizeUnit == "k"))
         {
           // Convert.ToUInt32 throws on a negative, fractional or too-large number. The catch then
-          // leaves m_nEMEMSize at its previous value.
+          // reports the text as invalid.
           nEMEMValue = Convert.ToUInt32(strEMEMSize);
           if ((strEMEMSizeUnit == "K") || (strEMEMSizeUnit == "k"))
           {
@@ -600,9 +603,10 @@ namespace WaveExpress
       catch
       {
         Trace.WriteLine("Fileconnectivity exception in SetEMEMSizeValue()");
+        errMessage = "1620 : Invalid Edit Memory Size";
+        return false;
       }
-      // Reached after the no-unit branch or after a caught exception. It tests whatever
-      // m_nEMEMSize now holds, which may be the earlier value.
+      // Reached after the no-unit branch. It tests the count just parsed.
       if (m_nEMEMSize == 0)
       {
         errMessage = "1612 : Enter a value";
@@ -882,13 +886,15 @@ namespace WaveExpress
         else
         {
           // No unit letter, so the whole text must parse as a plain number. If parsing throws,
-          // m_dbFreq keeps its earlier value and the method still returns true.
+          // the text is reported as invalid.
           m_dbFreq = Convert.ToDouble(strFrequencyVal);
         }
       }
       catch
       {
         Trace.WriteLine("Fileconnectivity exception in SetFrequencyValue()");
+        errMessage = "1612 : Enter a value";
+        return false;
       }
       errMessage = "";
       return true;
