@@ -474,7 +474,7 @@ namespace WaveExpress
                             {
                                 dbIncOffSet = 0;
                             }
-                            // The computed ceiling is then clamped to the form's AFG offset
+                            // The computed window is then clamped to the form's AFG offset
                             // limits.
                             if (dbMaxOffSet > m_dbAFGMAXOFFSET)
                             {
@@ -483,6 +483,10 @@ namespace WaveExpress
                             if (dbMaxOffSet < m_dbAFGMINOFFSET)
                             {
                                 dbMaxOffSet = m_dbAFGMINOFFSET;
+                            }
+                            if (dbMinOffSet < m_dbAFGMINOFFSET)
+                            {
+                                dbMinOffSet = m_dbAFGMINOFFSET;
                             }
                             // The AFG1K gets its offset limits from the instrument for the
                             // selected channel and uses a step of 0.001. Other series use the
@@ -513,10 +517,10 @@ namespace WaveExpress
                         if (strAFGVOffset != "")
                         {
                             dbAmplitude = Convert.ToDouble(strAFGVOffset);
-                            // The amplitude ceiling shrinks as the offset grows: 2 * (5 - offset).
-                            // Example: an offset of 1.0 gives 8.0, which is then clamped to
-                            // m_dbAFGMAXAMP.
-                            dbMaxOffSet = 2 * (5.0 - dbAmplitude);
+                            // The amplitude ceiling shrinks as the offset moves from 0:
+                            // 2 * (5 - |offset|). Example: an offset of 1.0 or -1.0 gives 8.0,
+                            // which is then clamped to m_dbAFGMAXAMP.
+                            dbMaxOffSet = 2 * (5.0 - Math.Abs(dbAmplitude));
 
                             if (dbMaxOffSet > m_dbAFGMAXAMP)
                             {
