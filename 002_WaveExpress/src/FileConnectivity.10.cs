@@ -280,10 +280,11 @@ namespace WaveExpress
             {
                 Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEMEMFile_AFG3xxx_DragDrop()");
                 Cursor = Cursors.Default;
-                // Closing the transfer dialog here throws again if it was never created. Nothing
-                // outside catches that second exception.
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
             Cursor = Cursors.Default;
         }
@@ -573,8 +574,11 @@ namespace WaveExpress
             {
                 Trace.WriteLine("FileConnectivity Exception in m_LabelAFGUSER4File_AFG3xxx_DragDrop()");
                 Cursor = Cursors.Default;
-                m_objFileTransferDlg.Close();
-                m_objFileTransferDlg.Dispose();
+                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+                {
+                    m_objFileTransferDlg.Close();
+                    m_objFileTransferDlg.Dispose();
+                }
             }
             Cursor = Cursors.Default;
         }
