@@ -116,15 +116,22 @@ namespace WaveExpress.Tests
 		}
 
 		// File > New Equation: a syntax error is reported with its line, selected in the text, and the
-		// editor stays open; the mended equation then gives its samples and marker at the clock.
+		// editor stays open; the mended equation then gives its samples and marker at the clock. A
+		// digit typed into the emptied sampling rate box is taken.
 		[Fact]
 		public void EquationErrorShowsItsLineAndTheMendedEquationGivesItsSamples()
 		{
 			m_objForm.InstrName = "AWG520";
 			string sStatus = null, sSelected = null;
+			bool bDigitTaken = false;
 			OpenAndAnswer(m_objBars.Bars["mainmenu"].Items["mnu_File"].SubItems["mnu_New_EquEditor"], form =>
 			{
-				Find<TextBox>(form, "textBox_SamplingRate").Text = "1M";
+				TextBox objRate = Find<TextBox>(form, "textBox_SamplingRate");
+				objRate.Text = "";
+				KeyPressEventArgs objKey = new KeyPressEventArgs('1');
+				typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(objRate, new object[] { objKey });
+				bDigitTaken = !objKey.Handled;
+				objRate.Text = "1M";
 				Find<TextBox>(form, "textBox_Points").Text = "1000";
 				TextBox objEquation = Find<TextBox>(form, "textBox_Equation");
 				objEquation.Text = "f = 5e3\n\n2 * sin(2 * pi * (f * t)\n";
@@ -135,6 +142,7 @@ namespace WaveExpress.Tests
 				Press(form, "btn_OK");
 			});
 
+			Assert.True(bDigitTaken);
 			Assert.EndsWith("line 3", sStatus);
 			Assert.Equal("2 * sin(2 * pi * (f * t)", sSelected);
 			WaveformView objView = (WaveformView)m_objForm.ActiveMdiChild;
