@@ -200,7 +200,7 @@ namespace WaveExpress.Tests
 		}
 
 		// Waveform Math from the book's right-click menu: the scalar product doubles the waveform
-		// and Undo brings the old one back.
+		// and Undo brings the old one back; a vector product keeps to the cursor range.
 		[Fact]
 		public void ScalarMathMultipliesTheWaveformAndIsUndone()
 		{
@@ -222,6 +222,23 @@ namespace WaveExpress.Tests
 			Assert.Equal(data, objView.GetDocument().GetWaveformSeries(0).m_dbVal);
 			objView.ExecuteToolbarCommands(Item("TB_Standard", "tb_Undo"));
 			Assert.Equal(Ramp(0, 1024), objView.GetWaveformData(0));
+
+			// With the cursor option, the vector product with a copied range changes only the
+			// cursor range.
+			objView.arbDisplayWfm1.SetCursorPosition(10L, 19L);
+			objView.ExecuteToolbarCommands(Item("TB_Standard", "tb_Copy"));
+			using (new ModalAnswerer(form =>
+			{
+				Find<RadioButton>(form, "RB_VectorMath").Checked = true;
+				Find<RadioButton>(form, "RB_Mul").Checked = true;
+				Find<CheckBox>(form, "CB_Cursors").Checked = true;
+				Find<Button>(form, "btn_OK").PerformClick();
+			}))
+				objMenu.MenuItems[5].PerformClick();     // Waveform Math...
+			data = objView.GetWaveformData(0);
+			Assert.Equal(Ramp(0, 10), Part(data, 0, 10));
+			Assert.Equal(new double[] { 100, 121 }, Part(data, 10, 2));
+			Assert.Equal(Ramp(20, 10), Part(data, 20, 10));
 		}
 
 		// Validate checks the points against the chosen model: 20000 points are too many for an
