@@ -151,6 +151,15 @@ namespace WaveExpress.Tests
 			Active.Close();
 			Assert.Same(objBook1, Active);
 			Assert.StartsWith("Clock: 1MS/s   Points: 2000", m_objBars.Bars["Main_statusBar"].Items["st_WfmClock"].Text);
+
+			// A book made after an earlier one closed takes a number that no open book holds.
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			WaveformView objBook2 = Active;
+			objBook1.GetDocument().isDirty[0] = false;
+			objBook1.Close();
+			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
+			Assert.NotEqual(objBook2.GetDocument().docID, Active.GetDocument().docID);
+			Assert.NotEqual(objBook2.Text, Active.Text);
 		}
 
 		// A book whose title bar is clicked (Mono's window manager hands it to MdiClient.ActivateChild)
