@@ -360,6 +360,11 @@ namespace WaveExpress.Tests
 				apply.PerformClick();
 				Assert.Equal(applied, mode.Text);
 			}
+			// a waveform whose mode list is shorter keeps the chosen mode
+			mode.SelectedIndex = mode.FindStringExact("Burst Gated");
+			ComboBox function = (ComboBox)Field(m_objDlg, "FunctionComboBox");
+			function.SelectedIndex = function.FindStringExact("Pulse");
+			Assert.Equal("Burst Gated", mode.Text);
 		}
 	}
 }
