@@ -39,22 +39,6 @@ namespace ArbConnect
 	}
 
 	/// <summary>
-	/// Instrument families as CheckAWGSeries_NEW returns them, named as WriteFile2 handles them.
-	/// </summary>
-	public enum awgSeries_new
-	{
-		Awg5k_offline = 0,
-		Awg5k = 1,
-		Awg70k = 2,
-		Awg70k_offline = 3,
-		Awg700_offline = 4,
-		Awg7k = 5,
-		Awg7k_offline = 6,
-		Awg700 = 7,
-		AwgUnknown = 8
-	}
-
-	/// <summary>
 	/// Instrument families as CheckAWGSeries returns them.
 	/// </summary>
 	public enum SeriesNumber : uint

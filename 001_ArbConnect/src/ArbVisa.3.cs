@@ -519,7 +519,7 @@ namespace ArbConnect
 
             switch (awgSeries)
             {
-                case (int)awgSeries_new.Awg5k:
+                case (int)InstrumentId.AWG2K:
                     {
                         l_str = string.Empty;
                         int l_nLength = p_sFileName.Length;
@@ -632,8 +632,8 @@ namespace ArbConnect
                         break;
 
                     }
-                case (int)awgSeries_new.Awg5k_offline:
-                case (int)awgSeries_new.Awg700_offline:
+                case (int)InstrumentId.AWG500_520:
+                case (int)InstrumentId.AFG_EMEM:
                     {
 
                         l_nOffset = 0;
@@ -650,15 +650,15 @@ namespace ArbConnect
                         strCmd = string.Empty;
 
                         // Folder "main", in any case, stays in the directory left by the plain
-                        // mmem:cdir above. AWG5k offline paths get a leading slash and AWG700
-                        // offline paths do not.
+                        // mmem:cdir above. AWG500_520 paths get a leading slash and AFG_EMEM
+                        // paths do not.
                         if ((p_strRFolderName.ToLower().CompareTo("main") != 0))
                         {
 
-                            if (awgSeries == Convert.ToInt32(awgSeries_new.Awg5k_offline))
+                            if (awgSeries == Convert.ToInt32(InstrumentId.AWG500_520))
                             {
                                 strCmd = "mmem:cdir \"/" + p_strRFolderName + "\"";
-                            } else if (awgSeries == Convert.ToInt32(awgSeries_new.Awg700_offline))
+                            } else if (awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
                             {
                                 strCmd = "mmem:cdir \"" + p_strRFolderName + "\"";
                             }
@@ -679,7 +679,7 @@ namespace ArbConnect
                     }
 
 
-                case (int)awgSeries_new.Awg70k:
+                case (int)InstrumentId.AWGPlus:
                     {
                         // One byte is counted per point here.
                         m_nTotalFileDataBytes = (uint)m_nTotalFileDataPoints;
@@ -713,8 +713,8 @@ namespace ArbConnect
 
                     }
 
-                case (int)awgSeries_new.Awg70k_offline:
-                case (int)awgSeries_new.Awg700:
+                case (int)InstrumentId.AFG3000_3000X:
+                case (int)InstrumentId.AWG3KA:
                     {
                         Err = WriteToAFG_EMEM2(WfmData, m_nTotalFileDataPoints, l_nCh, has2EMEM);
                         if (Err != 0)
@@ -722,8 +722,8 @@ namespace ArbConnect
                         return 0;
                     }
 
-                case (int)awgSeries_new.Awg7k:
-                case (int)awgSeries_new.Awg7k_offline:
+                case (int)InstrumentId.MDO3K:
+                case (int)InstrumentId.MDO4K:
                     {
                         double ampl;
                         double offst;
@@ -768,14 +768,14 @@ namespace ArbConnect
 
                         return 0;
                     }
-                case (int)awgSeries_new.AwgUnknown:
+                case (int)InstrumentId.Unknown:
                     {
                         return m_nFAIL;
                     }
 
             }
 
-            // Only Awg5k and the two offline series reach here; the other series return inside the
+            // Only AWG2K, AWG500_520 and AFG_EMEM reach here; the other series return inside the
             // switch.
             byte[] cDataArray = new byte[m_nTotalBufferSize + 100];
             int size = 0;
@@ -798,7 +798,7 @@ namespace ArbConnect
             byte[] cNoOfDigits = null;
             uint ulIntialcnt = 0;
             uint numOfDigits = 0;
-            if (awgSeries == Convert.ToInt32(awgSeries_new.Awg5k))
+            if (awgSeries == Convert.ToInt32(InstrumentId.AWG2K))
             {
                 if (l_bWfm2KFile == true)
                 {
@@ -818,8 +818,8 @@ namespace ArbConnect
                     i++;
                 }
             }
-            if ((awgSeries == Convert.ToInt32(awgSeries_new.Awg5k_offline)
-               || awgSeries == Convert.ToInt32(awgSeries_new.Awg700_offline))
+            if ((awgSeries == Convert.ToInt32(InstrumentId.AWG500_520)
+               || awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
                && l_bWfm2KFile == false)
             {
                 ulIntialcnt = GetIndex(0, m_cReadBuffDest, (byte)'#');
@@ -834,7 +834,7 @@ namespace ArbConnect
             }
             // l_bWfm2KFile is always true, so the offline cases take this branch. Their data
             // starts at offset 0 and the length is the whole file byte count.
-            if (l_bWfm2KFile == true && awgSeries != Convert.ToInt32(awgSeries_new.Awg5k))
+            if (l_bWfm2KFile == true && awgSeries != Convert.ToInt32(InstrumentId.AWG2K))
             {
                 l_nOffset = 0;
                 ulIntialcnt = m_nTotalFileDataBytes;
@@ -862,7 +862,7 @@ namespace ArbConnect
             // WriteArb500 is given this position.
             j = i;
             // Copying runs from l_nOffset up to m_nTotalFileDataBytes, so the first l_nOffset
-            // bytes (102 by default for Awg5k) are not sent.
+            // bytes (102 by default for AWG2K) are not sent.
             int k = l_nOffset;
 
             do
@@ -874,8 +874,8 @@ namespace ArbConnect
             while (k < m_nTotalFileDataBytes);
 
             m_nCmdLen = i;
-            if (awgSeries == Convert.ToInt32(awgSeries_new.Awg5k_offline)
-                || awgSeries == Convert.ToInt32(awgSeries_new.Awg700_offline))
+            if (awgSeries == Convert.ToInt32(InstrumentId.AWG500_520)
+                || awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
             {
                 Err = WriteArb500(cDataArray, j, numOfDigits);
                 if (Err != 0)
@@ -885,7 +885,7 @@ namespace ArbConnect
 
                 return 0;
             }
-            else if (awgSeries == Convert.ToInt32(awgSeries_new.Awg5k))
+            else if (awgSeries == Convert.ToInt32(InstrumentId.AWG2K))
             {
                 FireFileTransfer(m_nTotalBufferSize + 100);
                 if (GetCancelState() == false)
