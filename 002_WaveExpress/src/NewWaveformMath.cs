@@ -93,7 +93,7 @@ namespace WaveExpress
         /// m_dbResultant is the scalar or clipboard result that OK applies when one of those
         /// sources is selected.
         /// </summary>
-        private double[] m_dbResultant = null; /* Bug fix:97 */
+        private double[] m_dbResultant = null;
         private ValidateUtil m_objVUtil = null;
 
         private System.ComponentModel.Container components = null;
@@ -726,7 +726,6 @@ namespace WaveExpress
                 arbPreview1.SetParent(this);
                 arbPreview1.SetDataValue(l_dbVal);
                 arbPreview1.LoadWaveForm();
-                //* Bug Fix:36
                 arbPreview1.SetCursorPosition((int)m_nCursorPos1,
                                               (int)m_nCursorPos2
                                               );
@@ -751,7 +750,6 @@ namespace WaveExpress
                 arbPreview2.SetParent(this);
                 arbPreview2.SetDataValue(p_dbVal);
                 arbPreview2.LoadWaveForm();
-                //* Bug Fix:36
                 arbPreview2.SetCursorPosition((int)m_nCursorPos1,
                                               (int)m_nCursorPos2
                                               );
@@ -776,7 +774,6 @@ namespace WaveExpress
                 arbPreview3.SetParent(this);
                 arbPreview3.SetDataValue(p_dbVal);
                 arbPreview3.LoadWaveForm();
-                //* Bug Fix:36
                 arbPreview3.SetCursorPosition((int)m_nCursorPos1,(int)m_nCursorPos2);
 
             }
@@ -821,7 +818,6 @@ namespace WaveExpress
                 l_objWfm = m_objDoc.GetWaveformSeries(m_nActiveWfm);
                 long l_lWaveFormSize = l_objWfm.m_dbVal.GetLength(0);
 
-                //* Bug Fix:38
                 if (CB_Cursors.Checked == true)
                 {
                     // With the cursor option on, the selection includes both ends. For example,
@@ -834,7 +830,6 @@ namespace WaveExpress
                     l_lSize = l_lWaveFormSize;
                 }
 
-                //* Bug Fix:38
                 long l_lStartPos = Math.Min(m_nCursorPos1, m_nCursorPos2);
                 // These incomplete entries are rejected before parsing. Any other text that fails
                 // to parse leaves l_dbAmp at 0, and the amplitude test further down then returns
@@ -952,7 +947,6 @@ namespace WaveExpress
                 {
                     return;
                 }
-                //* Bug Fix:38
                 if (l_dbAmp <= 0 || l_lCycle < 1)
                 {
                     // A failed or non-positive amplitude, or fewer than one cycle, ends the update
@@ -1022,7 +1016,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else if (RB_ScalarMath.Checked)
                 {
@@ -1034,7 +1028,7 @@ namespace WaveExpress
                     arbPreview2.ClearPreview();
                     arbPreview3.ClearPreview();
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else
                 {
@@ -1076,7 +1070,6 @@ namespace WaveExpress
                                 l_enWfmSine.dblPhase = l_dbPhase;
 
                                 l_objFnc.MakeSineWaveform(l_dbWfm2, ref l_enWfmSine, ref l_enWfmVal);
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 // Without the cursor option, l_lSize equals the waveform length
                                 // and the copy starts at 0, so the shape fills l_dbWfm1
@@ -1117,7 +1110,6 @@ namespace WaveExpress
                                 l_enWfmSquare.dblCycle = l_lCycle;
                                 l_enWfmSquare.dblPhase = l_dbPhase;
                                 l_enWfmSquare.lDuty = l_dbDuty;
-                                //* Bug Fix:41
                                 l_enWfmSquare.lRiseTime = 0.001;
                                 l_enWfmSquare.lFallTime = 0.001;
                                 l_enWfmSquare.lFallType = 0;
@@ -1127,7 +1119,6 @@ namespace WaveExpress
                                                            ,l_dbWfm2
                                                           );
 
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1159,7 +1150,6 @@ namespace WaveExpress
                                         , ref l_enWfmTri
                                         , l_dbWfm2 
                                         );
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1191,7 +1181,6 @@ namespace WaveExpress
                                 // changed to match.
                                 l_enWfmPulse.l50Width = l_dbDuty;
                                 l_enWfmPulse.lDirect = 0;
-                                //* Bug Fix:41
                                 l_enWfmPulse.lRiseTime = 0.001;
                                 l_enWfmPulse.lFallTime = 0.001;
                                 l_enWfmPulse.lFallType = 0;
@@ -1203,7 +1192,6 @@ namespace WaveExpress
                                                           ,ref l_enWfmPulse
                                                           ,l_dbWfm2
                                                           );
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1228,7 +1216,6 @@ namespace WaveExpress
                         case NOISE:
                             {
                                 textBox_DutyCycle.Enabled = false;
-                                //* Bug Fix:43
                                 l_enWfmNoise.dblBase = l_dbPhase;
                                 // Noise takes no cycle count. The phase box value is passed as its
                                 // dblBase.
@@ -1237,7 +1224,6 @@ namespace WaveExpress
                                                           ,l_dbWfm2 
                                                           );
 
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1273,7 +1259,6 @@ namespace WaveExpress
                                                             ,l_dbWfm2 
                                                             );
 
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1308,7 +1293,6 @@ namespace WaveExpress
                                                              ,l_dbWfm2
                                                              );
 
-                                //* Bug Fix:38
                                 l_lStartSmaple = (CB_Cursors.Checked == true ? l_lStartPos : 0);
                                 Array.Copy(l_dbWfm2, 0, l_dbWfm1, (int)l_lStartSmaple, (int)l_lSize);
                                 SetPreview2(l_dbWfm1);
@@ -1463,7 +1447,6 @@ namespace WaveExpress
                     btn_OK.DialogResult = DialogResult.Cancel;
                     return;
                 }
-                //* Bug Fix:41
                 if (RB_ScalarMath.Checked || RB_VectorMath.Checked)
                 {
                     // The scalar and clipboard paths leave their result in m_dbResultant, and the
@@ -1486,7 +1469,6 @@ namespace WaveExpress
                 // The series is updated before the views so that both hold the same array.
                 l_objWfm.SetWaveformData(m_dbVal);
 
-                //* Bug Fix:36
                 for (int i = 0; i < m_objDoc.viewList.Count; i++)
                 {
                     l_objView = (WaveformView)m_objDoc.viewList[i];
@@ -1523,7 +1505,6 @@ namespace WaveExpress
             {
                 WaveformSeries p_objNew = m_objDoc.GetWaveformSeries(m_nActiveWfm);
 
-                //* Bug Fix:41
                 int tmplSize = p_objNew.m_dbVal.GetLength(0);
 
                 System.Double[] l_nPrev1 = new System.Double[tmplSize];
@@ -1561,15 +1542,12 @@ namespace WaveExpress
                     int l_nOp = -1;
                     int l_nStart = 0;
 
-                    //* Bug Fix:38
-                    //* Bug Fix:41
                     int l_nStop = l_nPrev1.GetLength(0) - 1;
 
                     // Without the cursor option, the range passed is 0 to length - 1. With it, the
                     // range runs from the smaller to the larger cursor.
                     if (CB_Cursors.Checked == true)
                     {
-                        //* Bug Fix:38
                         long l_nSize = Math.Abs(m_nCursorPos1 - m_nCursorPos2) + 1;
                         if (l_nSize == 0)
                         {
@@ -1580,7 +1558,6 @@ namespace WaveExpress
                             return null;
                         }
                         
-                        //* Bug Fix:38
                         l_nStart = (int)Math.Min(m_nCursorPos1, m_nCursorPos2);
                         l_nStop = (int)Math.Max(m_nCursorPos1, m_nCursorPos2);
                     }
@@ -1644,7 +1621,6 @@ namespace WaveExpress
 
                 WaveformSeries p_objNew = m_objDoc.GetWaveformSeries(m_nActiveWfm);
 
-                //* Bug Fix:41
                 int p_nSize1 = p_objNew.m_dbVal.GetLength(0);
 
                 System.Double[] l_nPrev1 = new System.Double[p_nSize1];
@@ -1655,12 +1631,10 @@ namespace WaveExpress
                 {
                     int l_nOp = -1;
                     int l_nStart = 0;
-                    //* Bug Fix:41
                     int l_nStop = l_nPrev1.GetLength(0) - 1;
 
                     if (CB_Cursors.Checked == true)
                     {
-                        //* Bug Fix:38
                         int l_nSize = (int)Math.Abs(m_nCursorPos1 - m_nCursorPos2) + 1;
                         if (l_nSize == 0) 
                         {
@@ -1774,7 +1748,7 @@ namespace WaveExpress
                     arbPreview2.ClearPreview();
                     arbPreview3.ClearPreview();
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else
                 {
@@ -1836,7 +1810,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else
                 {
@@ -1870,7 +1844,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else if (RB_Wfmlib.Checked)
                 {
@@ -1895,7 +1869,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
             }
             catch
@@ -1916,7 +1890,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else if (RB_Wfmlib.Checked)
                 {
@@ -1949,7 +1923,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
             }
             catch
@@ -1970,7 +1944,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else if (RB_Wfmlib.Checked)
                 {
@@ -2005,7 +1979,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
             }
             catch
@@ -2043,7 +2017,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
                 else if (RB_VectorMath.Checked)
                 {
@@ -2078,7 +2052,7 @@ namespace WaveExpress
                         return;
                     }
                     SetPreview3(l_dbNewWfm);
-                    m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                    m_dbResultant = l_dbNewWfm;
                 }
             }
             catch
@@ -2164,7 +2138,7 @@ namespace WaveExpress
                 arbPreview2.ClearPreview();
                 arbPreview3.ClearPreview();
                 SetPreview3(l_dbNewWfm);
-                m_dbResultant = l_dbNewWfm;  /* BUg fix */
+                m_dbResultant = l_dbNewWfm;
             }
             catch
             {
