@@ -3624,14 +3624,12 @@ namespace WaveExpress
                 // and for those between 5000 and 8000, exclusive.
                 if (l_nModelNum < 4000)
                 {
-                    MenuItem l_objAcqHiRes = mnHiRes;
-                    mnAcqMode.MenuItems.Remove(l_objAcqHiRes);
+                    mnAcqMode.MenuItems.Remove(mnHiRes);
                 }
                 else if (l_nModelNum > 5000 && l_nModelNum < 8000)
                 {
 
-                    MenuItem l_objAcqHiRes = mnHiRes;
-                    mnAcqMode.MenuItems.Remove(l_objAcqHiRes);
+                    mnAcqMode.MenuItems.Remove(mnHiRes);
                 }
             }
             catch
