@@ -1,5 +1,5 @@
 /*
- * Stand-in for ArbEqu.dll, the native equation-waveform library that 002_WaveExpress imports in
+ * Stand-in for ArbEqu.dll, the native equation-waveform library that WaveExpress imports in
  * ArbEquInterface.cs (the equation editor's waveform). It is not the original library: it reads the
  * equation file below and works out every point with a small recursive-descent evaluator.
  *

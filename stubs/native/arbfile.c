@@ -1,6 +1,6 @@
 /*
- * Stand-in for ArbFile.dll, the native waveform-file library that 002_WaveExpress (CFileInterface)
- * and 001_ArbConnect (ArbVisa) import. It is not the original library: it writes plain layouts of
+ * Stand-in for ArbFile.dll, the native waveform-file library that WaveExpress (CFileInterface)
+ * and ArbConnect (ArbVisa) import. It is not the original library: it writes plain layouts of
  * its own, one per file-type code, and opens them again with the same clock, points and markers.
  * It also reads any numeric text file in the CSV layouts that the program's CSV prompt offers.
  *

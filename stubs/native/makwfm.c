@@ -1,6 +1,6 @@
 /*
  * Stand-in for MakWfm.dll, the native standard-waveform and waveform-math library that
- * 002_WaveExpress imports in CArbStdWfmInterface.cs (called through StdWfmMgr and NewWaveformMath).
+ * WaveExpress imports in CArbStdWfmInterface.cs (called through StdWfmMgr and NewWaveformMath).
  * It is not the original library: each shape is computed here from the INFO_* structures of std.cs.
  *
  * INFO_WFM: the shape is written to samples lStart..lStop of the lSize-point record (the whole record
