@@ -9,7 +9,7 @@ namespace ArbConnect
 	public partial class ArbVisa : ArbBase
 	{
 		#region  #	Function Implementation for AWGXXXX or AFGXXXX. #
-#if false // older copies of SetAFGOperatingMode .. GetAFGFreq: ArbVisa.7.cs holds the built ones
+#if false // older copies of SetAFGOperatingMode .. GetAFGFreq: ArbVisa.AfgSettings.cs holds the built ones
 		/// <summary>
 		/// Builds one text command for the channel from the detected series and sends it. Returns
 		/// false on a channel below 1, an empty mode, an unknown series or a failed write.

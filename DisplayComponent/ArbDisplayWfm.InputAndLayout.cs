@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ElmeVel;
 
-// ArbDisplayWfm.2.cs and ArbDisplayWfm.3.cs name these namespaces; nothing in them is used.
+// ArbDisplayWfm.AxesAndLabels.cs and ArbDisplayWfm.MarkerPatterns.cs name these namespaces; nothing in them is used.
 namespace Arbitrary { }
 namespace ArbDriverDef { }
 
