@@ -160,7 +160,7 @@ namespace ArbConnect
         public virtual void SetIgnoreviStatusFlag(bool p_bIgnoreviStatus) { }
         
         // Set Instument session
-        public virtual void SetInstrSesion(uint p_nInstression) { }
+        public virtual void SetInstrSesion(uint p_nInstrSession) { }
 
         //Set Instrument Name
         public virtual void SetInstrumentName(ref string p_str) { }

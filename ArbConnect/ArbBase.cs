@@ -145,7 +145,7 @@ namespace ArbConnect
         public virtual void  SetIgnoreviStatusFlag(bool p_bIgnoreviStatus)
 		{
 		}
-		public virtual void  SetInstrSesion(uint p_nInstression)
+		public virtual void  SetInstrSesion(uint p_nInstrSession)
 		{
 		}
 		public virtual void SetInstrumentName(ref string p_str)
@@ -277,19 +277,19 @@ namespace ArbConnect
 		{
 			return false;
 		}
-		public virtual bool SetMarker1High(short l_nCh, double Offset)
+		public virtual bool SetMarker1High(short l_nCh, double l_fVolts)
 		{
 			return false;
 		}
-		public virtual bool SetMarker2High(short l_nCh, double Offset)
+		public virtual bool SetMarker2High(short l_nCh, double l_fVolts)
 		{
 			return false;
 		}
-		public virtual bool SetMarker1Low(short l_nCh, double Offset)
+		public virtual bool SetMarker1Low(short l_nCh, double l_fVolts)
 		{
 			return false;
 		}
-		public virtual bool SetMarker2Low(short l_nCh, double Offset)
+		public virtual bool SetMarker2Low(short l_nCh, double l_fVolts)
 		{
 			return false;
 		}
@@ -301,11 +301,11 @@ namespace ArbConnect
 		{
 			return false;
 		}
-		public virtual bool GetMarker2High(short l_nCh, ref string p_nMarkerLowVoltg)
+		public virtual bool GetMarker2High(short l_nCh, ref string p_sMarkerHighVoltg)
 		{
 			return false;
 		}
-		public virtual bool GetMarker1High(short l_nCh, ref string p_nMarkerLowVoltg)
+		public virtual bool GetMarker1High(short l_nCh, ref string p_sMarkerHighVoltg)
 		{
 			return false;
 		}		
@@ -387,35 +387,35 @@ namespace ArbConnect
 		{
 			return false;
 		}
-		public virtual bool GetAFGOperatingMode(short p_nCh, ref string p_sEmemSize)
+		public virtual bool GetAFGOperatingMode(short p_nCh, ref string p_sOprtgMode)
 		{
 			return false;
 		}
-		public virtual bool SetAFGOperatingMode(short p_nCh, string p_sEmemSize)
+		public virtual bool SetAFGOperatingMode(short p_nCh, string p_sOprtgMode)
 		{
 			return false;
 		}
-		public virtual bool GetAFGFunction(short p_nCh, ref string p_sEmemSize)
+		public virtual bool GetAFGFunction(short p_nCh, ref string p_sFunction)
 		{
 			return false;
 		}
-		public virtual bool SetAFGFunction(short p_nCh, string p_sEmemSize)
+		public virtual bool SetAFGFunction(short p_nCh, string p_sFunction)
 		{
 			return false;
 		}
-		public virtual bool GetAFGFreqMode(short p_nCh, ref string p_sEmemSize)
+		public virtual bool GetAFGFreqMode(short p_nCh, ref string p_sFreqMode)
 		{
 			return false;
 		}
-		public virtual bool SetAFGFreqMode(short p_nCh, string p_sEmemSize)
+		public virtual bool SetAFGFreqMode(short p_nCh, string p_sFreqMode)
 		{
 			return false;
 		}
-		public virtual bool GetAFGFreq(short p_nCh, ref string p_sEmemSize, string p_sFreqMode)
+		public virtual bool GetAFGFreq(short p_nCh, ref string p_sFreq, string p_sFreqMode)
 		{
 			return false;
 		}
-		public virtual bool SetAFGFreq(short p_nCh, string p_sEmemSize, string p_sFreqMode)
+		public virtual bool SetAFGFreq(short p_nCh, string p_sFreq, string p_sFreqMode)
 		{
 			return false;
 		}

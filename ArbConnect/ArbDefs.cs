@@ -29,12 +29,12 @@ namespace ArbConnect
 	{
 		AWG500_520 = 0,
 		AWG2K = 1,
-		AWGPlus = 2,
+		AFG3XX = 2,
 		AFG3000_3000X = 3,
-		AFG_EMEM = 4,
+		AWG5K_7K = 4,
 		MDO3K = 5,
 		MDO4K = 6,
-		AWG3KA = 7,
+		AWG4K = 7,
 		Unknown = 8
 	}
 

@@ -23,8 +23,8 @@ namespace ArbConnect
 		private const int SERIES_AFG_MODE         = 2;
 		private const int SERIES_AFG_SOURCE       = 3;
 		private const int SERIES_AWG_B            = 4;
-		private const int SERIES_AFG_LEGACY       = 5;
-		private const int SERIES_AFG_LEGACY_NOOPT = 6;
+		private const int SERIES_MDO3K       = 5;
+		private const int SERIES_MDO4K = 6;
 		private const int SERIES_AFG_SOURCE_ARBB  = 7;
 		private const int SERIES_UNKNOWN          = 8;
 
@@ -84,8 +84,8 @@ namespace ArbConnect
 								return false;
 							l_sCmdString = "Output:CH"  + Convert.ToString(l_nCh) + ":State?";   
 							break;
-                    case SERIES_AFG_LEGACY:
-                    case SERIES_AFG_LEGACY_NOOPT:
+                    case SERIES_MDO3K:
+                    case SERIES_MDO4K:
 							l_sCmdString = ":AFG:OUTPUT:STATE?";   
 							break;
 
@@ -217,8 +217,8 @@ namespace ArbConnect
 						break;
 
 				// The legacy families use the upper-case spelling of the same option query.
-				case SERIES_AFG_LEGACY:
-				case SERIES_AFG_LEGACY_NOOPT:
+				case SERIES_MDO3K:
+				case SERIES_MDO4K:
 						l_sCmdString = "*OPT?";   
 						break;
 
@@ -227,7 +227,7 @@ namespace ArbConnect
 			}
 			// The no-option legacy family is answered without any I/O, leaving p_strOpt as the
 			// caller passed it.
-			if (l_iResult == SERIES_AFG_LEGACY_NOOPT)
+			if (l_iResult == SERIES_MDO4K)
 			{
 				return true;
 			}
@@ -560,8 +560,8 @@ namespace ArbConnect
 								l_sCmdString = "Data:Points? Arbb"  + l_nCh ; 
 						else l_sCmdString = "Data:Points? Arbb"; 
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						l_sCmdString = ":AFG:ARB:EMEM:NUMPOINTS?";
 						break;
 					default:
@@ -1057,8 +1057,8 @@ namespace ArbConnect
 					case SERIES_AFG_SOURCE_ARBB:
 						l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":Phase:Adjust?"; 
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						l_sCmdString = ":AFG:PHASE?"; 
 						break;
 
@@ -1116,8 +1116,8 @@ namespace ArbConnect
 						// value as given.
 						l_sCmdString = "Source"+ Convert.ToString(p_nCh)+ ":Phase:Adjust " +  p_sMode + "DEG";  
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						l_sCmdString = ":AFG:PHASE " + p_sMode; 
 						break;
 
@@ -1167,8 +1167,8 @@ namespace ArbConnect
 					case SERIES_AFG_SOURCE_ARBB:
 						l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":Function:Shape?"; 
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						l_sCmdString = ":AFG:FUNCTION?"; 
 						break;
 
@@ -1225,8 +1225,8 @@ namespace ArbConnect
 					case SERIES_AFG_SOURCE_ARBB:
 						l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":Function:Shape " +  p_sFunction;
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						// The legacy family has no EMEM or EDIT shape names, so any name starting
 						// with either, for example "EMEM2", is sent as ARBITRARY.
 						if (p_sFunction.StartsWith("EMEM") || p_sFunction.StartsWith("EDIT"))
@@ -1279,8 +1279,8 @@ namespace ArbConnect
 					case SERIES_AFG_SOURCE_ARBB:
 						l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":Frequency:Mode?"; 
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						// The legacy family is always reported as CW without querying the
 						// instrument; SetAFGFreqMode likewise accepts any mode for it and sends
 						// nothing.
@@ -1339,8 +1339,8 @@ namespace ArbConnect
 						break;
 					// Legacy instruments are treated as always CW, so the request succeeds without
 					// sending a command.
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						return true;
 
 					default			:
@@ -1398,8 +1398,8 @@ namespace ArbConnect
 
 						l_sCmdString = "Source"  + Convert.ToString(p_nCh) + ":Frequency:" + l_sTemp;   
 						break;
-					case SERIES_AFG_LEGACY:
-					case SERIES_AFG_LEGACY_NOOPT:
+					case SERIES_MDO3K:
+					case SERIES_MDO4K:
 						l_sCmdString = ":AFG:FREQUENCY?";
 						break;
 

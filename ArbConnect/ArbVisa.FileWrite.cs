@@ -633,7 +633,7 @@ namespace ArbConnect
 
                     }
                 case (int)InstrumentId.AWG500_520:
-                case (int)InstrumentId.AFG_EMEM:
+                case (int)InstrumentId.AWG5K_7K:
                     {
 
                         l_nOffset = 0;
@@ -650,7 +650,7 @@ namespace ArbConnect
                         strCmd = string.Empty;
 
                         // Folder "main", in any case, stays in the directory left by the plain
-                        // mmem:cdir above. AWG500_520 paths get a leading slash and AFG_EMEM
+                        // mmem:cdir above. AWG500_520 paths get a leading slash and AWG5K_7K
                         // paths do not.
                         if ((p_strRFolderName.ToLower().CompareTo("main") != 0))
                         {
@@ -658,7 +658,7 @@ namespace ArbConnect
                             if (awgSeries == Convert.ToInt32(InstrumentId.AWG500_520))
                             {
                                 strCmd = "mmem:cdir \"/" + p_strRFolderName + "\"";
-                            } else if (awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
+                            } else if (awgSeries == Convert.ToInt32(InstrumentId.AWG5K_7K))
                             {
                                 strCmd = "mmem:cdir \"" + p_strRFolderName + "\"";
                             }
@@ -679,7 +679,7 @@ namespace ArbConnect
                     }
 
 
-                case (int)InstrumentId.AWGPlus:
+                case (int)InstrumentId.AFG3XX:
                     {
                         // One byte is counted per point here.
                         m_nTotalFileDataBytes = (uint)m_nTotalFileDataPoints;
@@ -714,7 +714,7 @@ namespace ArbConnect
                     }
 
                 case (int)InstrumentId.AFG3000_3000X:
-                case (int)InstrumentId.AWG3KA:
+                case (int)InstrumentId.AWG4K:
                     {
                         Err = WriteToAFG_EMEM2(WfmData, m_nTotalFileDataPoints, l_nCh, has2EMEM);
                         if (Err != 0)
@@ -775,7 +775,7 @@ namespace ArbConnect
 
             }
 
-            // Only AWG2K, AWG500_520 and AFG_EMEM reach here; the other series return inside the
+            // Only AWG2K, AWG500_520 and AWG5K_7K reach here; the other series return inside the
             // switch.
             byte[] cDataArray = new byte[m_nTotalBufferSize + 100];
             int size = 0;
@@ -819,7 +819,7 @@ namespace ArbConnect
                 }
             }
             if ((awgSeries == Convert.ToInt32(InstrumentId.AWG500_520)
-               || awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
+               || awgSeries == Convert.ToInt32(InstrumentId.AWG5K_7K))
                && l_bWfm2KFile == false)
             {
                 ulIntialcnt = GetIndex(0, m_cReadBuffDest, (byte)'#');
@@ -875,7 +875,7 @@ namespace ArbConnect
 
             m_nCmdLen = i;
             if (awgSeries == Convert.ToInt32(InstrumentId.AWG500_520)
-                || awgSeries == Convert.ToInt32(InstrumentId.AFG_EMEM))
+                || awgSeries == Convert.ToInt32(InstrumentId.AWG5K_7K))
             {
                 Err = WriteArb500(cDataArray, j, numOfDigits);
                 if (Err != 0)

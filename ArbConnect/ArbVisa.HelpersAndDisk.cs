@@ -30,7 +30,7 @@ namespace ArbConnect
 				
 			bool bIsItUnlimWrtingPhase = false;
 			bool bIsLastChunk          = false;
-			bool bIsUnluspeoftCmdLen   = false;
+			bool bIsCmdShorterThanChunk   = false;
 			
 			uint nTotalWrtFlLn     = 0;
 			uint nUnlimPhseNextCnt = 0;
@@ -51,7 +51,7 @@ namespace ArbConnect
 			{
 				// A command shorter than one chunk skips the last-chunk branch on the first pass.
 				// The flag is cleared on the second pass.
-				bIsUnluspeoftCmdLen = true;
+				bIsCmdShorterThanChunk = true;
 			}
 
 			while(true)
@@ -61,7 +61,7 @@ namespace ArbConnect
 				// With fewer than 10000 bytes left, send exactly the remainder and finish after
 				// this write. Example: m_nCmdLen 40006 with 40000 written gives 6. Clearing the
 				// phase flag stops the 10000-byte override below from replacing this count.
-				if(bIsUnluspeoftCmdLen == false && ((m_nCmdLen-nTotalWrtFlLn) < 10000))  
+				if(bIsCmdShorterThanChunk == false && ((m_nCmdLen-nTotalWrtFlLn) < 10000))  
 				{
 					myWrtCnt	 =  Convert.ToInt32(m_nCmdLen - nTotalWrtFlLn);
 					bIsItUnlimWrtingPhase = false;
@@ -73,7 +73,7 @@ namespace ArbConnect
 				// chunk.
 				if(nUnlimPhseNextCnt == 1 && bIsLastChunk == false)
 				{
-					bIsUnluspeoftCmdLen = false;
+					bIsCmdShorterThanChunk = false;
 					// Second pass: the length of the text in l_cTemp (12), plus l_nDigitCnt, plus
 					// 2. With l_nDigitCnt 5 this pass sends 19 bytes.
 					myWrtCnt = nTmpLen + (int)l_nDigitCnt + 0x2;
@@ -131,18 +131,18 @@ namespace ArbConnect
 					
 					// Poll *OPC? until completion or 1000 tries. A query error ends the poll with
 					// END re-enabled and the method fails. Running out of tries still returns 0.
-					bool bIsServer   = false;
+					bool bIsOpComplete   = false;
 					i = 0;
 					do
 					{
-						l_nStatus = QueryOPC(ref bIsServer);
+						l_nStatus = QueryOPC(ref bIsOpComplete);
 						i++;
 						if(l_nStatus != 0)
 						{
 							l_nStatus = viSetAttribute(m_nviAWGSession,m_nVI_ATTR_SEND_END_EN,true);
 							break;
 						}
-					} while (!(bIsServer) && (i < 1000));
+					} while (!(bIsOpComplete) && (i < 1000));
 					
 					if(l_nStatus != 0)  
 					{
@@ -414,7 +414,7 @@ namespace ArbConnect
 		private uint SaveFileToDestn(string p_strFileName)
 		{
 			uint l_nStatus	 = ArbBase.m_nFail; 
-			bool bIsItServer = false;
+			bool bIsOpComplete = false;
 			string l_cTemp   = string.Empty;
 
 			//If user has not specified destination file name
@@ -450,17 +450,17 @@ namespace ArbConnect
             // *WAI and *OPC? failures are not reported; once the save command is written the
             // method returns 0.
             i = 0;	
-			bIsItServer   = false;
+			bIsOpComplete   = false;
 			do
 			{
-				l_nStatus = QueryOPC(ref bIsItServer);
+				l_nStatus = QueryOPC(ref bIsOpComplete);
 				if(l_nStatus != 0)
 				{
 					l_nStatus = viSetAttribute(m_nviAWGSession,m_nVI_ATTR_SEND_END_EN,true);
 					break;
 				}
 				i++;
-			} while (!(bIsItServer) && (i < 1000));
+			} while (!(bIsOpComplete) && (i < 1000));
 			
 			// Device clear drops any reply still unread in the session.
 			viClear(m_nviAWGSession);

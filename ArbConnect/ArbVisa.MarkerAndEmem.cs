@@ -17,7 +17,7 @@ namespace ArbConnect
         #region WriteFile2K_Marker
         /// <summary>
         /// Uploads the waveform held in m_cReadBuffDest. AWG2K gets a Curve block after its
-        /// waveform preamble is set, and AWG500_520 gets an mmem:data file block. AWGPlus is
+        /// waveform preamble is set, and AWG500_520 gets an mmem:data file block. AFG3XX is
         /// streamed to EMEM and returns early. Returns 0 on success or cancel, and m_nFAIL on any
         /// failed write.
         /// </summary>
@@ -196,7 +196,7 @@ namespace ArbConnect
                         cCommand = CMD_GETSOURFILE + "\"" + p_sFileName + "\",";
                         break;
                     }
-                case (int)InstrumentId.AWGPlus:
+                case (int)InstrumentId.AFG3XX:
                     {
                         nDataOffset = 0;
                         string wfmData = "";
@@ -210,7 +210,7 @@ namespace ArbConnect
                         }
 
                         wfmData = "";
-                        // For AWGPlus the totals are set to the point count before DATA:POINTS
+                        // For AFG3XX the totals are set to the point count before DATA:POINTS
                         // sizes EMEM.
                         m_nTotalFileDataBytes = (uint)(m_nTotalFileDataPoints);
                         m_nTotalBufferSize = m_nTotalFileDataBytes;
@@ -246,7 +246,7 @@ namespace ArbConnect
                         string CMD_GETSOURFILE = "DATA:DATA:Value Emem,";
                         cCommand = CMD_GETSOURFILE;
 
-                        // AWGPlus samples come from WfmData, not m_cReadBuffDest, and the method
+                        // AFG3XX samples come from WfmData, not m_cReadBuffDest, and the method
                         // returns here.
                         retVal = WriteToAFG_EMEM2(WfmData, m_nTotalFileDataPoints, l_nCh, has2EMEM);
                         if (retVal != 0)
@@ -261,8 +261,8 @@ namespace ArbConnect
                 case (int)InstrumentId.MDO4K:
                     System.Diagnostics.Trace.TraceError("Don't know how to operate on MDO4k");
                     break;
-                // AFG_EMEM is rejected outright.
-                case (int)InstrumentId.AFG_EMEM:
+                // AWG5K_7K is rejected outright.
+                case (int)InstrumentId.AWG5K_7K:
                     return m_nFAIL;
             }
 
@@ -748,7 +748,7 @@ namespace ArbConnect
 
                 // Only these families are written. Any other family skips the transfer and still
                 // returns 0 after the final pause.
-                if (family == (int)InstrumentId.AWGPlus || family == (int)InstrumentId.AWG3KA || family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.MDO3K || family == (int)InstrumentId.MDO4K)
+                if (family == (int)InstrumentId.AFG3XX || family == (int)InstrumentId.AWG4K || family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.MDO3K || family == (int)InstrumentId.MDO4K)
                 {
                     // END is turned off so the header and every chunk go out as one message. It is
                     // turned back on before the last chunk and on each failure path, because later
@@ -798,7 +798,7 @@ namespace ArbConnect
                             viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
                         }
                         remainPoints -= incrementCount;
-                        if (family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.AWG3KA)
+                        if (family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.AWG4K)
                         {
                             BuildAwg3KBinaryWfm(lowIncrement, maxIncrement, ref buffer, p_WfmData);
                         }
@@ -882,7 +882,7 @@ namespace ArbConnect
 
                 family = CheckAWGSeries_NEW();
 
-                if (family == (int)InstrumentId.AWGPlus || family == (int)InstrumentId.AWG3KA || family == (int)InstrumentId.AFG3000_3000X)
+                if (family == (int)InstrumentId.AFG3XX || family == (int)InstrumentId.AWG4K || family == (int)InstrumentId.AFG3000_3000X)
                 {
                     retVal = viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, false);
                     if (retVal != 0)
@@ -905,7 +905,7 @@ namespace ArbConnect
                     for (i = 1; (i <= p_nSize) && (GetCancelState() == false); i++)
                     {
                         data = p_WfmData[i - 1];
-                        if (family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.AWG3KA)
+                        if (family == (int)InstrumentId.AFG3000_3000X || family == (int)InstrumentId.AWG4K)
                         {
                             Afg3KFormat(data, ref buffer1);
                         }

@@ -340,9 +340,9 @@ namespace ArbConnect
             m_nDefaultRM = p_nRMSession;
         }
 
-        public override void SetInstrSesion(uint p_nInstression)
+        public override void SetInstrSesion(uint p_nInstrSession)
         {
-            m_nviAWGSession = p_nInstression;
+            m_nviAWGSession = p_nInstrSession;
         }
 
         public override String GetConnectionType()

@@ -164,9 +164,9 @@ namespace ArbConnect
 			m_nDefaultRM = p_nRMSession;
 		}
 		//FG2020
-		public override void SetInstrSesion(UInt32 p_nInstression)
+		public override void SetInstrSesion(UInt32 p_nInstrSession)
 		{
-			m_nviAWGSession =p_nInstression ;
+			m_nviAWGSession =p_nInstrSession ;
 		}
 		//FG2020:-End
 		public override String  GetConnectionType()

@@ -89,14 +89,14 @@ namespace DisplayComponent
 			m_objWfmXAxis1.m_nMinVal = p_nXm_nMinVal;
 		}
 		
-		public void SetXAxisMaxValue(double p_nXm_nMaxVal) 
+		public void SetXAxisMaxValue(double p_nXMinPos) 
 		{
-			m_objWfmXAxis1.m_nMaxVal = p_nXm_nMaxVal;
+			m_objWfmXAxis1.m_nMaxVal = p_nXMinPos;
 		}
 		
-		public void SetXAxisMinPos(long p_nXm_nMaxVal) 
+		public void SetXAxisMinPos(long p_nXMinPos) 
 		{
-			m_objWfmXAxis1.m_nMinPos = p_nXm_nMaxVal;
+			m_objWfmXAxis1.m_nMinPos = p_nXMinPos;
 		}
 		
 		public void SetXAxisMaxPos(long p_nXMaxPos) 

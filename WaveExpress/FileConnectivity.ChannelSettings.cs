@@ -164,10 +164,10 @@ namespace WaveExpress
                         }
                         // Only the part before the first comma of the option reply is used for the
                         // filter and offset checks. Example: "A,B" becomes "A".
-                        int nIdx7K = strOption.IndexOf(",");
-                        if (nIdx7K != -1)
+                        int nCommaIdx = strOption.IndexOf(",");
+                        if (nCommaIdx != -1)
                         {
-                            strOption = strOption.Substring(0, nIdx7K);
+                            strOption = strOption.Substring(0, nCommaIdx);
                         }
 
                         #endregion
@@ -732,10 +732,10 @@ namespace WaveExpress
                             // voltage and markers is left unchanged.
                             return;
                         }
-                        int nIdx7K = strOption.IndexOf(",");
-                        if (nIdx7K != -1)
+                        int nCommaIdx = strOption.IndexOf(",");
+                        if (nCommaIdx != -1)
                         {
-                            strOption = strOption.Substring(0, nIdx7K);
+                            strOption = strOption.Substring(0, nCommaIdx);
                         }
 
                         #endregion
@@ -798,7 +798,7 @@ namespace WaveExpress
             bool bFlag = false;
             
             // AWG/AFG
-            int nInstrType = (int)WaveExpress.UI_TYPE.AWDG;
+            int nInstrType = (int)WaveExpress.UI_TYPE.AWG;
             
             try
             {
@@ -821,7 +821,7 @@ namespace WaveExpress
                 {
                     #region AWG
 
-                    case (int)WaveExpress.UI_TYPE.AWDG:
+                    case (int)WaveExpress.UI_TYPE.AWG:
                         #region Get AWG option
 
                         bFlag = m_ObjInstr.GetOption(ref strTmp);
@@ -829,10 +829,10 @@ namespace WaveExpress
                         {
                             return;
                         }
-                        int nIdx7K = strTmp.IndexOf(",");
-                        if (nIdx7K != -1)
+                        int nCommaIdx = strTmp.IndexOf(",");
+                        if (nCommaIdx != -1)
                         {
-                            strTmp = strTmp.Substring(0, nIdx7K);
+                            strTmp = strTmp.Substring(0, nCommaIdx);
                         }
 
                         #endregion

@@ -926,7 +926,7 @@ namespace WaveExpress
         return;
       }
       nSeries = m_ObjInstr.CheckAWGSeries_NEW();
-      if (nSeries == (int)AWG_SERIES.AWG_LEGACY)
+      if (nSeries == (int)AWG_SERIES.AFG_LEGACY)
       {
         dbMax = (double)16000000;
         dbMin = 0.01;
@@ -950,7 +950,7 @@ namespace WaveExpress
           // For legacy instruments in EDIT function, the ceiling depends on the point count. The
           // EMEM text is reparsed so m_nEMEMSize reflects the field as it currently reads.
           nSeries = m_ObjInstr.CheckAWGSeries_NEW();
-          if (nSeries == (int)AWG_SERIES.AWG_LEGACY)
+          if (nSeries == (int)AWG_SERIES.AFG_LEGACY)
           {
             if (FunctionComboBox.Text == SRC_FUNC.EDIT.ToString())
             {

@@ -74,7 +74,7 @@ namespace WaveExpress
 	/// </summary>
 	public enum AWG_SERIES
 	{
-		AWG_LEGACY = 2,
+		AFG_LEGACY = 2,
 		AFG = 3
 	}
 
@@ -87,13 +87,13 @@ namespace WaveExpress
 	}
 
 	/// <summary>
-	/// Control page of the file transfer dialog. AWDG and AFG are ArbBase.GetInstrType's 0 (AWG)
+	/// Control page of the file transfer dialog. AWG and AFG are ArbBase.GetInstrType's 0 (AWG)
 	/// and 1 (AFG); AWG5K is CheckAWGSeries_NEW's 4 (AWG5000 and AWG7000). No ArbBase call reports
 	/// an AFG1000, AWG70000A or separate AWG7000 series, so AFG1K, AWG70KA and AWG7K match none.
 	/// </summary>
 	public enum UI_TYPE
 	{
-		AWDG = 0,
+		AWG = 0,
 		AFG = 1,
 		AWG5K = 4,
 		AFG1K = 9,
