@@ -986,33 +986,20 @@ namespace ArbConnect
             }
             catch (Exception)
             {
-                m_binaryReader.Close();
-                viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
-                return m_nFAIL;
-            }
-            if (Err != 0)
-            {
-                m_binaryReader.Close();
-                viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
-                return m_nFAIL;
+                Err = m_nFAIL;
             }
 
             int iBufferPos = n_NoOfBytes;
             bool bEOIset = false;
 
 
-            while (iBufferPos < n_len)
+            // A failed write ends the loop; END is switched back on below.
+            while (iBufferPos < n_len && Err == 0)
             {
                 byte[] cbuffer1 = new byte[n_NoOfBytes];
                 cbuffer1 = m_binaryReader.ReadBytes(n_NoOfBytes);
 
                 Err = Write(cbuffer1);
-                if (Err != 0)
-                {
-                    m_binaryReader.Close();
-                    viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
-                    return m_nFAIL;
-                }
                 iBufferPos += n_NoOfBytes;
                 //MAKE SURE THE LAST WRITE SETS BIT 1!!
                 if (iBufferPos + n_NoOfBytes >= n_len && !bEOIset)
@@ -1024,6 +1011,11 @@ namespace ArbConnect
             }
 
             m_binaryReader.Close();
+            if (Err != 0)
+            {
+                viSetAttribute(m_nviAWGSession, m_nVI_ATTR_SEND_END_EN, true);
+                return m_nFAIL;
+            }
             return 0;
         }
 
