@@ -280,11 +280,7 @@ namespace WaveExpress
             {
                 Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEMEMFile_AFG3xxx_DragDrop()");
                 Cursor = Cursors.Default;
-                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-                {
-                    m_objFileTransferDlg.Close();
-                    m_objFileTransferDlg.Dispose();
-                }
+                CloseFileTransferDlg();
             }
             Cursor = Cursors.Default;
         }
@@ -574,11 +570,7 @@ namespace WaveExpress
             {
                 Trace.WriteLine("FileConnectivity Exception in m_LabelAFGUSER4File_AFG3xxx_DragDrop()");
                 Cursor = Cursors.Default;
-                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-                {
-                    m_objFileTransferDlg.Close();
-                    m_objFileTransferDlg.Dispose();
-                }
+                CloseFileTransferDlg();
             }
             Cursor = Cursors.Default;
         }

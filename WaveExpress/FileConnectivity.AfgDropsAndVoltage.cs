@@ -299,11 +299,7 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEMEMFile_DragDrop()");
 				this.Cursor = Cursors.Default;
-				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-				{
-					m_objFileTransferDlg.Close();
-					m_objFileTransferDlg.Dispose();
-				}
+				CloseFileTransferDlg();
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -421,11 +417,7 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-				{
-					m_objFileTransferDlg.Close();
-					m_objFileTransferDlg.Dispose();
-				}
+				CloseFileTransferDlg();
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -522,11 +514,7 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-				{
-					m_objFileTransferDlg.Close();
-					m_objFileTransferDlg.Dispose();
-				}
+				CloseFileTransferDlg();
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -622,11 +610,7 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-				{
-					m_objFileTransferDlg.Close();
-					m_objFileTransferDlg.Dispose();
-				}
+				CloseFileTransferDlg();
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -765,11 +749,7 @@ namespace WaveExpress
 			{
 				Trace.WriteLine("FileConnectivity Exception in m_LabelAFGEUser1File_DragDrop()");
 				this.Cursor = Cursors.Default;
-				if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-				{
-					m_objFileTransferDlg.Close();
-					m_objFileTransferDlg.Dispose();
-				}
+				CloseFileTransferDlg();
 			}
 			this.Cursor = Cursors.Default;
 		}

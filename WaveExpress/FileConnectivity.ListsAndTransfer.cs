@@ -643,11 +643,7 @@ namespace WaveExpress
             catch
             {
                 this.Cursor = System.Windows.Forms.Cursors.Default;
-                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-                {
-                    m_objFileTransferDlg.Close();
-                    m_objFileTransferDlg.Dispose();
-                }
+                CloseFileTransferDlg();
             }
             this.Cursor = Cursors.Default;
             return m_nFail;
@@ -1106,6 +1102,19 @@ namespace WaveExpress
             }
             catch { Trace.WriteLine("Fileconnectivity.cs GetInstrModelNumber exception"); }
             return l_strModelNumber;
+        }
+
+        /// <summary>
+        /// Closes the transfer status dialog from a handler's catch, where it may never have been
+        /// made or may already be closed.
+        /// </summary>
+        private void CloseFileTransferDlg()
+        {
+            if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
+            {
+                m_objFileTransferDlg.Close();
+                m_objFileTransferDlg.Dispose();
+            }
         }
     }
 }

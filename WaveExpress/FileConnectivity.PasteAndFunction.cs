@@ -244,11 +244,7 @@ namespace WaveExpress
                 // method catches its own, so this block is reached only if something before or
                 // around the call throws.
                 this.Cursor = Cursors.Default;
-                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-                {
-                    m_objFileTransferDlg.Close();
-                    m_objFileTransferDlg.Dispose();
-                }
+                CloseFileTransferDlg();
 
             }
             // The cursor is reset on every path, because the paste can leave it set to WaitCursor
@@ -493,11 +489,7 @@ namespace WaveExpress
                 MessageBox.Show("1605 : Unable to Write to the instrument",
                                             "ArbExpress-AWG/AFG File Transfer and Control");
                 this.Cursor = Cursors.Default;
-                if (m_objFileTransferDlg != null && !m_objFileTransferDlg.IsDisposed)
-                {
-                    m_objFileTransferDlg.Close();
-                    m_objFileTransferDlg.Dispose();
-                }
+                CloseFileTransferDlg();
 
             }
             this.Cursor = Cursors.Default;
