@@ -462,11 +462,7 @@ namespace ScopeAcqPages
 				//Check for non digit
 				if(!(char.IsDigit(e.KeyChar)) && e.KeyChar != (char)Keys.Back)
 				{
-					//Backspace 
-					if(e.KeyChar == (char)Keys.Back)										
-						e.Handled = false;						
-					else
-						e.Handled = true;
+					e.Handled = true;
 
 					return;
 				}

@@ -849,19 +849,17 @@ namespace WaveExpress
         /// </summary>
         private void UpdateOperatingModeList(string strFunction)
         {
-            int k = 0;
             string strOprtgMode = "";
 
             try
             {
-                // The index is saved before Clear, because clearing the items drops the selection.
-                // Changing the list also raises the combo box's own change events.
-                k = OprtgModeComboBox.SelectedIndex;
                 if (strFunction == "")
                 {
                     return;
                 }
 
+                // The mode is saved before Clear, because clearing the items drops the selection.
+                // Changing the list also raises the combo box's own change events.
                 strOprtgMode = OprtgModeComboBox.Text;
                 //Handle change in list cont it generates the event handler 
                 switch (strFunction)
@@ -947,7 +945,6 @@ namespace WaveExpress
                     return;
                 }
 
-                k = FunctionComboBox.SelectedIndex;
                 strFunction = FunctionComboBox.Text;
                 switch (strOprtgMode)
                 {
