@@ -50,17 +50,17 @@ namespace ArbConnect
 	 }
 	
 	/// <summary>
-	/// Explicit offsets pack the fields with no padding: the double starts at byte 4 and the second
-	/// long at byte 12, so lSize and dblClock overlap when long is 8 bytes.
+	/// Explicit offsets: each field is 8 bytes, so the double starts at byte 8 and the second long
+	/// at byte 16.
 	/// </summary>
 	[StructLayout(LayoutKind.Explicit)]
 	public struct INFO_WFM2
 	{
 		[FieldOffset(0)]
 		public long lSize;
-		[FieldOffset(4)]
+		[FieldOffset(8)]
 		public double dblClock;
-		[FieldOffset(12)]
+		[FieldOffset(16)]
 		public long lDataBit;
 	}
 	

@@ -550,6 +550,12 @@ namespace ArbConnect
                     return nGetStatus;
                 }
 
+                // The GPIB primary address is a 16-bit number, not text, so its digits are
+                // converted instead.
+                if (p_nATTR__NAME == m_nVI_ATTR_GPIB_PRIMARY_ADDR)
+                {
+                    b = System.Text.Encoding.ASCII.GetBytes(BitConverter.ToUInt16(b, 0) + "\0");
+                }
                 // filter out the 0s from the bytes array using a stringbuilder
                 int nCount = 0;
                 char cchar;

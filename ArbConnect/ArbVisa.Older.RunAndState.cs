@@ -765,7 +765,7 @@ namespace ArbConnect
                     case 3:
                     case 4:
                         sGPIB2K = "Output" + Convert.ToString(l_nCh) + ":State OFF";
-                        if ((this.m_nInstrModelNumber < 300) && (this.m_nInstrModelNumber > 400))
+                        if ((this.m_nInstrModelNumber > 300) && (this.m_nInstrModelNumber < 400))
                         {
                             bStatus = this.GetOption(ref strData);
                             if (!bStatus)

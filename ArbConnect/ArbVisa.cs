@@ -392,6 +392,12 @@ namespace ArbConnect
 					viClose(nviAWGSession);
 					return l_nReturn;
 				}
+				// The GPIB primary address is a 16-bit number, not text, so its digits are
+				// converted instead.
+				if (p_nATTR__NAME == m_nVI_ATTR_GPIB_PRIMARY_ADDR)
+				{
+					buf = System.Text.Encoding.ASCII.GetBytes(BitConverter.ToUInt16(buf, 0) + "\0");
+				}
 				// Convert Byte array to string 
 				byte charval;
 				int cnt=0;
