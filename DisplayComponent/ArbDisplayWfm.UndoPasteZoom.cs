@@ -241,11 +241,11 @@ namespace DisplayComponent
                     // Stores cursor positions in the entry so undo can restore them.
                     SetCursorPosinStack(ref objWfmEdit, bSelectedCursor, nStartPoint, nEndPoint);
 
-                    m_objUndoStack.Push(objWfmEdit);
-
-                    //Insert Waveforms at the current cursor position
+                    //Insert Waveforms at the current cursor position; a failed insert throws
+                    //before its undo entry is pushed
                     ArbWfmPasteWithinDisp(p_objPasteData, p_objMarker1Data, p_objMarker2Data,
                          nStartPoint, nLoop);
+                    m_objUndoStack.Push(objWfmEdit);
 #region ZOOM POSITIONING
                     // Same clamping of the view as in undo: it follows the record when unzoomed,
                     // and is kept in range when zoomed.
@@ -318,6 +318,7 @@ namespace DisplayComponent
 
                 InvalidateDispComp();
             } catch (Exception ex) {
+                throw;
             }
         }
 

@@ -588,7 +588,7 @@ namespace DisplayComponent
             try
             {
                 // Undo and redo entries are flushed by index before slots shift. Entries for
-                // waveform 1 keep ID 1 even after it moves to slot 0.
+                // waveform 1 take ID 0 when it moves to slot 0.
                 FlushUndoRedoStack(p_nWfmIndex);
 
                 if (m_nWfmCount == 2)
@@ -658,8 +658,9 @@ namespace DisplayComponent
             }
 		}
 		/// <summary>
-		/// Filters the stack but keeps the order of what remains. Popping into a temporary stack
-		/// reverses the entries, and pushing them back reverses them again.
+		/// Filters the stack but keeps the order of what remains, each entry of a later slot moved
+		/// down one. Popping into a temporary stack reverses the entries, and pushing them back
+		/// reverses them again.
 		/// </summary>
 		private void ClearStack(ref Stack p_objStack, int p_nWfmIndex)
         {
@@ -674,6 +675,10 @@ namespace DisplayComponent
 
                     if (objEditWfm.m_nWfmID != p_nWfmIndex)
                     {
+                        if (objEditWfm.m_nWfmID > p_nWfmIndex)
+                        {
+                            objEditWfm.m_nWfmID--;
+                        }
                         objTempStack.Push(objEditWfm);
                     }
                 }

@@ -142,6 +142,30 @@ namespace WaveExpress.Tests
 
             m_objDisp.ArbWfmUndo();
             Assert.Equal(m_aRamp, m_objDisp.GetWaveformData(0));
+
+            // a paste that fails (no markers) leaves no undo entry that would take samples out
+            m_objDisp.ArbWfmPaste(aData, null, null, (int)ArbDisplayWfm.PastePosition.PASTE_START);
+            m_objDisp.ArbWfmUndo();
+            Assert.Equal(m_aRamp, m_objDisp.GetWaveformData(0));
+        }
+
+        // With two waveforms loaded as a book loads them, unloading the first moves the second into
+        // its slot, and the undo of a drawing on the second follows it there.
+        [Fact]
+        public void UndoFollowsTheSecondWaveformIntoTheFirstSlotOnUnload()
+        {
+            double[] aSecond = new double[N];
+            m_objDisp.SetDataValue(1, (double[])aSecond.Clone());
+            m_objDisp.SetMarkerValue(1, new int[N], new int[N]);
+            m_objDisp.SetCurrentWaveformIndex(1);
+            m_objDisp.LoadWaveForm(1);
+            m_objDisp.SetEditMode(0, true);
+            Drag(X(100), 10, X(200), 10);
+            Assert.NotEqual(aSecond, m_objDisp.GetWaveformData(1));
+
+            m_objDisp.UnLoadWaveform(0);
+            m_objDisp.ArbWfmUndo();
+            Assert.Equal(aSecond, m_objDisp.GetWaveformData(0));
         }
 
         [Fact]
