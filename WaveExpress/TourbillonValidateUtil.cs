@@ -125,9 +125,9 @@ namespace WaveExpress
             // Recomputes the point count before checking it, so the result reflects the current
             // cycle and per-cycle settings rather than a stale total.
             CalculateTotalPoints();
-            // The lower bound is exclusive: a total equal to MinPTS passes neither this test nor
-            // the two below, and falls through to the final success return.
-            if (m_nTotalPoints > m_objTourbillonInstSpec.MinPTS && m_nTotalPoints <= m_objTourbillonInstSpec.StepTwo_MaxPTS)
+            // A total below MinPTS, other than zero, passes none of the tests and falls through
+            // to the final failure, whose empty Data blocks it, since these models are not padded.
+            if (m_nTotalPoints >= m_objTourbillonInstSpec.MinPTS && m_nTotalPoints <= m_objTourbillonInstSpec.StepTwo_MaxPTS)
             {
                 errMessage = "";
                 Data = "";
@@ -138,7 +138,7 @@ namespace WaveExpress
             {
                 errMessage = "1222:\nTotal number of points exceeds the maximum memory limit of the instrument";
                 // Data tells the caller which way the count failed ("greater" or "zero"); it is
-                // empty whenever the method returns true.
+                // empty when the method returns true or the count is below the minimum.
                 Data = "greater";
                 return false;
             }
@@ -148,9 +148,9 @@ namespace WaveExpress
                 Data = "zero";
                 return false;
             }
-            errMessage = "";
+            errMessage = "Total Points : " + m_nTotalPoints.ToString() + "\n  Min number of points required is " + m_objTourbillonInstSpec.MinPTS;
             Data = "";
-            return true;
+            return false;
         }
 
         /// <summary>

@@ -838,6 +838,8 @@ namespace WaveExpress
 			catch(Exception )
 			{
 				System.Diagnostics.Trace.WriteLine("Exception in SetPointsPerCycle - validateutil");
+				errMessage = "1202:\nInvalid Value";
+				return false;
 			}
 			errMessage = "";
 			return true;
@@ -939,13 +941,13 @@ namespace WaveExpress
 					errMessage = "1201:\nenter a value";
 					return false;
 				}
-				// A parse failure is only traced here. The zero test below then runs against
-				// whatever value m_dbToneSpacing already held.
 				m_dbToneSpacing = GetDeFormattedValue(strToneSpacingValue);
 			}
 			catch(Exception  e)
 			{
 				System.Diagnostics.Trace.WriteLine(e.Message+ "Standard Waveform");
+				errMessage = "1202:\nInvalid Value";
+				return false;
 			}
 			if(m_dbToneSpacing==0)
 			{

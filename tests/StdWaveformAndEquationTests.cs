@@ -90,13 +90,14 @@ namespace WaveExpress.Tests
 			Assert.Single(m_objForm.DocList);
 		}
 
-		// On an AFG3022 (up to 12.5 MHz) the sine toolbar item's 20 MHz is refused by its validator
-		// and the dialog stays open; Cancel then leaves no Wave Book behind.
+		// On an AFG3022 (up to 12.5 MHz, at least 2 points) the sine toolbar item's 20 MHz is refused
+		// by its validator and the dialog stays open, as the noise item's does for 1 point; Cancel
+		// then leaves no Wave Book behind.
 		[Fact]
-		public void FrequencyBeyondTheModelIsRefusedAndCancelLeavesNoBook()
+		public void FrequencyAndPointsBeyondTheModelAreRefusedAndCancelLeavesNoBook()
 		{
 			m_objForm.InstrName = "AFG3022";
-			string sError = null;
+			string sError = null, sPointsError = null;
 			bool bStayedOpen = false;
 			OpenAndAnswer(m_objBars.Bars["TB_Waveform"].Items["tb_Wfm_Basic"].SubItems["tb_Sine"], form =>
 			{
@@ -107,8 +108,17 @@ namespace WaveExpress.Tests
 				bStayedOpen = form.Visible && form.DialogResult == DialogResult.None;
 				Press(form, "btn_Cancel");
 			});
+			OpenAndAnswer(m_objBars.Bars["TB_Waveform"].Items["tb_Wfm_Basic"].SubItems["tb_Noise"], form =>
+			{
+				Find<TextBox>(form, "textBox_TotalPoints").Text = "1";
+				Press(form, "btn_OK");
+				sPointsError = ((StdWaveform)form).errorProvider1.GetError(Find<Label>(form, "label_Point_count"));
+				bStayedOpen &= form.Visible && form.DialogResult == DialogResult.None;
+				Press(form, "btn_Cancel");
+			});
 
 			Assert.StartsWith("1240:", sError);
+			Assert.StartsWith("Total Points : 1", sPointsError);
 			Assert.True(bStayedOpen);
 			Assert.Empty(m_objForm.DocList);
 			Assert.Equal(0, MainForm.documentCount);

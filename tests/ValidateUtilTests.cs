@@ -18,5 +18,18 @@ namespace WaveExpress.Tests
             Assert.Equal("1201:\nenter a value", sErr);
             Assert.False(objValidate.SetEndFrequencyValue("0.0k", out sErr));
         }
+
+        // Text that does not parse is refused, not taken as success with the old value kept.
+        [Fact]
+        public void UnparsablePointsPerCycleAndToneSpacingAreRefused()
+        {
+            ValidateUtil objValidate = new ValidateUtil();
+            string sErr;
+            Assert.False(objValidate.SetPointPerCycleValue("1.2.3", out sErr));
+            Assert.Equal("1202:\nInvalid Value", sErr);
+            Assert.True(objValidate.SetToneSpacingValue("1k", out sErr));
+            Assert.False(objValidate.SetToneSpacingValue("1.2.3k", out sErr));
+            Assert.Equal("1202:\nInvalid Value", sErr);
+        }
     }
 }
