@@ -448,8 +448,7 @@ namespace WaveExpress
                     m_bLocalItemDrgFlag = false;
                     string[] sStrings = strDragData.Split(new char[] { ',' });
                     // Drag text is expected as three comma-separated fields with the third naming
-                    // the source. Any other shape, or a source other than "Local", skips the copy,
-                    // but the code below still runs the USER write.
+                    // the source. Any other shape, or a source other than "Local", writes nothing.
                     if ((sStrings.Length == 3) && (sStrings[2] == "Local"))
                     {
                         ListViewCopy();
@@ -501,8 +500,10 @@ namespace WaveExpress
                         else
                         {
                             Cursor = Cursors.VSplit;
+                            return;
                         }
                     }
+                    else return;
                 }
                 else
                 {
@@ -514,8 +515,8 @@ namespace WaveExpress
                     Cursor = Cursors.WaitCursor;
                     status = m_ObjInstr.GetAFG_EMEMSize(ref strEMEMSize);
                     if (!status) return;
-                    // Convert.ToInt32 throws on a non-numeric size reply. The catch then closes a
-                    // transfer dialog that has not been created yet.
+                    // Convert.ToInt32 throws on a non-numeric size reply. The catch then closes the
+                    // transfer dialog only if one exists.
                     int nEMEMSize = Convert.ToInt32(strEMEMSize);
 
                     m_objFileTransferDlg = new FileTransferStatus();

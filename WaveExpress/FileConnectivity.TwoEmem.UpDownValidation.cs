@@ -874,10 +874,11 @@ namespace WaveExpress
 		
 		public bool PreFilterMessage(ref  Message m)
 		{
-			// The key code is taken from WParam whatever the message type is, and Escape closes
-			// the form.
-			System.Windows.Forms.Keys keyCode = (Keys)((int)m.WParam) & Keys.KeyCode;
-			if(keyCode == System.Windows.Forms.Keys.Escape)
+			// The key code of a key-down message is taken from WParam, and Escape closes the
+			// form.
+			const int WM_KEYDOWN = 0x100;
+			System.Windows.Forms.Keys keyCode = (Keys)(m.WParam.ToInt64()) & Keys.KeyCode;
+			if(m.Msg == WM_KEYDOWN && keyCode == System.Windows.Forms.Keys.Escape)
 			{
 				Close();
 			}

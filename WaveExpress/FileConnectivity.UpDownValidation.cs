@@ -784,8 +784,8 @@ namespace WaveExpress
     }
 
     /// <summary>
-    /// Clock and output frequency both parse into the shared m_dbFreq field. Whichever field
-    /// changed last determines what the next check sees.
+    /// Clock and output frequency both parse into the shared m_dbFreq field, so the output
+    /// frequency check parses its own text again.
     /// </summary>
     private void OutputFrequencydomainUpDown_TextChanged(object sender, System.EventArgs e)
     {
@@ -979,8 +979,10 @@ namespace WaveExpress
             OutputFrequencydomainUpDown.SetMaxMinStep(dbMax, dbMin, step);
           }
         }
-        // This check runs even when the text is empty. It compares the last parsed m_dbFreq
-        // against whatever range the control now holds.
+        // The text is parsed again, since the clock field parses into the same m_dbFreq. This
+        // check runs even when the text is empty. It compares the last parsed m_dbFreq against
+        // whatever range the control now holds.
+        SetFrequencyValue(OutputFrequencydomainUpDown.Text, out m_sErrorMsg);
         if (!IsUserFreqValid(OutputFrequencydomainUpDown.m_dbMax, OutputFrequencydomainUpDown.m_dbMin, out m_sErrorMsg))
         {
           e.Cancel = true;
@@ -1123,17 +1125,18 @@ namespace WaveExpress
     }
 
     /// <summary>
-    /// Runs before dispatch for every message this filter sees. The key is taken from the low bits
-    /// of WParam, masked with Keys.KeyCode, so modifier bits are dropped. Returning false lets the
-    /// message continue to its target control.
+    /// Runs before dispatch for every message this filter sees. For a key-down message the key is
+    /// taken from the low bits of WParam, masked with Keys.KeyCode, so modifier bits are dropped.
+    /// Returning false lets the message continue to its target control.
     /// </summary>
     public bool PreFilterMessage(ref System.Windows.Forms.Message m)
     {
-      // Masking with KeyCode means a message carrying Escape closes the form whatever modifier
+      const int WM_KEYDOWN = 0x100;
+      // Masking with KeyCode means a key-down carrying Escape closes the form whatever modifier
       // bits WParam holds.
-      Keys key = (Keys)(((int)m.WParam) & ((int)Keys.KeyCode));
+      Keys key = (Keys)(m.WParam.ToInt64() & (long)Keys.KeyCode);
 
-      if (key == Keys.Escape)
+      if (m.Msg == WM_KEYDOWN && key == Keys.Escape)
       {
         Close();
       }

@@ -48,9 +48,8 @@ namespace WaveExpress
                 }
                 else
                 {
-                    // The walk starts from the node drawn at the top-left of the control, then
-                    // follows NextNode from there.
-                    TreeNode currTreeNode = m_objInstTreeView.GetNodeAt(0, 0);
+                    // The walk starts from the first root node, then follows NextNode from there.
+                    TreeNode currTreeNode = m_objInstTreeView.Nodes[0];
                     strParentNode = currTreeNode.Text;
                     structArbList = (ARBLIST_DETAILS)ArbList[nConnectedIndex];
                     currNode = structArbList.l_strInterfaceName;
@@ -145,6 +144,7 @@ namespace WaveExpress
                         if (tempNode != null)
                         {
                             currTreeNode = tempNode;
+                            tempNode = null;
                         }
                         else
                         {
@@ -373,7 +373,7 @@ namespace WaveExpress
 
                 if (GetClassName(m_ObjInstr) == "ArbVisa")
                 {
-                    m_status = m_ObjInstr.OpenDefaultRM(ref m_nDefaultRM);
+                    m_status = m_ObjInstr.OpenDefaultRM(ref p_nDefaultRM);
                 }
             }
             catch

@@ -366,5 +366,94 @@ namespace WaveExpress.Tests
 			function.SelectedIndex = function.FindStringExact("Pulse");
 			Assert.Equal("Burst Gated", mode.Text);
 		}
+
+		// An AFG320's frequency is checked against its 16 MHz on leaving the field, on the field's
+		// own text, though the (hidden) AWG clock parses into the same value, as after an AWG's clock
+		// was typed.
+		[Fact]
+		public void TheAFGFrequencyIsCheckedOnItsOwnText()
+		{
+			Open("AFG320");
+			Click("tb_Connect");
+			domainUpDown frequency = (domainUpDown)Field(m_objDlg, "OutputFrequencydomainUpDown");
+			domainUpDown amplitude = (domainUpDown)Field(m_objDlg, "AFGVoltagedomainUpDown");
+			ErrorProvider errors = (ErrorProvider)Field(m_objDlg, "errorProvider1");
+			frequency.Focus();
+			frequency.Text = "20M";
+			amplitude.Focus();
+			Assert.StartsWith("1619 : Invalid output frequency", errors.GetError(frequency));
+			frequency.Text = "1K";
+			((domainUpDown)Field(m_objDlg, "ClockdomainUpDown")).Text = "1G";
+			amplitude.Focus();
+			Assert.Equal("", errors.GetError(frequency));
+		}
+
+		// A drop on an AFG's USER memory whose text is not the three fields of a local file (here
+		// a name with a comma) writes nothing to the instrument.
+		[Fact]
+		public void ADropThatIsNotALocalFileWritesNoUserMemory()
+		{
+			Open("AFG3102");
+			Click("tb_Connect");
+			string path = Path.Combine(Path.GetTempPath(), "EMEM" + Guid.NewGuid().ToString("N").Substring(0, 4) + ".WFM");
+			SaveWaveform(path);
+			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+			Assert.Equal(0u, visa.ReadFileData2(Path.GetFileName(path), Path.GetDirectoryName(path)));
+			File.Delete(path);
+			Assert.Equal(0u, visa.WriteFile2("", Path.GetFileName(path)));
+			typeof(FileConnectivity).GetField("m_bLocalItemDrgFlag", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(m_objDlg, true);
+			DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.Text, "a,b.wfm,1,Local"), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+			using (ModalAnswerer answerer = new ModalAnswerer(null))
+				Call(m_objDlg, "m_LabelAFGUSER1File_AFG3xxx_DragDrop", Field(m_objDlg, "m_LabelAFGUSER1File_AFG3xxx"), drop);
+			string catalog = "";
+			visa.SendCmd("DATA:CAT?", ref catalog);
+			Assert.DoesNotContain("USER1", catalog);
+		}
+
+		// Only an Escape key-down closes the dialog: a timer numbered as the Escape key does not, nor
+		// does a wheel turned down, whose WParam does not fit an int.
+		[Fact]
+		public void OnlyAnEscapeKeyDownClosesTheDialog()
+		{
+			OpenDialog();
+			Message timer = Message.Create(m_objDlg.Handle, 0x113, new IntPtr(27), IntPtr.Zero);
+			Message wheel = Message.Create(m_objDlg.Handle, 0x20A, new IntPtr(0xFF880000L), IntPtr.Zero);
+			Message escape = Message.Create(m_objDlg.Handle, 0x100, new IntPtr(27), IntPtr.Zero);
+			m_objDlg.PreFilterMessage(ref timer);
+			m_objDlg.PreFilterMessage(ref wheel);
+			Assert.True(m_objDlg.Visible);
+			m_objDlg.PreFilterMessage(ref escape);
+			Assert.False(m_objDlg.Visible);
+		}
+
+		// With the middle one of three instruments marked connected in the found list, the tree's
+		// pruning walks past the connected node and removes every other instrument's node.
+		[Fact]
+		public void PruningTheTreeKeepsOnlyTheConnectedInstrument()
+		{
+			SimInstrument.SimInstrument first = SimInstrument.SimInstrument.Start(0, "AWG520");
+			SimInstrument.SimInstrument last = SimInstrument.SimInstrument.Start(0, "AWG5014");
+			try
+			{
+				m_instr = SimInstrument.SimInstrument.Start(0, "AWG2021");
+				Environment.SetEnvironmentVariable("VISA_STUB_ADDR", "127.0.0.1:" + first.Port + ";127.0.0.1:" + m_instr.Port + ";127.0.0.1:" + last.Port);
+				OpenDialog();
+				TreeView instruments = (TreeView)Field(m_objDlg, "m_objInstTreeView");
+				Pump(() => instruments.Nodes.Count == 4);
+				Assert.Equal(new[] { "AWG520", "AWG2021", "AWG5014" }, instruments.Nodes.Cast<TreeNode>().Skip(1).Select(n => n.Text));
+				ArrayList found = (ArrayList)Field(m_objDlg, "ArbList");
+				int index = found.Cast<ARBLIST_DETAILS>().ToList().FindIndex(a => a.l_strInstrName == "AWG2021");
+				ARBLIST_DETAILS connected = (ARBLIST_DETAILS)found[index];
+				connected.l_bConnected = true;
+				found[index] = connected;
+				Call(m_objDlg, "ClearInstrTree");
+				Assert.Equal(new[] { "AWG2021" }, instruments.Nodes.Cast<TreeNode>().Skip(1).Select(n => n.Text));
+			}
+			finally
+			{
+				first.Dispose();
+				last.Dispose();
+			}
+		}
 	}
 }
