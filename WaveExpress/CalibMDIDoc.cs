@@ -612,9 +612,7 @@ namespace WaveExpress
 				m_objSquare.lDuty = p_lDuty;
 				m_objSquare.lRiseTime = p_lRiseTime;
 				m_objSquare.lFallTime = p_lFallTime;
-				// Both rise and fall type are written to lFallType, so the fall type wins and the
-				// rise type is not stored.
-				m_objSquare.lFallType = (int)p_nRiseType;
+				m_objSquare.lRiseType = (int)p_nRiseType;
 				m_objSquare.lFallType = (int)p_nFallType;
 				p_objSquare = m_objSquare;
 				
@@ -638,9 +636,7 @@ namespace WaveExpress
 				m_objPulse.lDirect = (int)p_nDirect;
 				m_objPulse.lRiseTime = p_lRiseTime;
 				m_objPulse.lFallTime = p_lFallTime;
-				// As in CreateSquareInfo, lFallType receives both values and ends up holding the
-				// fall type.
-				m_objPulse.lFallType = (int)p_nRiseType;
+				m_objPulse.lRiseType = (int)p_nRiseType;
 				m_objPulse.lFallType = (int)p_nFallType;
 				p_objPulse = m_objPulse;
 				

@@ -556,9 +556,9 @@ namespace WaveExpress
                 m_objFileManager.SetInfo_wfm2(ref m_objIW2);
                 StringBuilder sbFileName = new StringBuilder(p_sFileName);
                 m_objFileManager.SetFilePath(p_sFileName);
-                // The save code is not checked; IsNewWaveform is cleared below even when the
-                // writer reports an error.
-                m_objFileManager.FileSave(p_nFileType, sbFileName, Amplitude, Offset);
+                // A failed write leaves IsNewWaveform as it was.
+                if (m_objFileManager.FileSave(p_nFileType, sbFileName, Amplitude, Offset) != 0)
+                    throw new System.IO.IOException("Unable to save " + p_sFileName);
                 Utils objUtils = new Utils();
                 // No .set file for the tfw extension.
                 if (SaveSetFile && (objUtils.GetFileExt(p_sFileName) != "tfw"))
@@ -627,7 +627,8 @@ namespace WaveExpress
                 m_objFileManager.SetInfo_wfm2(ref m_objIW2);
                 StringBuilder sbFileName = new StringBuilder(m_sFilePath);
                 m_objFileManager.SetFilePath(m_sFilePath);
-                m_objFileManager.FileSave(nFileExtType, sbFileName, Amplitude, Offset);
+                if (m_objFileManager.FileSave(nFileExtType, sbFileName, Amplitude, Offset) != 0)
+                    throw new System.IO.IOException("Unable to save " + m_sFilePath);
                 if (SaveSetFile && objUtils.GetFileExt(this.m_sFilePath) != "tfw")
                 {
 
@@ -675,7 +676,8 @@ namespace WaveExpress
                 m_objFileManager.SetInfo_wfm2(ref m_objIW2);
                 StringBuilder sbFileName = new StringBuilder(m_sFilePath);
                 m_objFileManager.SetFilePath(m_sFilePath);
-                m_objFileManager.FileSave(nFileExtType, sbFileName, Amplitude, Offset);
+                if (m_objFileManager.FileSave(nFileExtType, sbFileName, Amplitude, Offset) != 0)
+                    throw new System.IO.IOException("Unable to save " + m_sFilePath);
                 if (SaveSetFile && (objUtils.GetFileExt(m_sFilePath) != "tfw"))
                 {
 

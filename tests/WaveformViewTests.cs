@@ -196,12 +196,15 @@ namespace WaveExpress.Tests
 
 		// An edit after a save counts as a change: closing asks again (cancelled, the book stays).
 		// Saved again, the book closes without a question though the display reports its undo state.
+		// A save the file library fails (its folder is not there) leaves the waveform unsaved.
 		[Fact]
 		public void AnEditAfterASaveIsAskedAboutOnCloseAndAReportedUndoStateIsNot()
 		{
 			Click(m_objBars.Bars["TB_Standard"].Items["tb_New"]);
 			WaveformView objView = Active;
 			string caption = "";
+			objView.GetDocument().SaveDocumentAs(0, Path.Combine(m_sDir, "none", "a.wfm"), "wfm", 2, ref caption);
+			Assert.True(objView.GetDocument().GetWaveformSeries(0).IsNewWaveform);
 			objView.GetDocument().SaveDocumentAs(0, Path.Combine(m_sDir, "a.wfm"), "wfm", 2, ref caption);
 			objView.arbDisplayWfm1.SetCursorPosition(10, 20);
 			objView.ExecuteToolbarCommands(m_objBars.Bars["TB_Standard"].Items["tb_Cut"]);
