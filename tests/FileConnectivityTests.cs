@@ -123,6 +123,17 @@ namespace WaveExpress.Tests
 			Assert.Equal(0, saver.FileSave(2, new StringBuilder(path), 1, 0));
 		}
 
+		// The waveform SaveWaveform writes, at path, read by ArbVisa and written to the AFG's edit
+		// memory.
+		ArbVisa WriteEditMemory(string path)
+		{
+			SaveWaveform(path);
+			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
+			Assert.Equal(0u, visa.ReadFileData2(Path.GetFileName(path), Path.GetDirectoryName(path)));
+			Assert.Equal(0u, visa.WriteFile2("", Path.GetFileName(path)));
+			return visa;
+		}
+
 		// The /C start: the main window connects to the resource it was given before the dialog
 		// shows, and keeps the connection when the dialog closes.
 		[Fact]
@@ -224,10 +235,7 @@ namespace WaveExpress.Tests
 			{
 				Open("AFG3102");
 				Click("tb_Connect");
-				SaveWaveform(Path.Combine(dir, "SINE.WFM"));
-				ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
-				Assert.Equal(0u, visa.ReadFileData2("SINE.WFM", dir));
-				Assert.Equal(0u, visa.WriteFile2("", "SINE.WFM"));
+				WriteEditMemory(Path.Combine(dir, "SINE.WFM"));
 
 				SelectFolder(dir);
 				((MenuItem)Field(m_objDlg, "m_EMEMCtxCopy")).PerformClick();
@@ -396,14 +404,11 @@ namespace WaveExpress.Tests
 			Open("AFG3102");
 			Click("tb_Connect");
 			string path = Path.Combine(Path.GetTempPath(), "EMEM" + Guid.NewGuid().ToString("N").Substring(0, 4) + ".WFM");
-			SaveWaveform(path);
-			ArbVisa visa = (ArbVisa)Field(m_objMainForm, "m_objArbVisa");
-			Assert.Equal(0u, visa.ReadFileData2(Path.GetFileName(path), Path.GetDirectoryName(path)));
+			ArbVisa visa = WriteEditMemory(path);
 			File.Delete(path);
-			Assert.Equal(0u, visa.WriteFile2("", Path.GetFileName(path)));
 			typeof(FileConnectivity).GetField("m_bLocalItemDrgFlag", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(m_objDlg, true);
 			DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.Text, "a,b.wfm,1,Local"), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
-			using (ModalAnswerer answerer = new ModalAnswerer(null))
+			using (new ModalAnswerer(null))
 				Call(m_objDlg, "m_LabelAFGUSER1File_AFG3xxx_DragDrop", Field(m_objDlg, "m_LabelAFGUSER1File_AFG3xxx"), drop);
 			string catalog = "";
 			visa.SendCmd("DATA:CAT?", ref catalog);
