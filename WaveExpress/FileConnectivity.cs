@@ -105,11 +105,11 @@ namespace WaveExpress
                                         {
                                             CONNECTED_INSTR_LIST structConList = (CONNECTED_INSTR_LIST)m_structConnectedInstrList[nConIndex];
                                             ArbBase objInstrRef = structConList.m_ObjInstrRef;
-                                            // currNode is passed by ref, so after this call it
-                                            // holds whatever GetIDN wrote. That value picks the
-                                            // disconnect path below and is also what later
-                                            // iterations compare child nodes against.
-                                            uint nVal = objInstrRef.GetIDN(ref currNode);
+                                            // The identity goes into its own string, so currNode
+                                            // keeps the interface name for the disconnect below
+                                            // and for the later iterations.
+                                            string strIDN = "";
+                                            uint nVal = objInstrRef.GetIDN(ref strIDN);
                                             // A nonzero status leads to disconnecting and removing
                                             // the node; a zero status leaves the node in the tree.
                                             if (nVal != 0)
@@ -305,6 +305,7 @@ namespace WaveExpress
                     // instead, e.g. 40000 becomes -25536.
                     nRetCount = Convert.ToInt16(p_nRetCount);
                     m_status = m_ObjInstr.Read(p_bytebuf, (short)p_nBufferSize, ref nRetCount);
+                    p_nRetCount = (uint)nRetCount;
                 }
             }
             catch

@@ -1855,7 +1855,7 @@ namespace WaveExpress
 
 		public bool IsParametersValidForPulse(out string p_sErrMessage)
 		{
-			if((m_nDelay + m_nFallTime + m_nRiseTime)>=m_nTotalPoints)
+			if((m_nDelay + m_nPulseWidth + m_nFallTime + m_nRiseTime)>=m_nTotalPoints)
 			{
 				p_sErrMessage = "1227:\nRiseTime + FallTime + Delay + Pulse Width should be less than total points";
 				return false;

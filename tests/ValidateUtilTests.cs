@@ -31,5 +31,20 @@ namespace WaveExpress.Tests
             Assert.False(objValidate.SetToneSpacingValue("1.2.3k", out sErr));
             Assert.Equal("1202:\nInvalid Value", sErr);
         }
+
+        // A pulse's delay, width, rise and fall together must stay below the total points.
+        [Fact]
+        public void APulseWhoseWidthDoesNotFitBesideItsEdgesIsRefused()
+        {
+            ValidateUtil objValidate = new ValidateUtil();
+            string sErr;
+            Assert.True(objValidate.SetTotalNumOfPoints("1000", out sErr));
+            Assert.True(objValidate.SetDelayValue("300", out sErr));
+            Assert.True(objValidate.SetPulseWidthValue("500", out sErr));
+            Assert.True(objValidate.SetRiseTime("100", out sErr));
+            Assert.True(objValidate.SetFallTime("100", out sErr));
+            Assert.False(objValidate.IsParametersValidForPulse(out sErr));
+            Assert.StartsWith("1227:", sErr);
+        }
     }
 }
